@@ -1,0 +1,89 @@
+// Stand-in for the TalkingData game-analytics SDK (TalkingDataGA, TDGAAccount, TDGAItem,
+// TDGAVirtualCurrency, AccountType). Nothing is sent anywhere: every call is logged and kept in
+// TalkingDataGA.Events (one line per call, e.g. "OnReward 5 Cleared MiniGame") for tests to read.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
+using UnityEngine;
+
+public enum AccountType { ANONYMOUS }
+
+public static class TalkingDataGA
+{
+    public static readonly List<string> Events = new List<string>();
+    public static bool SessionStarted { get; private set; }
+
+    internal static void Record(params object[] parts)
+    {
+        string line = string.Join(" ", parts.Select(p => Convert.ToString(p, CultureInfo.InvariantCulture)));
+        Events.Add(line);
+        Debug.Log("TalkingData: " + line);
+    }
+
+    public static void OnStart(string appId, string channelId)
+    {
+        SessionStarted = true;
+        Record("OnStart", appId, channelId);
+    }
+
+    public static void OnEnd()
+    {
+        SessionStarted = false;
+        Record("OnEnd");
+    }
+
+    public static void OnEvent(string actionId, Dictionary<string, object> parameters)
+    {
+        Record("OnEvent", actionId, parameters == null ? "" : string.Join(",", parameters.Select(kv => kv.Key + "=" + kv.Value)));
+    }
+
+    // A stable id for this machine: a hash of its name and user.
+    public static string GetDeviceId()
+    {
+        byte[] h = SHA256.HashData(Encoding.UTF8.GetBytes(Environment.MachineName + "/" + Environment.UserName));
+        return Convert.ToHexString(h, 0, 16).ToLowerInvariant();
+    }
+}
+
+public class TDGAAccount
+{
+    public static TDGAAccount SetAccount(string accountId)
+    {
+        TalkingDataGA.Record("SetAccount", accountId);
+        return new TDGAAccount();
+    }
+
+    public void SetAccountType(AccountType type)
+    {
+        TalkingDataGA.Record("SetAccountType", type);
+    }
+}
+
+public static class TDGAItem
+{
+    public static void OnPurchase(string item, int number, double price)
+    {
+        TalkingDataGA.Record("OnPurchase", item, number, price);
+    }
+}
+
+public static class TDGAVirtualCurrency
+{
+    public static void OnChargeRequest(string orderId, string iapId, double currencyAmount, string currencyType, double virtualCurrencyAmount, string paymentType)
+    {
+        TalkingDataGA.Record("OnChargeRequest", orderId, iapId, currencyAmount, currencyType, virtualCurrencyAmount, paymentType);
+    }
+
+    public static void OnChargeSuccess(string orderId)
+    {
+        TalkingDataGA.Record("OnChargeSuccess", orderId);
+    }
+
+    public static void OnReward(double virtualCurrencyAmount, string reason)
+    {
+        TalkingDataGA.Record("OnReward", virtualCurrencyAmount, reason);
+    }
+}

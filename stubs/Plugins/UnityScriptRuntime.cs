@@ -1,0 +1,38 @@
+// Stand-in for the UnityScript runtime (UnityScript.Lang.dll) helpers behind decompiled
+// `for (x in collection)` loops: GetEnumerator walks any enumerable (a list by index, so the loop
+// body may change the list), Update writes the loop variable back into the list slot it came
+// from when it is a changed value-type element (references need no write-back).
+using System.Collections;
+
+namespace UnityScript.Lang
+{
+    public static class UnityRuntimeServices
+    {
+        public static IEnumerator GetEnumerator(object obj)
+        {
+            return obj is IList list ? new ListEnumerator(list) : ((IEnumerable)obj).GetEnumerator();
+        }
+
+        public static void Update(IEnumerator e, object newValue)
+        {
+            if (e is ListEnumerator le) le.Set(newValue);
+        }
+
+        sealed class ListEnumerator : IEnumerator
+        {
+            readonly IList mList;
+            int mIndex = -1;
+            public ListEnumerator(IList list) { mList = list; }
+            public object Current { get { return mList[mIndex]; } }
+            public bool MoveNext() { return ++mIndex < mList.Count; }
+            public void Reset() { mIndex = -1; }
+
+            public void Set(object value)
+            {
+                if (value != null && value.GetType().IsValueType && mIndex >= 0 && mIndex < mList.Count
+                    && !mList.IsReadOnly && !Equals(mList[mIndex], value))
+                    mList[mIndex] = value;
+            }
+        }
+    }
+}
