@@ -79,7 +79,7 @@ public class GUI_Carousel : MonoBehaviour
 		PositionCarouselInstant(Mathf.Clamp(startingButtonIdx,0,orderedButtons.Count-1));
 	}
 	
-	void PositionCarousel ( int focusIndex  ) 
+	public void PositionCarousel ( int focusIndex  ) 
 	{
 		// On an empty list this clamps to -1. The count check below keeps that index from being
 		// used.

@@ -64,49 +64,6 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour {
 	}
 	
 	
-	public IEnumerator RejectAwardedBug(UnityEngine.GameObject rejectedBug) {
-		UnityEngine.GameObject rejecter = null;
-		UnityEngine.GameObject[] rejecters = null;
-		UnityEngine.Animation rejectAnim = null;
-		UnityEngine.Vector3 bugPos = default(UnityEngine.Vector3);
-		
-		Statics.canControl--;
-		ShakeRejectStorage();
-		rejecter = null;
-		rejecters = bugRejectersFinished;
-		// The last rejecter whose animation is idle wins. At least one must be idle for
-		// GetComponent below to have a target.
-		for (System.Int32 i = 0; i < rejecters.Length; i++) {
-			if (!rejecters[i].animation.isPlaying) {
-				rejecter = rejecters[i];
-			}
-		}
-		rejectAnim = (UnityEngine.Animation)rejecter.GetComponent(typeof(UnityEngine.Animation));
-		// Stop then Rewind makes Play start from the first frame, even if the clip was left part
-		// way.
-		rejectAnim.Stop();
-		rejectAnim.Rewind();
-		rejectAnim.Play();
-		// The bug copies the rejecter's x and y each frame but keeps its own z.
-		while (rejectAnim.isPlaying && !Statics.stopAwardBugsAnim) {
-			bugPos = rejectedBug.transform.position;
-			bugPos.x = rejecter.transform.position.x;
-			rejectedBug.transform.position = bugPos;
-			bugPos = rejectedBug.transform.position;
-			bugPos.y = rejecter.transform.position.y;
-			rejectedBug.transform.position = bugPos;
-			yield return null;
-		}
-		rejectAnim.Stop();
-		rejectAnim.Rewind();
-		// The bug may already be gone; Unity's bool check covers destroyed objects.
-		if (rejectedBug) {
-			UnityEngine.Object.Destroy(rejectedBug);
-		}
-		Statics.canControl++;
-	}
-	
-	
 	public IEnumerator GoBack() {
 		// GetHashCode on an enum gives its underlying value, which is how container indices are
 		// compared. menuIndexSequence[Count - 2] is the previous screen, so the sequence needs at

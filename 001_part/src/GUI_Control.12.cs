@@ -334,17 +334,4 @@ public partial class GUI_Control : MonoBehaviour
 		StartCoroutine(SwitchContainers(menuIndexSequence[menuIndexSequence.Count - 2], -1));
 		Statics.GUI_Controllable++;
 	}
-
-	public IEnumerator ShowPhotoshootResult(Texture2D photoshootTexture)
-	{
-		UITexture photoshootUITexture = menuContainers[(int)Containers.PhotoshootResult].transform.Find("Panel_PhotoshootResult/PhotoshootTexture").gameObject.GetComponent(typeof(UITexture)) as UITexture;
-		photoshootUITexture.mainTexture = photoshootTexture;
-		// The background is fixed at 318 high and its width follows the photo. A 640x480 photo
-		// gives 424x318.
-		float aspect = photoshootTexture.width * 1f / (photoshootTexture.height * 1f);
-		UIWidget background = menuContainers[(int)Containers.PhotoshootResult].transform.Find("Panel_PhotoshootResult/PhotoshootTexture/PhotoshootBackground").gameObject.GetComponent(typeof(UIWidget)) as UIWidget;
-		background.aspectRatio = aspect;
-		background.SetDimensions((int)(318f * aspect), 318);
-		yield return StartCoroutine(SwitchContainers((int)Containers.PhotoshootResult, 1));
-	}
 }

@@ -8,8 +8,6 @@ using UnityScript.Lang;
 
 public partial class GUI_Control : MonoBehaviour
 {
-	private bool expectWandouijaAward;
-
 	/// <summary>
 	/// Prices are passed negated, so the award methods deduct them. With fv set, a positive
 	/// fvCoinPrice charges coins. Otherwise gems are charged, and only gem purchases are reported

@@ -211,11 +211,11 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour
         {
             // Prices are read before they are zeroed below. If the order were swapped, nothing
             // would be charged.
-            this.AwardCoins(-UberManager.monsterPrices[monsterNo]);
+            AwardCoins(-UberManager.monsterPrices[monsterNo]);
         }
         else
         {
-            this.AwardCoins(-UberManager.monsterFreePrices[monsterNo]);
+            AwardCoins(-UberManager.monsterFreePrices[monsterNo]);
             this.AwardGems(-UberManager.monsterGemPrices[monsterNo]);
             // Logs the gem spend to TalkingData under an item id of "Monster_0" plus the number,
             // for example "Monster_03".

@@ -242,6 +242,8 @@ public partial class GUI_Control : MonoBehaviour
         // read below come from it.
         while (UberManager.initialization)
             yield return null;
+        UpdateCoinLabel();
+        UpdateGemsLabel();
 
         if (quality == "Undefined")
             qualitySwitch.gameObject.SetActive(false);
@@ -474,61 +476,12 @@ public partial class GUI_Control : MonoBehaviour
         StartCoroutine(SetCustomizationCarousels());
     }
 
-    public virtual IEnumerator SetCustomizationCarousels()
-    {
-        // Each carousel resets one short wait after the previous one, so the resets are spread
-        // over several frames.
-        YieldInstruction yldInst = new WaitForSeconds(0.01f);
-        skins_Carousel.SendMessage("Reset1");
-        yield return yldInst;
-        // Set after the skins carousel has reset and before the color carousels reset.
-        wcInstalled = MonsterSpecificSkins.CheckWcInstalled();
-
-        color_1_Carousel.SendMessage("Reset1");
-        yield return yldInst;
-        color_2_Carousel.SendMessage("Reset1");
-        yield return yldInst;
-        color_3_Carousel.SendMessage("Reset1");
-        yield return yldInst;
-        color_Eye_Carousel.SendMessage("Reset1");
-        yield return yldInst;
-
-        // Every accessory carousel resets here. ResetToLastOwnedCustomizations resets only the
-        // first one.
-        foreach(var acsrsCarousel in acsrsCarousels)
-        {
-         acsrsCarousel.SendMessage("Reset1");
-         yield return yldInst;
-        }
-
-        SetDarkLight(UberManager.darkLight);
-        SetEyeCat(UberManager.eyeCat);
-    }
-
     // Changes form customization (Menu setuped menu)
     public virtual IEnumerator ResetToLastOwnedCustomizations()
     {
-        WaitForEndOfFrame yldInst = new WaitForEndOfFrame();
-        skins_Carousel.SendMessage("Reset1");
-        yield return yldInst;
-        
-        color_1_Carousel.SendMessage("Reset1");
-        yield return yldInst;
-        color_2_Carousel.SendMessage("Reset1");
-        yield return yldInst;
-        color_3_Carousel.SendMessage("Reset1");
-        yield return yldInst;
-        color_Eye_Carousel.SendMessage("Reset1");
-        yield return yldInst;
-        acsrsCarousels[0].SendMessage("Reset1");
-        yield return yldInst;
-        // Runs after all the carousel resets, so the last-used skins are applied on top of the
-        // reset state and then saved.
-        SetToLastUsedSkins();
-        SetDarkLight(UberManager.darkLight);
-        yield return null;
-        SetEyeCat(UberManager.eyeCat);
-        yield return null;
+        // Every carousel goes back to the loaded monster's saved choice, which also puts the owned
+        // skin, colours and accessories back on the monster.
+        yield return StartCoroutine(PositionCustomizationCarousels());
         UberManager.SaveStats();
     }
 

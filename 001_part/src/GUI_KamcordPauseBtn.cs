@@ -33,7 +33,7 @@ public class GUI_KamcordPauseBtn : MonoBehaviour
     /// </summary>
     public virtual void SetColor(Color toColor)
     {
-        ((UIWidget)((Component)this.gameObject).GetComponent(typeof(UIWidget))).color = toColor;
+        ((UIWidget)this.gameObject.GetComponent(typeof(UIWidget))).color = toColor;
     }
 
     public virtual void UpdateColorOnFinished()

@@ -35,7 +35,7 @@ public class GUI_Label : MonoBehaviour
         UberManager _UberManager_0;
         if (!this.fontSet)
         {
-            labelUI = (UILabel)((Component)this.gameObject).GetComponent(typeof(UILabel));
+            labelUI = (UILabel)this.gameObject.GetComponent(typeof(UILabel));
             _UberManager_0 = (UberManager)GameObject.Find("__UberManager").GetComponent(typeof(UberManager));
             // Only a positive size overrides the font size, while the spacing adjustments below
             // apply for any nonzero value, including negative ones.
@@ -76,7 +76,7 @@ public class GUI_Label : MonoBehaviour
                 labelUI.keepCrispWhenShrunk = UILabel.Crispness.Always;
             }
         }
-        UILabel cubeLabelUI = (UILabel)((Component)this.gameObject).GetComponent(typeof(UILabel));
+        UILabel cubeLabelUI = (UILabel)this.gameObject.GetComponent(typeof(UILabel));
         // The count check only guarantees one entry, yet indices 0 and 1 are read; the light
         // gradient list is not checked at all.
         if (cubeLabelUI.applyGradient && Statics.gradientText.Count > 0 && !this.dontChangeGradient)
@@ -96,7 +96,7 @@ public class GUI_Label : MonoBehaviour
 
     public virtual void Start()
     {
-        UILabel labelUI = (UILabel)((Component)this.gameObject).GetComponent(typeof(UILabel));
+        UILabel labelUI = (UILabel)this.gameObject.GetComponent(typeof(UILabel));
         if (this.doSetText_)
         {
             // The enum's hash code is its underlying integer, so each LabelText value indexes the
@@ -111,7 +111,7 @@ public class GUI_Label : MonoBehaviour
     /// </summary>
     public virtual void SetText()
     {
-        UILabel labelUI = (UILabel)((Component)this.gameObject).GetComponent(typeof(UILabel));
+        UILabel labelUI = (UILabel)this.gameObject.GetComponent(typeof(UILabel));
         if (this.doSetText_)
         {
             labelUI.text = GUI_LabelReader.labels[((Enum)this.label).GetHashCode()];
@@ -136,7 +136,7 @@ public class GUI_Label : MonoBehaviour
     /// </summary>
     public virtual IEnumerator Replace(string replaceChar, string replaceWith, bool lineBreak)
     {
-        UILabel labelUI = (UILabel)((Component)this.gameObject).GetComponent(typeof(UILabel));
+        UILabel labelUI = (UILabel)this.gameObject.GetComponent(typeof(UILabel));
         ((Behaviour)labelUI).enabled = false;
         yield return null;
         // A match at index 0 counts as missing, because the test is strictly greater than zero.

@@ -23,8 +23,8 @@ public class GUI_LinePointer : MonoBehaviour
 
     public virtual void Start()
     {
-        this.myWidget = (UIWidget)((Component)this.gameObject).GetComponent(typeof(UIWidget));
-        this.mySprite = (UISprite)((Component)this.gameObject).GetComponent(typeof(UISprite));
+        this.myWidget = (UIWidget)this.gameObject.GetComponent(typeof(UIWidget));
+        this.mySprite = (UISprite)this.gameObject.GetComponent(typeof(UISprite));
         Bounds bounds = NGUIMath.CalculateAbsoluteWidgetBounds(((Component)this).transform);
         Vector3 boundsSize = bounds.size;
         // This makes the widget's starting height count as 100 units; a 50-high widget gives a

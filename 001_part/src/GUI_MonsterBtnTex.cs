@@ -20,7 +20,7 @@ public class GUI_MonsterBtnTex : MonoBehaviour
     public virtual void SetMyTexture(string resDef)
     {
         Texture2D tex = Resources.Load(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("MonsterButtons_", resDef), "/"), this.myTextureName)) as Texture2D;
-        ((UITexture)((Component)this.gameObject).GetComponent(typeof(UITexture))).mainTexture = tex;
+        ((UITexture)this.gameObject.GetComponent(typeof(UITexture))).mainTexture = tex;
     }
 
     public virtual void Main()

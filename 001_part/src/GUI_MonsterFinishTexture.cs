@@ -36,7 +36,7 @@ public class GUI_MonsterFinishTexture : MonoBehaviour
                 tex = Resources.Load(RuntimeServices.op_Addition("MonsterFinishImages_SD/MenuSelect_", UberManager.monster.name)) as Texture2D;
             }
         }
-        ((UITexture)((Component)this.gameObject).GetComponent(typeof(UITexture))).mainTexture = tex;
+        ((UITexture)this.gameObject.GetComponent(typeof(UITexture))).mainTexture = tex;
     }
 
     public virtual void Main()

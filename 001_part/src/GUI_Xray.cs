@@ -13,7 +13,7 @@ public class GUI_Xray : MonoBehaviour  {
 	/// With three places, slot 0 is reused and two clones are added. An empty list just shows the
 	/// panel with no markers bound.
 	/// </summary>
-	void  ShowXrayBugs ( List<GameObject> usedHidingPlaces  ){
+	public void  ShowXrayBugs ( List<GameObject> usedHidingPlaces  ){
 		gameObject.SetActive(true);
 		
 		if(usedHidingPlaces.Count > 0) {
@@ -29,7 +29,7 @@ public class GUI_Xray : MonoBehaviour  {
 		}
 	}
 	
-	void  HideXrayBugs (){
+	public void  HideXrayBugs (){
 		int xrayCount = xRayBugs.Count;
 		// Stops at 1 so the template survives for the next ShowXrayBugs.
 		for(int i = xrayCount-1; i >= 1; i--) {

@@ -11,7 +11,7 @@ public partial class MonsterController
     /// Each hat is added to the dynamic bone exclusions even when hidden, so repeated calls add it
     /// again. A missing mesh or material hides all hats.
     /// </summary>
-    public override void SetPolypHats(Mesh polypHatMesh, float polypHatOffset, Material polypHatMat)
+    public virtual void SetPolypHats(Mesh polypHatMesh, float polypHatOffset, Material polypHatMat)
     {
         foreach (GameObject hat in polypHats)
         {
@@ -36,7 +36,7 @@ public partial class MonsterController
     /// rebuilding its particles, so the particles pick up the moved head and rescaled polyps as
     /// rest pose.
     /// </summary>
-    public override IEnumerator SetMonsterPolypDynamics(PolypDynamics polypDynamics, Vector3 headLocalOffset, float polypsGrowth)
+    public virtual IEnumerator SetMonsterPolypDynamics(PolypDynamics polypDynamics, Vector3 headLocalOffset, float polypsGrowth)
     {
         if (polypParents.Count > 0)
         {
@@ -78,7 +78,7 @@ public partial class MonsterController
     /// number padded to two digits, e.g. 7 gives eyelid_07_clr_Low. Low is only used when the
     /// screen is below the HD limit and quality is Low.
     /// </summary>
-    public override void SetMonsterEyelidMtl(Material toMaterial)
+    public virtual void SetMonsterEyelidMtl(Material toMaterial)
     {
         string resolutionSuffix = "High";
         int HDlimit = ((GUI_Control)GameObject.Find("UI Root").GetComponent(typeof(GUI_Control))).HDresLimit;
@@ -97,7 +97,7 @@ public partial class MonsterController
         }
     }
 
-    public override void SetMonsterEyeMtl(Material toMaterial)
+    public virtual void SetMonsterEyeMtl(Material toMaterial)
     {
         monsterEyeMtl = toMaterial;
         // The shared material is given a starting dilation of 1.6, and AutoDilate keeps the same
@@ -116,7 +116,7 @@ public partial class MonsterController
     /// empty list leaves the creature with no visible eyes. Hiding places are appended on each
     /// call.
     /// </summary>
-    public override void SetMonsterEyeStates(List<EyesDef> eyesDefs)
+    public virtual void SetMonsterEyeStates(List<EyesDef> eyesDefs)
     {
         foreach (Eye eyeScript in eyeScripts)
         {
@@ -146,7 +146,7 @@ public partial class MonsterController
     /// Teeth slots are fixed: 0 to 3 upper, 4 to 7 lower, 8 and 9 the two fangs, so teeth needs at
     /// least ten entries.
     /// </summary>
-    public override void SetMonsterTeeth(TeethState m_teethState)
+    public virtual void SetMonsterTeeth(TeethState m_teethState)
     {
         foreach (GameObject tooth in teeth)
         {
@@ -180,7 +180,7 @@ public partial class MonsterController
     /// canControl is lowered here without a matching raise in this method, so the startup sequence
     /// or other code is expected to raise it again.
     /// </summary>
-    public override void Reset()
+    public virtual void Reset()
     {
         Statics.canControl -= 1;
         Statics.eyeTgt = eyeTgt;
@@ -321,7 +321,7 @@ public partial class MonsterController
     /// canControl is lowered for the camera move and raised again only if stopWhiles is not set, so
     /// an interrupted move leaves control taken away.
     /// </summary>
-    public override IEnumerator GoToFootSearch(FootInfo footInfo)
+    public virtual IEnumerator GoToFootSearch(FootInfo footInfo)
     {
         Statics.canControl -= 1;
         OpenPokedEyes();
@@ -366,7 +366,7 @@ public partial class MonsterController
         yield break;
     }
 
-    public override IEnumerator GoToHeadSearch()
+    public virtual IEnumerator GoToHeadSearch()
     {
         // In the scripted tutorial the head view stays locked until the armpit bug has been
         // hunted.
@@ -412,7 +412,7 @@ public partial class MonsterController
     /// curve-units per second, so speed 2 takes about half a second. Stops early, leaving a partial
     /// force, when stopWhiles is set.
     /// </summary>
-    public override IEnumerator ChangePolypForces(Vector3 toForce, float speed)
+    public virtual IEnumerator ChangePolypForces(Vector3 toForce, float speed)
     {
         Vector3 initialForce = dynamicPolyp.m_Gravity;
         float lerp = 0;
@@ -425,7 +425,7 @@ public partial class MonsterController
         }
     }
 
-    public override IEnumerator GoToDefaultSearch(bool checkIfShouldLookAtCam)
+    public virtual IEnumerator GoToDefaultSearch(bool checkIfShouldLookAtCam)
     {
         Statics.canControl -= 1;
         foreach (GameObject rotationCollider in rotationColliders)
@@ -479,7 +479,7 @@ public partial class MonsterController
     /// Customization view turns every touch collider off and starts the dance, so tapping cannot
     /// trigger reactions while items are chosen.
     /// </summary>
-    public override void GoToCustomizationView()
+    public virtual void GoToCustomizationView()
     {
         Statics.canControl -= 1;
         foreach (GameObject rotationCollider in rotationColliders)
@@ -524,7 +524,7 @@ public partial class MonsterController
         }
     }
 
-    public override void GoToItemDefaultUseView(bool checkIfShouldLookAtCam)
+    public virtual void GoToItemDefaultUseView(bool checkIfShouldLookAtCam)
     {
         Statics.canControl -= 1;
         guiControl.SwitchGuiViewToNone();
@@ -566,7 +566,7 @@ public partial class MonsterController
     /// <summary>
     /// The camera is only moved when it is not already at the default position.
     /// </summary>
-    public override IEnumerator SetCamToDefault()
+    public virtual IEnumerator SetCamToDefault()
     {
         if (!Statics.camAtDefaultPos)
             yield return StartCoroutine_Auto(camTarget.MoveOnDemand(staticCamTargets[0], smoothCurve, true));
@@ -578,7 +578,7 @@ public partial class MonsterController
     /// real drag set animatingNode meanwhile. The swipe step shrinks linearly, e.g. with nudgeTime
     /// 1 it goes from about 0.055 at the start down to 0.005 at the end.
     /// </summary>
-    public override IEnumerator NudgeAnimatedNode(AnimatedNode aNode, float nudgeTime)
+    public virtual IEnumerator NudgeAnimatedNode(AnimatedNode aNode, float nudgeTime)
     {
         // canControl is lowered for the whole nudge and raised before the release starts; both
         // loops end early once animatingNode is set.
@@ -602,7 +602,7 @@ public partial class MonsterController
         yield break;
     }
 
-    public override void AnimateNode(AnimatedNode aNode, float screenSwipeY)
+    public virtual void AnimateNode(AnimatedNode aNode, float screenSwipeY)
     {
         // The first call of a drag stops the dance, pauses behaviours and records the raise
         // targets; later calls in the same drag skip this until animNodeBeginSearch is cleared

@@ -17,7 +17,7 @@ public class Photoshooter : MonoBehaviour  {
 	/// Takes a screenshot with the logo showing and the NGUI camera off, so the game UI stays out
 	/// of the picture.
 	/// </summary>
-	IEnumerator  Shoot (){
+	public IEnumerator  Shoot (){
 		Debug.Log("SHOOT!");
 		// Input is disabled here and re-enabled with DoControl only after the image has loaded.
 		GameObject.Find("UI Root").SendMessage("Uncontrol");
@@ -79,7 +79,7 @@ public class Photoshooter : MonoBehaviour  {
 		 StartCoroutine(((GUI_Control)GameObject.Find("UI Root").GetComponent(typeof(GUI_Control))).ShowPhotoshootResult(www.texture));
 	}
 	
-	void  ShareToWechat (){
+	public void  ShareToWechat (){
 		if(GUI_Control.wcInstalled) {
 			// Flag set before sharing so the GUI can react when the photo share returns.
 			GUI_Control.doExpectPhotoshare = true;
@@ -89,7 +89,7 @@ public class Photoshooter : MonoBehaviour  {
 		}
 	}
 	
-	void  ExitPhotoshooter (){
+	public void  ExitPhotoshooter (){
 		DestroyObject(photoshootTexture);
 	}
 

@@ -79,6 +79,7 @@ namespace UnityEngine
         }
 
         public Shader shader { get; set; }
+        public int renderQueue { get; set; }
         public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
         public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
 
