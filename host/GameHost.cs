@@ -30,7 +30,7 @@ public class GameHost
 		GameHost host = new GameHost();
 		if (output != null) host.Out = output;
 		if (logHook != null) EngineLoop.Logged -= logHook;
-		EngineLoop.Reset(dataDir, ResourcesDir(AppContext.BaseDirectory) ?? ResourcesDir(Directory.GetCurrentDirectory()));
+		EngineLoop.Reset(dataDir);
 		FreshStatics();
 		logHook = line => { if (Current != null) Current.Out.WriteLine(line); };
 		EngineLoop.Logged += logHook;
@@ -89,14 +89,6 @@ public class GameHost
 		foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
 			f.SetValue(o, Copy(f.GetValue(o), memo));
 		return o;
-	}
-
-	// The project's Resources folder: beside Game.csproj, up from dir.
-	static string ResourcesDir(string dir)
-	{
-		for (DirectoryInfo d = new DirectoryInfo(dir); d != null; d = d.Parent)
-			if (File.Exists(Path.Combine(d.FullName, "Game.csproj"))) return Path.Combine(d.FullName, "Resources");
-		return null;
 	}
 
 	// Runs one command line; false after quit.
