@@ -59,7 +59,9 @@ public class GameHost
 			foreach (Type t in a.GetTypes())
 				if (!t.IsGenericTypeDefinition)
 					foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-						if (!f.IsLiteral && !f.IsInitOnly) firstStatics.Add(new KeyValuePair<FieldInfo, object>(f, Copy(f.GetValue(null), memo)));
+						if (!f.IsLiteral && !f.IsInitOnly) // events start with no subscribers (earlier runs may have left some)
+							firstStatics.Add(new KeyValuePair<FieldInfo, object>(f, t.GetEvent(f.Name, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic) != null ? null : Copy(f.GetValue(null), memo)));
+		FreshStatics();
 	}
 
 	// Lists, arrays and the scripts' plain data objects are copied (shared ones stay shared);
@@ -260,7 +262,9 @@ public class GameHost
 		GUI_Control gc = Gui;
 		if (gc == null) return true;
 		int c = gc.currentContainerIndex;
-		return Statics.finishedGuiSetup && Statics.GUI_Controllable == 0 && gc.switchingToContainerIndex == -1
+		// The age gate holds the GUI while it waits for its swipe: that wait is idle too.
+		bool gate = c == (int)Containers.AgeProtection && gc.menuContainers[c].GetComponent<GUI_AgeProtection>().swipeDetector.collider.enabled;
+		return Statics.finishedGuiSetup && (Statics.GUI_Controllable == 0 || gate) && gc.switchingToContainerIndex == -1
 			&& !gc.dimmer.gameObject.activeSelf
 			&& c != (int)Containers.Loading && c != (int)Containers.QualityCheck;
 	}

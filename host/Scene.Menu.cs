@@ -16,7 +16,11 @@ public static partial class Scene
 		GameObject um = Root("__UberManager", typeof(UberManager), typeof(GUI_LabelReader));
 		if (um == null) return;
 		UberData(um.GetComponent<UberManager>());
-		C<AudioSource>(Obj(um, "MusicManager", typeof(MusicPlayer))).loop = true;
+		AudioSource music = C<AudioSource>(Obj(um, "MusicManager", typeof(MusicPlayer)));
+		MusicPlayer tracks = music.GetComponent<MusicPlayer>();
+		music.loop = true;
+		music.clip = tracks.defaultMusic = new AudioClip { name = "music", length = 60f };
+		tracks.discoMusic = new AudioClip { name = "disco", length = 30f };
 		Obj(um, "AdManager", typeof(AdsonViewer));
 		Obj(um, "ChinaShare", typeof(ChinaShare));
 		Obj(um, "ChineseIAPsManager", typeof(ChineseIAPsManager), typeof(SIM_Manager));
@@ -43,6 +47,7 @@ public static partial class Scene
 		Camera gcam = cam.GetComponent<Camera>();
 		gcam.orthographic = true;
 		gcam.orthographicSize = 1f;
+		gcam.nearClipPlane = -10f; // a UI camera's: its rays start in front of the flat UI (and the storage's bugs)
 		gc.nGuiCam_ = gcam;
 		ic.nguiCam = gcam;
 		gc.referenceAtlas = C<UIAtlas>(Obj(root, "-ReferenceAtlas"));
@@ -155,7 +160,7 @@ public static partial class Scene
 	{
 		C<GUI_SoundButtons>(Btn(panel, "Btn_Music", "Music")).music = true;
 		C<GUI_SoundButtons>(Btn(panel, "Btn_Sfx", "Sfx")).sfx = true;
-		Set(gc, "qualitySwitch", Btn(panel, "Btn_Quality", "QualitySwitch"), "Lbl_Quality", typeof(UILabel));
+		gc.qualitySwitch = C<GUI_QualitySwitch>(Btn(panel, "Btn_Quality", "QualitySwitch", int.MinValue, typeof(UILabel)));
 		for (int i = 1; i <= 5; i++) Btn(panel, "Btn_Nm" + i, "Nm" + i);
 		Btn(panel, "Btn_Back", "Back");
 	}

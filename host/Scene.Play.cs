@@ -18,6 +18,7 @@ public static partial class Scene
 			cam.tag = "MainCamera";
 			At(cam, 0f, 1f, -10f);
 			Obj(cam, "-prt_snow", typeof(ParticleSystem));
+			PhotoLogo(cam);
 		}
 		GameObject lights = Root("_Lights");
 		if (lights != null)
@@ -120,8 +121,16 @@ public static partial class Scene
 		GameObject plane = Root("LocalInputPlane", typeof(BoxCollider));
 		plane.layer = (int)Layers.LocalInput;
 		plane.GetComponent<BoxCollider>().size = new Vector3(40f, 40f, 0.01f);
+		// The range a held node may be dragged in: on the input plane's layer, switched on while held.
 		foreach (string l in new[] { "Limit_Mouth", "Limit_Eyes_L", "Limit_Eyes_S", "Limit_Polyps", "Limit_Toes" })
-			Root(l, typeof(BoxCollider)).GetComponent<BoxCollider>().enabled = false;
+		{
+			GameObject lim = Root(l, typeof(BoxCollider));
+			lim.layer = (int)Layers.InputPln;
+			lim.tag = "Limit";
+			BoxCollider box = lim.GetComponent<BoxCollider>();
+			box.size = new Vector3(1.5f, 1.5f, 0.5f);
+			box.enabled = false;
+		}
 		Root("DebugCntrlSphere", typeof(MeshRenderer));
 		Root("DebugBhvSphere", typeof(MeshRenderer));
 		Root("InputBlocker").layer = (int)Layers.InputBlocker;
@@ -149,6 +158,7 @@ public static partial class Scene
 		m.GetComponent<Animation>().AddClip(new AnimationClip { name = "Idle", length = 2f }, "Idle");
 		mc.startupAnimations = Clips("Idle");
 		mc.finishAnimation = new AnimationClip { name = "Finish", length = 2f };
+		m.GetComponent<Animation>().AddClip(mc.finishAnimation, "Finish");
 		List<GameObject> meshes = new List<GameObject>();
 		for (int n = 1; n <= 6; n++) meshes.Add(Obj(m, "Monster_" + n.ToString("00"), typeof(SkinnedMeshRenderer)));
 		SetAll(mc, "monsterMeshes", meshes.ToArray());
@@ -164,7 +174,8 @@ public static partial class Scene
 		mc.head = hd.transform;
 		mc.dynamicPolyp = C<DynamicBone>(hd);
 		Obj(hd, "Tut_Head");
-		SetAll(mc, "headSwipers", Obj(hd, "HeadSwiper_L", typeof(MeshCollider)), Obj(hd, "HeadSwiper_R", typeof(MeshCollider)));
+		// The head view's swipe areas: a drag turns the view, a tap leaves it (podest layer).
+		SetAll(mc, "headSwipers", Part(hd, "HeadSwiper_L", Vector3.zero, (int)Layers.Podest, 0f, typeof(MeshCollider)), Part(hd, "HeadSwiper_R", Vector3.zero, (int)Layers.Podest, 0f, typeof(MeshCollider)));
 		foreach (string j in new[] { "jaw", "jawAnim", "jawHeadClosed", "jawHeadNormal", "jawDriver" }) Set(mc, j, hd, "Jaw/" + j);
 		mc.eyesParent = Obj(hd, "Eyes").transform;
 		foreach (string side in new[] { "L", "C", "R" }) MakeEye(mc, side);
@@ -220,11 +231,11 @@ public static partial class Scene
 			GameObject arm = Part(bel, "Arm_" + side, new Vector3(x, 0.4f, -0.6f), anim, 0.4f, typeof(AnimatedNode));
 			AnimatedNode an = C<AnimatedNode>(arm);
 			an.actionName = "Arm" + side;
-			an.behaviourName = "Arm" + side + "Bhv";
+			an.behaviourName = "ArmSearchBhv";
 			an.myAnimation = new AnimationClip { name = "Arm" + side + "Raise", length = 1f };
 			m.GetComponent<Animation>().AddClip(an.myAnimation, an.myAnimation.name);
 			an.myTargetEye = an.myTargetHead = arm.transform;
-			an.myHidingPlaces.Add(Place(bel, "Armpit_" + side, new Vector3(x * 0.8f, 0.9f, -0.3f), anim));
+			an.myHidingPlaces.Add(Place(bel, "Armpit_" + side, new Vector3(x * 0.8f, 0.9f, -0.3f), belly));
 			Obj(arm, "Tut_Arm" + side);
 			GameObject hand = Box(arm, "Hand_" + side, new Vector3(x * 0.2f, -0.6f, 0f), new Vector3(0.5f, 0.5f, 0.5f), anim);
 			hands.Add(hand);
@@ -254,7 +265,8 @@ public static partial class Scene
 				toes.Add(toe);
 				fi.myColliders.Add(toe.transform);
 			}
-			GameObject place = Place(ft, "FootPlace_" + side, new Vector3(0f, 0.35f, -0.5f), toesL);
+			// Inside the foot: reached only in the foot's view, where the foot's own collider is off.
+			GameObject place = Place(ft, "FootPlace_" + side, new Vector3(0f, 0f, -0.1f), toesL);
 			fi.myColliders.Add(place.transform);
 			fi.myHidingPlaces.Add(place);
 			feet.Add(ft);
@@ -266,7 +278,8 @@ public static partial class Scene
 		SetAll(mc, "toes", toes.ToArray());
 		mc.feetAcsrCarrier = Obj(root, "-FeetAcsr", typeof(MeshRenderer));
 		mc.feetReturner = C<MeshCollider>(Part(root, "FeetReturner", new Vector3(0f, -1f, -2f), (int)Layers.FeetReturner, 0f));
-		SetAll(mc, "feetTrunkReturners", Box(root, "FeetTrunkReturner", new Vector3(0f, 0f, -2f), new Vector3(6f, 6f, 0.1f), (int)Layers.FeetReturner));
+		// In a foot's view a tap above the feet (on the trunk) goes back to the default view.
+		SetAll(mc, "feetTrunkReturners", Box(root, "FeetTrunkReturner", new Vector3(0f, 1.5f, -2f), new Vector3(6f, 6f, 0.1f), (int)Layers.FeetReturner));
 		SetAll(mc, "bodyColliders", Box(root, "Trunk", new Vector3(0f, -0.5f, 0.6f), new Vector3(3.5f, 4f, 0.5f), (int)Layers.Podest));
 		mc.morpher_U = Obj(root, "Morpher_U").transform;
 		mc.morpher_Puke = Obj(root, "Morpher_Puke").transform;

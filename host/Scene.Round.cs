@@ -1,6 +1,7 @@
 // The round's screens: the in-game hints and storage icon, the finished screen and the storage
 // with its scroll view and the prefabs it fills its grid from.
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using AnimationOrTween;
 
@@ -43,7 +44,11 @@ public static partial class Scene
 		{
 			stars[i] = Obj(score, "Star_" + (i + 1), typeof(GUI_Star));
 			C<GUI_Star>(stars[i]).starNo = i + 1;
-			Play(Obj(stars[i], "-Sprt_Star", typeof(UISprite)));
+			// Grey until earned; GUI_Star lights it and shows its glow.
+			GameObject sprt = Obj(stars[i], "Sprt_Star", typeof(UISprite));
+			Play(sprt);
+			Tween<TweenScale>(sprt);
+			Tween<TweenAlpha>(sprt);
 			Obj(stars[i], "-ScoreGlow", typeof(UISprite));
 			Obj(stars[i], "StarParticle", typeof(ParticleSystem));
 		}
@@ -54,12 +59,13 @@ public static partial class Scene
 		tc.timeLabel = C<UILabel>(Obj(time, "Lbl_Time"));
 		tc.clockHand = Obj(time, "ClockHand").transform;
 		tc.clockTweener = Play(time);
-		tc.clockSpeed = 1f;
+		tc.clockSpeed = 20f;
 		GameObject best = Set(gc, "bestScore", score, "-BestScore");
 		GUI_BestScore bs = C<GUI_BestScore>(best);
 		bs.bestLabel = C<UILabel>(Obj(best, "Lbl_Best"));
 		bs.newBestSign = Obj(best, "-Sprt_NewBest", typeof(UISprite));
 		Set(gc, "caughtBugsSpawner", score, "CaughtBugs", typeof(GUI_Star));
+		foreach (GUI_Star st in score.GetComponentsInChildren<GUI_Star>(true)) st.myAwardedBugs = new List<GameObject>();
 		Obj(score, "CaughtBugs/StarParticle", typeof(ParticleSystem));
 		GameObject store = Set(gc, "storageAtFinished", panel, "Storage", typeof(UISprite));
 		Play(store);
@@ -73,7 +79,7 @@ public static partial class Scene
 	{
 		InputController ic = gc.GetComponent<InputController>();
 		GUI_Storage st = C<GUI_Storage>(c);
-		st.storageTutMessage = Obj(panel, "-Sprt_StorageTutMessage", typeof(UISprite));
+		st.storageTutMessage = Popup(panel, "-Sprt_StorageTutMessage", false);
 		Lbl(st.storageTutMessage, "Lbl_Message", LabelText.CollectBugs);
 		st.itemLockedTut = Obj(panel, "-Sprt_ItemLocked", typeof(UISprite));
 		st.itemGetTut = Obj(panel, "-Sprt_ItemGet", typeof(UISprite));

@@ -34,9 +34,6 @@ public static partial class Scene
 		UiRoot();
 		Level(level);
 		Activate();
-		// The play level's own start: it hands the loaded monster to the menus.
-		GameObject ui = GameObject.Find("UI Root");
-		if (level == 2 && ui != null) ui.SendMessage("MonsterReady", SendMessageOptions.DontRequireReceiver);
 	}
 
 	static void Activate()
@@ -75,6 +72,7 @@ public static partial class Scene
 				n.layer = go.layer;
 				n.transform.parent = go.transform;
 				n.transform.localPosition = Vector3.zero;
+				n.transform.localScale = Vector3.one; // as scenes hold them (reparenting kept world scale 1 under the scaled UI Root)
 				t = n.transform;
 			}
 			go = t.gameObject;

@@ -30,8 +30,8 @@ public class CustomColor
 
 /// <summary>
 /// An accessory for one slot. pfabName names a prefab in AccessoriesPfabs (head, hands, eyes);
-/// objectPath names an object under the monster (front, feet, mouth) that wears materialName.
-/// Empty strings mean none.
+/// objectPath names an object under the monster (front, feet) or under its lips stretcher (mouth)
+/// that wears materialName. Empty strings mean none.
 /// </summary>
 [Serializable]
 public class CustomAcsr
@@ -141,12 +141,12 @@ public static class CustomizationAccessories
 		new CustomAcsr("NoMouth", AcsrType.Mouth, "", "", "", 0, 0, 0),
 		new CustomAcsr("NoPolyps", AcsrType.Polyps, "", "", "", 0, 0, 0),
 		new CustomAcsr("Gloves", AcsrType.Hands, "Acsr_Gloves", "", "", 300, 3, 300, Modifier.ArmsScale, 0.5f),
-		new CustomAcsr("Boots", AcsrType.Feet, "", "Acsr_Boots", "Boots", 300, 3, 0),
-		new CustomAcsr("Tie", AcsrType.Front, "", "Acsr_Tie", "Tie", 200, 2, 200),
+		new CustomAcsr("Boots", AcsrType.Feet, "", "Root/FeetAcsr", "Boots", 300, 3, 0),
+		new CustomAcsr("Tie", AcsrType.Front, "", "Root/Bn_Belly/Tie", "Tie", 200, 2, 200),
 		new CustomAcsr("Wings", AcsrType.Back, "Acsr_Wings", "", "", 400, 4, 0),
 		new CustomAcsr("Hat", AcsrType.Head, "Acsr_Hat", "", "", 300, 3, 300),
 		new CustomAcsr("Glasses", AcsrType.Eyes, "Acsr_Glasses", "", "", 200, 2, 0),
-		new CustomAcsr("Moustache", AcsrType.Mouth, "", "Acsr_Moustache", "Moustache", 200, 2, 200),
+		new CustomAcsr("Moustache", AcsrType.Mouth, "", "Moustache", "Moustache", 200, 2, 200),
 		new CustomAcsr("Bows", AcsrType.Polyps, "Acsr_Bows", "", "", 200, 2, 0),
 	});
 	public static List<CustomAcsr> acsrsHands = customAcsrs.FindAll(a => a.place == AcsrType.Hands);

@@ -26,6 +26,13 @@ public class GUI_AllTutorials : MonoBehaviour
 	[NonSerialized]
 	public GameObject previousTut;
 
+	// The main view's hint is the one showing at first.
+	public virtual void Awake()
+	{
+		DeactivateAll();
+		SwitchTut(tutMain);
+	}
+
 	public virtual void DeactivateAll()
 	{
 		foreach (GameObject tut in new GameObject[] { tutMain, tutMouth, tutHead, tutFootL, tutFootR, tutBug, tutScriptedArm, tutScriptedHead, tutScriptedPolyps })

@@ -67,4 +67,9 @@ public class GUI_ColorBtn : MonoBehaviour
 		else
 			guiControl.AskToBuyColor(myColorItem);
 	}
+
+	public virtual void OnClick()
+	{
+		((GUI_Carousel)transform.parent.parent.GetComponent(typeof(GUI_Carousel))).SwipeToNext();
+	}
 }

@@ -201,6 +201,8 @@ public partial class GUI_Control : MonoBehaviour
 		}
 	}
 	
+	public string connectionCheckUrl = "http://www.baidu.com";
+
 	public virtual bool CheckChineseConnection()
 	{
 		System.Net.WebClient wc = null;
@@ -209,7 +211,7 @@ public partial class GUI_Control : MonoBehaviour
 		try
 		{
 			wc = new System.Net.WebClient();
-			stream = wc.OpenRead("http://www.baidu.com");
+			stream = wc.OpenRead(connectionCheckUrl);
 			return true;
 		}
 		catch (Exception)

@@ -20,8 +20,8 @@ public class CrossPromoAd
 }
 
 /// <summary>
-/// Every method and coroutine here is empty, so these URLs and lists are never read or filled by
-/// this component.
+/// Reads the promotion list from url (freeUrl with fv, else premiumUrl; txtFile when testing), one
+/// promotion a line: its image address and its link. Each image is loaded into crossPromos.
 /// </summary>
 [Serializable]
 public class GUI_CrossPromoReader : MonoBehaviour
@@ -43,7 +43,7 @@ public class GUI_CrossPromoReader : MonoBehaviour
 	
 	/// <summary>
 	/// Unity loads inspector values into public serialized fields after construction. The private
-	/// url has no inspector value, so it keeps this default.
+	/// url has no inspector value; Awake sets it from them.
 	/// </summary>
 	public GUI_CrossPromoReader()
 	{
@@ -61,24 +61,46 @@ public class GUI_CrossPromoReader : MonoBehaviour
 	
 	public virtual void Awake()
 	{
+		url = UberManager.fv ? freeUrl : premiumUrl;
 	}
 	
 	public virtual void Start()
 	{
+		StartCoroutine(StartCheckingConnection());
 	}
 	
 	public virtual IEnumerator StartCheckingConnection()
 	{
-		yield break;
+		yield return StartCoroutine(CheckConnection());
+		if (internetAvailable)
+			CheckPromos();
 	}
 	
 	public virtual void CheckPromos()
 	{
+		string list = testing ? txtFile.text : wwwCheck.text;
+		StartCoroutine(LoadPromos(list.Split('\n')));
+		
+		IEnumerator LoadPromos(string[] lines)
+		{
+			foreach (string line in lines)
+			{
+				string[] promo = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+				if (promo.Length < 2)
+					continue;
+				WWW wwwImage = new WWW(promo[0]);
+				yield return wwwImage;
+				if (wwwImage.error == null)
+					crossPromos.Add(new CrossPromoAd(wwwImage.texture, promo[1], false));
+			}
+		}
 	}
 	
 	public virtual IEnumerator CheckConnection()
 	{
-		yield break;
+		wwwCheck = new WWW(url);
+		yield return wwwCheck;
+		internetAvailable = wwwCheck.error == null;
 	}
 	
 	public virtual void Main()

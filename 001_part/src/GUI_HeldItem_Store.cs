@@ -55,5 +55,9 @@ public class GUI_HeldItem_Store : MonoBehaviour
 		myHeldLbl.text = itemAmt.ToString();
 	}
 	
+	public void OnClick(){
+		((GUI_Control) GameObject.Find("UI Root").GetComponent(typeof(GUI_Control))).TryBuySpecialItem(((ConsumableItems) GameObject.Find("ConsumableItemsManager").GetComponent(typeof(ConsumableItems))).consumableItems[itemIndex]);
+	}
+	
 	public void Main(){}
 }

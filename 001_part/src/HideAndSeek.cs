@@ -87,6 +87,12 @@ public class HideAndSeek : MonoBehaviour
 		roundOver = false;
 	}
 
+	// The play level's own start: the menus set the loaded monster up (GUI_Control.MonsterReady).
+	public virtual void Start()
+	{
+		GuiControl().StartCoroutine(GuiControl().MonsterReady());
+	}
+
 	private static bool Under(Transform child, Transform root)
 	{
 		for (Transform t = child; t; t = t.parent)

@@ -28,8 +28,6 @@ public partial class MonsterController
 		monsterAnimation = (Animation)monster.GetComponent(typeof(Animation));
 		monsterAudio = (MonsterAudio)gameObject.GetComponent(typeof(MonsterAudio));
 		monsterBehaviour = (MonsterBehaviour)gameObject.GetComponent(typeof(MonsterBehaviour));
-		if (currentMonsterDef == null)
-			currentMonsterDef = ((UberManager)GameObject.Find("__UberManager").GetComponent(typeof(UberManager))).monsters[UberManager.loadedMonster - 1];
 	}
 
 	private static void SetUpNodes(List<Transform> nodes, List<Node> nodeScripts)
@@ -89,11 +87,12 @@ public partial class MonsterController
 
 	/// <summary>
 	/// Builds the four laughs from the loaded monster's laughing clips (smallest first) with their
-	/// pitches, and the sounds named after Statics.monsterAudioDef.
+	/// pitches, and the sounds named after Statics.monsterAudioDef; nothing before
+	/// UberManager.SetLoadedMonster has given the monster (it calls this again then).
 	/// </summary>
 	public virtual void SetAnimations()
 	{
-		AnimationClip[] clips = currentMonsterDef.laughingAnimations;
+		AnimationClip[] clips = currentMonsterDef != null ? currentMonsterDef.laughingAnimations : null;
 		if (clips == null || clips.Length < 4)
 			return;
 		laugh_S = new LaughingAnimation(clips[0], SoundManager.Load(RuntimeServices.op_Addition(Statics.monsterAudioDef, "_Laugh_S")), currentMonsterDef.laughSpitch);
@@ -269,9 +268,12 @@ public partial class MonsterController
 			yield return null;
 		}
 		AnimationState state = aNode.myAnimation ? monsterAnimation[aNode.myAnimation.name] : null;
-		while (state != null && state.normalizedTime > 0f && !Statics.animatingNode)
+		while (state != null && state.enabled && !Statics.animatingNode)
 		{
 			state.normalizedTime = Mathf.Max(0f, state.normalizedTime - Time.deltaTime * 2f);
+			// Down again: the clip stops, or it would play on and raise the limb by itself.
+			if (state.normalizedTime <= 0f)
+				monsterAnimation.Stop(aNode.myAnimation.name);
 			yield return null;
 		}
 		if (Statics.animatingNode)

@@ -456,6 +456,7 @@ public class UberManager : MonoBehaviour
 			return;
 		MonsterController monsterController = (MonsterController)monsterControllerGo.GetComponent(typeof(MonsterController));
 		monsterController.currentMonsterDef = monster;
+		monsterController.SetAnimations();
 		StartCoroutine(monsterController.SetMonsterMtl(monsterMtl, monster.environment, "Monster_" + loadedMonster.ToString("00"), monster.tail, monster.eyesDef.Count));
 		monsterController.SetMonsterEyelidMtl(monsterEyelidsMtl);
 		monsterController.SetMonsterEyeMtl(monsterEyeMtl);

@@ -1,0 +1,31 @@
+// The in-game hints on the tutorial panel: per view a hint holding markers (GUI_TutorialCircle)
+// that follow the parts of the monster it points at, one hint per eye, and the scripted first
+// round's arm, head and polyp hints.
+using System;
+using UnityEngine;
+
+public static partial class Scene
+{
+	static void FillInGame_Rounds(GUI_Control gc, GameObject c, GameObject panel)
+	{
+		GUI_AllTutorials all = gc.tutorialSwitch;
+		Marks(all.tutMain, TutParent.Mouth, TutParent.Head, TutParent.Belly, TutParent.Arm_L, TutParent.Arm_R, TutParent.Eye_L, TutParent.Eye_R,
+			TutParent.Foot_L, TutParent.Foot_R, TutParent.Fat_L, TutParent.Fat_R, TutParent.Trunk);
+		Marks(all.tutMouth, TutParent.MouthStretch, TutParent.MouthCloser, TutParent.Tongue);
+		Marks(all.tutHead, TutParent.Polyp_R, TutParent.Polyp_C, TutParent.Polyp, TutParent.HeadRot);
+		Marks(all.tutFootL, TutParent.Toe_L, TutParent.TrunkFootL);
+		Marks(all.tutFootR, TutParent.Toe_R, TutParent.TrunkFootR);
+		Marks(all.tutScriptedArm, TutParent.Arm_L, TutParent.Arm_R);
+		Marks(all.tutScriptedHead, TutParent.Head);
+		Marks(all.tutScriptedPolyps, TutParent.Polyp_R, TutParent.Polyp_C);
+		all.tutEyes = new[] { Marks(Obj(all.gameObject, "tutEye_L"), TutParent.EyeLStretch), Marks(Obj(all.gameObject, "tutEye_R"), TutParent.EyeRStretch) };
+		C<GUI_TutTextExchange>(gc.tutorialLbl);
+	}
+
+	static GameObject Marks(GameObject hint, params TutParent[] parts)
+	{
+		foreach (TutParent p in parts)
+			C<GUI_TutorialCircle>(Obj(hint, "Mark_" + p, typeof(UISprite))).tutParent = p;
+		return hint;
+	}
+}

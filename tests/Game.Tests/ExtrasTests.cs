@@ -1,0 +1,191 @@
+// Jobs 12-15: rating, the age gate, cross-promotion and more games, the photoshoot.
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading.Tasks;
+using UnityEngine;
+using UnityEngine.AndroidStandIns;
+using Xunit;
+
+public class ExtrasTests : IDisposable
+{
+	readonly string data = Directory.CreateTempSubdirectory().FullName;
+
+	public ExtrasTests() { UniRate.PromptCount = UniRate.RemindCount = 0; }
+
+	public void Dispose()
+	{
+		UniRate.PromptCount = UniRate.RemindCount = 0;
+		Scene.PromoListUrl = null;
+		WCOMActivity.WeChatInstalled = false;
+		WCOMActivity.Calls.Clear();
+		Directory.Delete(data, true);
+	}
+
+	static Containers Screen_ => (Containers)GameHost.Gui.currentContainerIndex;
+	static GameObject Container(Containers c) => GameHost.Gui.menuContainers[(int)c];
+
+	// Files and downloads load in the background, in real time: frames run until cond holds (10 s at most).
+	static void Until(GameHost host, Func<bool> cond)
+	{
+		for (var sw = System.Diagnostics.Stopwatch.StartNew(); !cond() && sw.Elapsed.TotalSeconds < 10;) host.Wait(0.1f);
+	}
+
+	// A second clearing of the storage just done, as StorageCleared leaves it.
+	static void ClearedAgain()
+	{
+		UberManager.stats[(int)Stat.totalClearedTimes] = 2;
+		typeof(GUI_Control).GetField("justCleared", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(GameHost.Gui, true);
+	}
+
+	[Fact]
+	public void RateButtonShowsTheRateScreenYesThanksRecordsTheRatingAndNoLaterPromptShows()
+	{
+		GameHost host = GameHost.Start(data);
+		UberManager.stats[(int)Stat.everSeenScriptedTutorial] = 1;
+		host.Click("Storage");
+		ClearedAgain();
+		host.Click("Back");
+		Assert.Equal(Containers.Rate, Screen_);
+		host.Click("Btn_Later");
+		Assert.Equal(Containers.MainMenu, Screen_);
+		Assert.Equal(1, UniRate.RemindCount);
+
+		host.Click("RateButton");
+		Assert.Equal(Containers.Rate, Screen_);
+		GUI_RateDialog dialog = Container(Containers.Rate).GetComponentInChildren<GUI_RateDialog>();
+		bool thanksWhenRated = false;
+		Action<string> seen = l => { if (l.StartsWith("Application.OpenURL")) thanksWhenRated = dialog.thanxLbl.activeInHierarchy && !dialog.rateLbl.activeInHierarchy; };
+		EngineLoop.Logged += seen;
+		try { host.Click("Btn_Yes"); } finally { EngineLoop.Logged -= seen; }
+		Assert.True(thanksWhenRated);
+		Assert.True(UniRate.Instance.ratedThisVersion);
+		Assert.Equal(UniRate.StoreUrl, EngineLoop.OpenedUrls.Single());
+		Assert.Equal(Containers.MainMenu, Screen_);
+
+		host.Click("Storage");
+		ClearedAgain();
+		host.Click("Back");
+		Assert.Equal(Containers.MainMenu, Screen_);
+		Assert.Equal(2, UniRate.PromptCount);
+	}
+
+	[Fact]
+	public void AgeGateRunsTheRatingOnlyAfterTheAskedSwipe()
+	{
+		GameHost host = GameHost.Start(data, null, () => UberManager.buildInfo.ageProtection = true);
+		GUI_AgeProtection gate = Container(Containers.AgeProtection).GetComponent<GUI_AgeProtection>();
+		LabelText[] ways = { LabelText.SwipeLeft, LabelText.SwipeRight, LabelText.SwipeUp, LabelText.SwipeDown };
+		Vector2[] ends = { new Vector2(240, 360), new Vector2(1040, 360), new Vector2(640, 660), new Vector2(640, 60) };
+
+		host.Click("RateButton");
+		Assert.Equal(Containers.AgeProtection, Screen_);
+		int asked = Array.IndexOf(ways, gate.apLabel.GetComponent<GUI_Label>().label);
+		Vector2 wrong = ends[asked ^ 1];
+		host.Drag(640, 360, wrong.x, wrong.y);
+		Assert.Equal(Containers.MainMenu, Screen_);
+		Assert.Equal(0, UniRate.PromptCount);
+
+		host.Click("RateButton");
+		Assert.Equal(Containers.AgeProtection, Screen_);
+		Vector2 right = ends[Array.IndexOf(ways, gate.apLabel.GetComponent<GUI_Label>().label)];
+		host.Drag(640, 360, right.x, right.y);
+		Assert.Equal(Containers.Rate, Screen_);
+		Assert.Equal(1, UniRate.PromptCount);
+	}
+
+	// A PNG header is all the engine reads of an image: its size.
+	static byte[] Png(int w, int h) =>
+		new byte[] { 0x89, 80, 78, 71, 13, 10, 26, 10, 0, 0, 0, 13, 73, 72, 68, 82, 0, 0, (byte)(w >> 8), (byte)w, 0, 0, (byte)(h >> 8), (byte)h };
+
+	[Fact]
+	public void MoreGamesAndCrossPromoShowTheServedPromotionsAndOpenThemWithNothingServedNoConnectionPlays()
+	{
+		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		string root = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+		probe.Stop();
+		HttpListener http = new HttpListener();
+		http.Prefixes.Add(root);
+		http.Start();
+		string list = root + "a.png http://promo.test/a\n" + root + "b.png http://promo.test/b\n";
+		Task.Run(async () =>
+		{
+			while (true)
+			{
+				HttpListenerContext ctx;
+				try { ctx = await http.GetContextAsync(); } catch (Exception) { return; }
+				string path = ctx.Request.Url.AbsolutePath;
+				byte[] body = path == "/list.txt" ? System.Text.Encoding.UTF8.GetBytes(list) : path == "/a.png" ? Png(40, 20) : Png(50, 20);
+				ctx.Response.OutputStream.Write(body, 0, body.Length);
+				ctx.Response.Close();
+			}
+		});
+		try
+		{
+			Scene.PromoListUrl = root + "list.txt";
+			GameHost host = GameHost.Start(data);
+			Until(host, () => GUI_CrossPromoReader.crossPromos.Count == 2);
+			host.Click("Btn_MoreGames");
+			Assert.Equal(Containers.MoreGames, Screen_);
+			GUI_Carousel promos = Container(Containers.MoreGames).GetComponent<GUI_MoreGames>().myCarousel;
+			Assert.True(promos.gameObject.activeInHierarchy);
+			Assert.Equal(new[] { 40, 50 }, promos.orderedButtons.Select(b => b.GetComponent<UITexture>().mainTexture.width));
+			Assert.Equal(new[] { "http://promo.test/a", "http://promo.test/b" }, promos.orderedButtons.Select(b => b.GetComponent<GUI_MoreGamesBtn>().myAppUrl));
+			host.Click("Promo_01");
+			Assert.Equal("http://promo.test/a", EngineLoop.OpenedUrls.Single());
+			host.Click("Back");
+			// The cross-promotion shows each promotion once, in the list's order.
+			foreach (string link in new[] { "http://promo.test/a", "http://promo.test/b" })
+			{
+				host.Click("Btn_CrossPromo");
+				Assert.Equal(Containers.CrossPromo, Screen_);
+				host.Click("Txtr_Promo");
+				Assert.Equal(link, EngineLoop.OpenedUrls.Last());
+				host.Click("Back");
+			}
+			host.Click("Btn_CrossPromo");
+			Assert.Equal(Containers.MainMenu, Screen_);
+		}
+		finally { http.Stop(); }
+
+		GameHost again = GameHost.Start(data);
+		again.Wait(1f);
+		again.Click("Btn_MoreGames");
+		Assert.Equal(Containers.MainMenu, Screen_);
+		Assert.True(Container(Containers.MainMenu).transform.Find("Panel_MainMenu/Carousel/Carrier/Btn_MoreGames/Sprt_NoConnection").gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void PhotoshootShowsThePictureSharesItToWeChatAndBackResumesPlay()
+	{
+		WCOMActivity.WeChatInstalled = true;
+		GameHost host = GameHost.Start(data);
+		host.Click("Monsters");
+		host.Click("Btn_Monster1");
+		Assert.Equal(Containers.InGame, Screen_);
+		host.Key("P");
+		Until(host, () => Screen_ == Containers.PhotoshootResult && GameHost.Gui.switchingToContainerIndex == -1);
+		Assert.Equal(Containers.PhotoshootResult, Screen_);
+		Transform shot = Container(Containers.PhotoshootResult).transform.Find("Panel_PhotoshootResult/PhotoshootTexture");
+		Assert.Equal(Screen.width, shot.GetComponent<UITexture>().mainTexture.width);
+		UIWidget frame = shot.Find("PhotoshootBackground").GetComponent<UIWidget>();
+		Assert.Equal((int)(318f * Screen.width / Screen.height), frame.width);
+		Assert.Equal(318, frame.height);
+
+		host.Click("Btn_Share");
+		object[] sent = WCOMActivity.Calls.Single(c => (string)c[0] == "SendImage");
+		Assert.StartsWith(Application.persistentDataPath, (string)sent[1]);
+		Assert.True(File.Exists((string)sent[1]));
+
+		host.Click("Btn_Back");
+		Assert.Equal(Containers.InGame, Screen_);
+		Assert.Equal(1f, Time.timeScale);
+		float played = Statics.secondsPlayed;
+		host.Wait(1f);
+		Assert.True(Statics.secondsPlayed > played);
+	}
+}

@@ -1,0 +1,183 @@
+// Jobs 9-11: buying gems through the carrier, free gems, ads and analytics (the Chinese build).
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading.Tasks;
+using UnityEngine;
+using UnityEngine.AndroidStandIns;
+using Xunit;
+
+public class StoreTests : IDisposable
+{
+	readonly string data = Directory.CreateTempSubdirectory().FullName;
+	readonly StringWriter output = new StringWriter();
+
+	public StoreTests()
+	{
+		TOMActivity.Calls.Clear();
+		WOMActivity.Calls.Clear();
+		WCOMActivity.Calls.Clear();
+	}
+
+	public void Dispose()
+	{
+		SOMActivity.OperatorCode = "";
+		TOMActivity.Paid = WCOMActivity.WeChatInstalled = false;
+		TOMActivity.Calls.Clear();
+		WOMActivity.Calls.Clear();
+		WCOMActivity.Calls.Clear();
+		Directory.Delete(data, true);
+	}
+
+	// The Chinese build; the SIM is read afresh (tests without the host may have left a channel behind).
+	GameHost Start() => GameHost.Start(data, output, () => { UberManager.buildInfo.chineseVersion = true; UberManager.fv = true; SIM_Manager.iapChannel = null; });
+
+	static float Stats(Stat s) => UberManager.stats[(int)s];
+
+	static int Count(System.Collections.Generic.List<object[]> calls, string method) => calls.Count(c => (string)c[0] == method);
+
+	GameHost GemStore(GameHost host)
+	{
+		Assert.True(host.Click("Btn_GemStore"));
+		Assert.Contains("screen: GemStore", host.Show());
+		return host;
+	}
+
+	[Fact]
+	public void GemPackOnTelecomSimReachesTheCarrierAndPaysOnlyWhenPaid()
+	{
+		SOMActivity.OperatorCode = "46003";
+		GameHost host = GemStore(Start());
+		Assert.True(host.Click("Btn_Gems1000"));
+		Assert.Equal("5159704", TOMActivity.Calls.Last(c => (string)c[0] == "BuyItem")[1]);
+		Assert.Equal(10, Stats(Stat.gems));
+		Assert.Equal(0, Stats(Stat.adsInactive));
+
+		TOMActivity.Paid = true;
+		host.Click("Btn_Gems1000");
+		Assert.Equal(1010, Stats(Stat.gems));
+		Assert.Equal(1, Stats(Stat.adsInactive));
+		string shown = host.Show();
+		Assert.Contains("Sprt_GotGems/Lbl_GotGems: You got\\n1 000 gems!", shown);
+		Assert.DoesNotContain("Lbl_InAppInfo", shown);
+		Assert.DoesNotContain("Exception", string.Join("\n", EngineLoop.Log));
+
+		TOMActivity.Paid = false;
+		Start();
+		Assert.Equal(1010, Stats(Stat.gems));
+		Assert.Equal(1, Stats(Stat.adsInactive));
+	}
+
+	[Fact]
+	public void TheSimPicksTheCarrierAndAnUnknownSimBuysNothing()
+	{
+		ChineseIAP pack = ChineseIAPsManager.chineseIaps[1];
+		foreach (string code in new[] { "46000", "46001", "" })
+		{
+			ChinamobileIAPPlugin.Calls.Clear();
+			ChinaunicomIAPPlugin.Calls.Clear();
+			SOMActivity.OperatorCode = code;
+			GemStore(Start()).Click("Btn_Gems4000");
+			Assert.Equal(code == "46000" ? new object[] { "purchase", pack.mmPaycode, 1, null } : null, ChinamobileIAPPlugin.Calls.LastOrDefault());
+			Assert.Equal(code == "46001" ? new object[] { "pay", pack.unicomSku } : null, ChinaunicomIAPPlugin.Calls.LastOrDefault());
+			Assert.Equal(0, Count(TOMActivity.Calls, "BuyItem"));
+			Assert.Equal(10, Stats(Stat.gems));
+		}
+		Assert.Contains("No carrier billing for this SIM, " + pack.chineseName + " not bought", EngineLoop.Log);
+		ChinamobileIAPPlugin.Calls.Clear();
+		ChinaunicomIAPPlugin.Calls.Clear();
+	}
+
+	[Fact]
+	public void WeChatSharePaysOnceADay()
+	{
+		WCOMActivity.WeChatInstalled = true;
+		GameHost host = GemStore(Start());
+		host.Click("Btn_WeChat");
+		Assert.Equal(15, Stats(Stat.gems));
+		Assert.Contains("Lbl_Gems: You got 5 gems!", host.Show());
+		host.Click("Btn_Ok");
+		host.Click("Btn_WeChat");
+		Assert.Contains("Btn_WeChat/Lbl_GemItem: Come back tomorrow", host.Show());
+		Assert.Equal(1, Count(WCOMActivity.Calls, "SendWeb"));
+		Assert.Equal(15, Stats(Stat.gems));
+
+		host.Click("Btn_VideoReward");
+		Assert.True(GameObject.Find("MusicManager").GetComponent<AudioSource>().isPlaying);
+	}
+
+	[Fact]
+	public void AppWallPaysOnReturnOnlyWithAConnection()
+	{
+		TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+		free.Start();
+		string url = "http://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port + "/";
+		free.Stop();
+		GameHost host = GemStore(Start());
+		GameHost.Gui.connectionCheckUrl = url;
+		host.Click("Btn_Wandoujia");
+		Assert.Contains("Lbl_Gems: No internet connection", host.Show());
+		Return(host);
+		Assert.Equal(10, Stats(Stat.gems));
+		Assert.Equal(0, Count(WOMActivity.Calls, "openAppWall"));
+		host.Click("Btn_Ok");
+
+		using HttpListener server = new HttpListener();
+		server.Prefixes.Add(url);
+		server.Start();
+		int asked = 0;
+		Task.Run(() => { try { while (true) { HttpListenerContext c = server.GetContext(); asked++; c.Response.Close(); } } catch (Exception) { } });
+		host.Click("Btn_Wandoujia");
+		Assert.Equal(1, Count(WOMActivity.Calls, "openAppWall"));
+		Return(host);
+		Assert.Equal(15, Stats(Stat.gems));
+		Assert.Contains("Lbl_Gems: You got 5 gems!", host.Show());
+		Assert.True(TalkingDataGA.SessionStarted);
+		Return(host);
+		Assert.Equal(15, Stats(Stat.gems));
+		Assert.Equal(1, asked);
+	}
+
+	// The player leaves for another app and comes back.
+	static void Return(GameHost host)
+	{
+		EngineLoop.ApplicationFocus(false);
+		EngineLoop.ApplicationFocus(true);
+		host.Wait(1.5f);
+		host.Settle();
+	}
+
+	void PlayAndGoHome(GameHost host)
+	{
+		foreach (string b in new[] { "Btn_Monsters", "Btn_Monster1", "Btn_Pause", "Btn_Home" })
+			Assert.True(host.Click(b), b + "\n" + host.Show() + output);
+		Assert.Contains("screen: MainMenu", host.Show());
+	}
+
+	[Fact]
+	public void EveryThirdCountedTryShowsAnInterstitialUntilAPurchase()
+	{
+		Start();
+		foreach (Stat s in new[] { Stat.everSeenTutorial, Stat.everSeenStorageTutorial, Stat.everSeenScriptedTutorial }) UberManager.stats[(int)s] = 1;
+		UberManager.SaveStats();
+		SOMActivity.OperatorCode = "46003";
+		GameHost host = Start();
+		PlayAndGoHome(host);
+		Assert.Equal(0, Count(WOMActivity.Calls, "openInterstitial"));
+		PlayAndGoHome(host);
+		Assert.Equal(1, Count(WOMActivity.Calls, "openInterstitial"));
+
+		TOMActivity.Paid = true;
+		GemStore(host).Click("Btn_Gems1000");
+		Assert.Equal(1010, Stats(Stat.gems));
+		host.Click("Back");
+		EngineLoop.ApplicationPause(true);
+		EngineLoop.ApplicationPause(false);
+		PlayAndGoHome(host);
+		PlayAndGoHome(host);
+		PlayAndGoHome(host);
+		Assert.Equal(1, Count(WOMActivity.Calls, "openInterstitial"));
+	}
+}
