@@ -19,6 +19,7 @@ public static partial class Scene
 			At(cam, 0f, 1f, -10f);
 			Obj(cam, "-prt_snow", typeof(ParticleSystem));
 			PhotoLogo(cam);
+			FrozenCorners(cam);
 		}
 		GameObject lights = Root("_Lights");
 		if (lights != null)
