@@ -13,7 +13,6 @@ using UnityEngine;
 public class GameHost
 {
 	public const float Dt = 1f / 30f;
-	public static GameHost Current { get; private set; }
 	public TextWriter Out = TextWriter.Null;
 	static Action<string> logHook;
 
@@ -32,13 +31,12 @@ public class GameHost
 		if (logHook != null) EngineLoop.Logged -= logHook;
 		EngineLoop.Reset(dataDir);
 		FreshStatics();
-		logHook = line => { if (Current != null) Current.Out.WriteLine(line); };
+		logHook = line => host.Out.WriteLine(line);
 		EngineLoop.Logged += logHook;
 		EngineLoop.LevelLoader = Scene.Load;
-		Current = host;
 		if (setup != null) setup();
 		Scene.Start();
-		host.Settle(15f);
+		host.Settle();
 		return host;
 	}
 
@@ -146,28 +144,22 @@ public class GameHost
 	public void Touch(float x, float y)
 	{
 		Vector2 p = new Vector2(x, y);
-		GameObject ui = Scene.UiHit(p);
-		Hover(ui, p);
-		if (ui != null) ui.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
-		Feed(p, Vector2.zero, TouchPhase.Began);
+		GameObject ui = Press(p);
 		if (ui != null)
 		{
 			ui.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 			ui.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 		}
-		Feed(p, Vector2.zero, TouchPhase.Ended);
-		Release();
+		Release(p);
 	}
 
 	// A finger moved from (x1, y1) to (x2, y2) over several frames; an NGUI object under the start
 	// gets OnDragStart, OnDrag(delta) and OnDragEnd.
-	public void Drag(float x1, float y1, float x2, float y2, int steps = 10)
+	public void Drag(float x1, float y1, float x2, float y2)
 	{
-		Vector2 p = new Vector2(x1, y1), end = new Vector2(x2, y2);
-		GameObject ui = Scene.UiHit(p);
-		Hover(ui, p);
-		if (ui != null) ui.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
-		Feed(p, Vector2.zero, TouchPhase.Began);
+		const int steps = 10;
+		Vector2 p = new Vector2(x1, y1);
+		GameObject ui = Press(p);
 		for (int i = 1; i <= steps; i++)
 		{
 			Vector2 next = new Vector2(x1 + (x2 - x1) * i / steps, y1 + (y2 - y1) * i / steps), d = next - p;
@@ -188,8 +180,7 @@ public class GameHost
 			ui.SendMessage("OnDragEnd", SendMessageOptions.DontRequireReceiver);
 			ui.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 		}
-		Feed(p, Vector2.zero, TouchPhase.Ended);
-		Release();
+		Release(p);
 	}
 
 	public void Wait(float seconds) { EngineLoop.Run(seconds, Dt); }
@@ -203,7 +194,7 @@ public class GameHost
 		Transform ui = Scene.UiParent;
 		if (ui != null)
 			foreach (Transform c in ui)
-				if (c.gameObject.activeInHierarchy && c.GetComponent<Camera>() == null)
+				if (c.gameObject.activeInHierarchy)
 				{
 					sb.AppendLine("[" + c.name + "]");
 					Labels(c, c, sb);
@@ -240,21 +231,32 @@ public class GameHost
 		EngineLoop.Frame(Dt);
 	}
 
-	void Release()
+	// A finger down at p: the NGUI object there (if any) is hovered and pressed.
+	static GameObject Press(Vector2 p)
 	{
+		GameObject ui = Scene.UiHit(p);
+		Hover(ui, p);
+		if (ui != null) ui.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+		Feed(p, Vector2.zero, TouchPhase.Began);
+		return ui;
+	}
+
+	void Release(Vector2 p)
+	{
+		Feed(p, Vector2.zero, TouchPhase.Ended);
 		EngineLoop.SetTouches();
 		Unhover();
 		Settle();
 	}
 
 	// Runs frames until the menus are idle again (no container switch, level load or set-up in
-	// progress, input not held back), at most maxSeconds.
-	public void Settle(float maxSeconds = 15f)
+	// progress, input not held back), at most 15 seconds.
+	public void Settle()
 	{
 		float t = 0f;
 		int frames = 0;
 		do { EngineLoop.Frame(Dt); t += Dt; frames++; }
-		while (t < maxSeconds && (frames < 2 || !Idle()));
+		while (t < 15f && (frames < 2 || !Idle()));
 	}
 
 	static bool Idle()

@@ -16,9 +16,9 @@ public static partial class Scene
 		Obj(s.photoButton, "-Sprt_TutHand", typeof(UISprite));
 		s.helpBtn = Corner(Btn(panel, "-Btn_Help", "Tutorial"), -60f);
 		s.kamcordButton = Corner(Obj(panel, "-Btn_Kamcord"), 20f);
-		s.storageBtn = panel.transform.Find("Btn_Storage").gameObject;
-		s.coinsLabel = panel.transform.Find("Lbl_Coins").gameObject;
-		s.gemsLabel = panel.transform.Find("Lbl_Gems").gameObject;
+		s.storageBtn = Obj(panel, "Btn_Storage");
+		s.coinsLabel = Obj(panel, "Lbl_Coins");
+		s.gemsLabel = Obj(panel, "Lbl_Gems");
 		s.coinsTwn = Tween<TweenAlpha>(Obj(panel, "-CoinsHolder"));
 		s.topLeftHolderTwn = Tween<TweenAlpha>(Obj(panel, "TopLeft"));
 		s.topRightHolderTwn = Tween<TweenAlpha>(Obj(panel, "TopRight"));
@@ -86,7 +86,7 @@ public static partial class Scene
 		// The item carousel: its default button shows an owned item's picture and amount.
 		GUI_Carousel items = gc.itemCarousel.GetComponent<GUI_Carousel>();
 		s.itemCarouselTween = Movable(items);
-		GameObject item = items.transform.Find("Carrier/Item_Default").gameObject;
+		GameObject item = Obj(items.gameObject, "Carrier/Item_Default");
 		C<UI2DSprite>(item);
 		item.GetComponent<GUI_ItemSprite>().amountLbl = C<UILabel>(Obj(item, "Lbl_Amount"));
 		C<GUI_ItemCarouselTut>(items.gameObject).selectTut = Obj(items.gameObject, "-Sprt_SelectTut", typeof(UISprite));

@@ -1,7 +1,5 @@
 // The screens that lead out of the game: the rate screen, the age gate, the cross-promotion and
-// more-games screens with the promotion reader, and the photoshoot result with the logo that the
-// picture shows.
-using System;
+// more-games screens with the promotion reader, and the photoshoot result.
 using UnityEngine;
 
 public static partial class Scene
@@ -58,11 +56,5 @@ public static partial class Scene
 		C<UITexture>(Obj(panel, "PhotoshootTexture"));
 		Btn(panel, "Btn_Share", "SharePhotoshoot");
 		Btn(panel, "Btn_Back", "Back");
-	}
-
-	// The logo Photoshooter shows in the picture, under the main camera.
-	static void PhotoLogo(GameObject cam)
-	{
-		Obj(cam, "-VelverexLogoParent/Logo", typeof(MeshRenderer));
 	}
 }

@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
-using AnimationOrTween;
 
 public static partial class Scene
 {
@@ -74,11 +73,7 @@ public static partial class Scene
 		Btn(sprt, "Btn_Ok", "HideNoCoins");
 
 		List<GameObject> containers = new List<GameObject>();
-		foreach (Containers c in Enum.GetValues(typeof(Containers)))
-		{
-			if ((int)c != containers.Count) throw new InvalidOperationException("Containers values must run 0, 1, 2, ...: " + c);
-			containers.Add(Container(cam, c.ToString()));
-		}
+		foreach (Containers c in Enum.GetValues(typeof(Containers))) containers.Add(Container(cam, c.ToString()));
 		SetAll(gc, "menuContainers", containers.ToArray());
 		gc.backgroundContainer = containers[(int)Containers.Background];
 		MethodInfo[] fills = typeof(Scene).GetMethods(BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
@@ -111,7 +106,7 @@ public static partial class Scene
 	}
 
 	// The coin header beside a menu (GUI_FvHeaderMod sets the one that fits UberManager.fv).
-	static void Header(GUI_Control gc, GameObject container)
+	static void Header(GameObject container)
 	{
 		Transform cam = container.transform.parent;
 		GUI_FvHeaderMod mod = C<GUI_FvHeaderMod>(container);
@@ -141,7 +136,7 @@ public static partial class Scene
 
 	static void FillMainMenu(GUI_Control gc, GameObject c, GameObject panel)
 	{
-		Header(gc, c);
+		Header(c);
 		GUI_MainMenuContainer mm = C<GUI_MainMenuContainer>(c);
 		Btn(panel, "Btn_Monsters", "Monsters");
 		Btn(panel, "Btn_Settings", "Settings");
@@ -153,7 +148,6 @@ public static partial class Scene
 		mm.facebookBtn = Btn(panel, "Btn_Facebook", "LikeFbPage");
 		Btn(panel, "Btn_CrossPromo", "ShowCrossPromo");
 		Btn(panel, "Carousel/Carrier/Btn_MoreGames", "MoreGamesMenu");
-		Obj(panel, "Carousel/Carrier/Btn_MoreGames/-Sprt_NoConnection", typeof(UISprite));
 	}
 
 	static void FillSettings(GUI_Control gc, GameObject c, GameObject panel)
@@ -167,7 +161,7 @@ public static partial class Scene
 
 	static void FillMonsters(GUI_Control gc, GameObject c, GameObject panel)
 	{
-		Header(gc, c);
+		Header(c);
 		List<GameObject> buttons = new List<GameObject>();
 		for (int n = 1; n <= 6; n++)
 		{
@@ -177,9 +171,9 @@ public static partial class Scene
 			if (n == 1) continue;
 			GUI_MonsterLocks locks = C<GUI_MonsterLocks>(b);
 			locks.monsterNo = n;
-			locks.monsterPriceGo = Set(gc, "monster_" + n + "_priceGo", b, "Lbl_Price", typeof(UILabel), typeof(GUI_MonsterPrice));
+			locks.monsterPriceGo = Obj(b, "Lbl_Price", typeof(UILabel), typeof(GUI_MonsterPrice));
 			locks.monsterGemPriceGo = Obj(b, "-Lbl_GemPrice", typeof(UILabel), typeof(GUI_MonsterPrice));
-			locks.monsterUnlockedImgGo = Set(gc, "monster_" + n + "_UnlockedImg", b, "-Sprt_Unlocked", typeof(UISprite));
+			locks.monsterUnlockedImgGo = Obj(b, "-Sprt_Unlocked", typeof(UISprite));
 			C<GUI_MonsterPrice>(locks.monsterPriceGo).monsterNo = n;
 			GUI_MonsterPrice gem = C<GUI_MonsterPrice>(locks.monsterGemPriceGo);
 			gem.monsterNo = n;
@@ -204,7 +198,7 @@ public static partial class Scene
 
 	static void FillGemStore(GUI_Control gc, GameObject c, GameObject panel)
 	{
-		Header(gc, c);
+		Header(c);
 		GUI_GemStore gs = C<GUI_GemStore>(c);
 		gs.itemsGrid = Obj(panel, "ItemGrid").transform;
 		gs.kcShareDialog = Popup(panel, "-KcShareDialog", false);
@@ -218,7 +212,7 @@ public static partial class Scene
 
 	static void FillCoinStore(GUI_Control gc, GameObject c, GameObject panel)
 	{
-		Header(gc, c);
+		Header(c);
 		C<GUI_CoinStore>(c);
 		Lbl(Popup(panel, "-Sprt_GotCoins", false), "Lbl_GotCoins", null);
 		Popup(panel, "-Dimmer", true);
@@ -227,7 +221,7 @@ public static partial class Scene
 
 	static void FillItemStore(GUI_Control gc, GameObject c, GameObject panel)
 	{
-		Header(gc, c);
+		Header(c);
 		GameObject msg = C<GUI_ItemStoreContainer>(c).message = Popup(panel, "-Sprt_Message", false);
 		Lbl(msg, "Lbl_Message", LabelText.BuyForCoins);
 		Btn(msg, "Btn_Yes", "HideItemMessage", 0, typeof(GUI_ItemConfirmPchsButton));

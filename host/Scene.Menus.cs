@@ -15,16 +15,16 @@ public static partial class Scene
 
 	static void FillPause_Menus(GUI_Control gc, GameObject c, GameObject panel)
 	{
-		Lbl(panel.transform.Find("Btn_Resume").gameObject, "Lbl_Resume", LabelText.Resume);
-		Lbl(panel.transform.Find("Btn_Home").gameObject, "Lbl_Home", LabelText.Home);
+		Lbl(panel, "Btn_Resume/Lbl_Resume", LabelText.Resume);
+		Lbl(panel, "Btn_Home/Lbl_Home", LabelText.Home);
 		Btn(panel, "Btn_GoBack", "GoBack");
 		Btn(panel, "Btn_MainMenu", "MainMenuCont");
 	}
 
 	static void FillSettings_Menus(GUI_Control gc, GameObject c, GameObject panel)
 	{
-		Lbl(panel.transform.Find("Btn_Music").gameObject, "Lbl_Music", LabelText.Music);
-		Lbl(panel.transform.Find("Btn_Sfx").gameObject, "Lbl_Sfx", LabelText.Sound);
+		Lbl(panel, "Btn_Music/Lbl_Music", LabelText.Music);
+		Lbl(panel, "Btn_Sfx/Lbl_Sfx", LabelText.Sound);
 	}
 
 	static void FillMonsters_Menus(GUI_Control gc, GameObject c, GameObject panel)

@@ -6,7 +6,7 @@ public static partial class Scene
 {
 	static void FillInGame_Xray(GUI_Control gc, GameObject c, GameObject panel)
 	{
-		GameObject xray = panel.transform.Find("XrayGraphics").gameObject;
+		GameObject xray = Obj(panel, "XrayGraphics");
 		GameObject marker = Obj(xray, "-XrayBug", typeof(UITexture), typeof(GUI_XrayBug));
 		marker.GetComponent<GUI_XrayBug>().myCircle = C<UITexture>(Obj(marker, "Circle"));
 		SetAll(xray.GetComponent<GUI_Xray>(), "xRayBugs", marker);

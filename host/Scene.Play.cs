@@ -18,7 +18,7 @@ public static partial class Scene
 			cam.tag = "MainCamera";
 			At(cam, 0f, 1f, -10f);
 			Obj(cam, "-prt_snow", typeof(ParticleSystem));
-			PhotoLogo(cam);
+			Obj(cam, "-VelverexLogoParent"); // the logo Photoshooter shows in the picture
 			FrozenCorners(cam);
 		}
 		GameObject lights = Root("_Lights");
@@ -59,10 +59,10 @@ public static partial class Scene
 			um.monsters.Add(new MonsterDefinition
 			{
 				name = n == 1 ? "Neeko" : "Monster_" + n.ToString("00"),
-				irisColor = Color.green, growthFactor = 1f, eyesDef = eyes,
+				irisColor = Color.green, eyesDef = eyes,
 				teethState = new TeethState { upper_1 = true, upper_2 = true, lower_1 = true, lower_2 = true, fangs = n % 2 == 0 },
 				tail = n > 3, bugPrefab = bug, timeLimit = new Vector3(30f, 45f, 60f), polypBugsJumps = 2,
-				greatReward = 100 * n, awesomeReward = 200 * n, environment = "Default",
+				environment = "Default",
 				laughingAnimations = Clips("Laugh_S", "Laugh_M", "Laugh_L", "Laugh_XL"),
 				polypDynamics = new PolypDynamics { m_Stiffness = 0.1f, m_Gravity = new Vector3(0f, -0.01f, 0f) },
 				headLocalOffset = new Vector3(0f, 2.5f, 0f), polypHatMatName = ""
@@ -178,8 +178,7 @@ public static partial class Scene
 		// The head view's swipe areas: a drag turns the view, a tap leaves it (podest layer).
 		SetAll(mc, "headSwipers", Part(hd, "HeadSwiper_L", Vector3.zero, (int)Layers.Podest, 0f, typeof(MeshCollider)), Part(hd, "HeadSwiper_R", Vector3.zero, (int)Layers.Podest, 0f, typeof(MeshCollider)));
 		foreach (string j in new[] { "jaw", "jawAnim", "jawHeadClosed", "jawHeadNormal", "jawDriver" }) Set(mc, j, hd, "Jaw/" + j);
-		mc.eyesParent = Obj(hd, "Eyes").transform;
-		foreach (string side in new[] { "L", "C", "R" }) MakeEye(mc, side);
+		foreach (string side in new[] { "L", "C", "R" }) MakeEye(mc, hd, side);
 
 		// Polyps on top of the head: the head view's hiding places, with their hats.
 		GameObject pp = Obj(hd, "Polyps");
@@ -201,18 +200,14 @@ public static partial class Scene
 
 		// The mouth: lip nodes round the opening, its closer and opener, cavity and teeth.
 		GameObject lips = At(Obj(bel, "LipsParent"), 0f, 1.3f, -0.6f);
-		mc.lipsParent = lips.transform;
-		mc.upperLipsParent = Obj(lips, "UpperLips").transform;
-		mc.lowerLipsParent = Obj(lips, "LowerLips").transform;
 		Obj(lips, "Tut_Mouth");
 		GameObject stretcher = Obj(lips, "Bn_Lips_Automatic_001/Bn_Lips_Opener_001/Bn_Lips_Stretcher_001");
 		mc.moustacheAcsrCarrier = Obj(stretcher, "-Moustache", typeof(MeshRenderer));
-		SetAll(mc, "lipsAutomatic", lips.transform.Find("Bn_Lips_Automatic_001").gameObject);
 		List<GameObject> lipNodes = new List<GameObject>();
 		for (int i = 0; i < 6; i++)
 		{
 			float a = i * (float)Math.PI / 3f;
-			lipNodes.Add(Part(i < 3 ? mc.upperLipsParent.gameObject : mc.lowerLipsParent.gameObject, "Lip_" + (i + 1), new Vector3(0.6f * (float)Math.Cos(a), 0.3f * (float)Math.Sin(a), -0.1f), mouth, 0.15f, typeof(Node)));
+			lipNodes.Add(Part(lips, "Lip_" + (i + 1), new Vector3(0.6f * (float)Math.Cos(a), 0.3f * (float)Math.Sin(a), -0.1f), mouth, 0.15f, typeof(Node)));
 		}
 		SetAll(mc, "lipsNodes", lipNodes.ToArray());
 		mc.mouthCloser = C<BoxCollider>(Part(lips, "MouthCloser", new Vector3(0f, 0f, -0.2f), (int)Layers.MouthCloser, 0f));
@@ -282,15 +277,13 @@ public static partial class Scene
 		// In a foot's view a tap above the feet (on the trunk) goes back to the default view.
 		SetAll(mc, "feetTrunkReturners", Box(root, "FeetTrunkReturner", new Vector3(0f, 1.5f, -2f), new Vector3(6f, 6f, 0.1f), (int)Layers.FeetReturner));
 		SetAll(mc, "bodyColliders", Box(root, "Trunk", new Vector3(0f, -0.5f, 0.6f), new Vector3(3.5f, 4f, 0.5f), (int)Layers.Podest));
-		mc.morpher_U = Obj(root, "Morpher_U").transform;
-		mc.morpher_Puke = Obj(root, "Morpher_Puke").transform;
 	}
 
 	// One eye on the head: the eyeball, the lids and their stretcher nodes, two hiding places.
-	static void MakeEye(MonsterController mc, string side)
+	static void MakeEye(MonsterController mc, GameObject head, string side)
 	{
 		float x = side == "L" ? -0.6f : side == "R" ? 0.6f : 0f;
-		GameObject eye = Part(mc.eyesParent.gameObject, "Eye_" + side, new Vector3(x, 0.2f, -0.6f), (int)Layers.Eyes, 0.3f, typeof(Eye));
+		GameObject eye = Part(head, "Eye_" + side, new Vector3(x, 0.2f, -0.6f), (int)Layers.Eyes, 0.3f, typeof(Eye));
 		Eye e = C<Eye>(eye);
 		Curves(e);
 		e.eyeSide = side;

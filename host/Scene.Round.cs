@@ -26,7 +26,7 @@ public static partial class Scene
 
 	static void FillInGame_Round(GUI_Control gc, GameObject c, GameObject panel)
 	{
-		GameObject icon = Set(gc, "storageIcon", panel, "Btn_Storage", typeof(TweenColor));
+		GameObject icon = Set(gc, "storageIcon", panel, "Btn_Storage");
 		Play(icon);
 		Tween<TweenColor>(icon, 3).to = Color.red;
 		Set(gc, "storageParticles", icon, "Particles", typeof(ParticleSystem));
@@ -53,7 +53,7 @@ public static partial class Scene
 			Obj(stars[i], "StarParticle", typeof(ParticleSystem));
 		}
 		SetAll(gc, "finishedStars", stars);
-		Set(gc, "caughtBugsLabel", score, "Lbl_CaughtBugs", typeof(UILabel), typeof(UIPlayTween));
+		Set(gc, "caughtBugsLabel", score, "Lbl_CaughtBugs", typeof(UILabel));
 		GameObject time = Set(gc, "timeCounter", score, "Time");
 		GUI_TimeCounter tc = C<GUI_TimeCounter>(time);
 		tc.timeLabel = C<UILabel>(Obj(time, "Lbl_Time"));
@@ -70,8 +70,7 @@ public static partial class Scene
 		GameObject store = Set(gc, "storageAtFinished", panel, "Storage", typeof(UISprite));
 		Play(store);
 		Tween<TweenColor>(store, 3).to = Color.red;
-		SetAll(gc, "finishButtons", panel.transform.Find("Btn_Storage").gameObject, panel.transform.Find("Btn_Home").gameObject, Btn(panel, "Btn_Restart", "Restart"));
-		Set(gc, "finishedPanel", c, "Panel_Finished");
+		SetAll(gc, "finishButtons", Obj(panel, "Btn_Storage"), Obj(panel, "Btn_Home"), Btn(panel, "Btn_Restart", "Restart"));
 		SetAll(gc, "bugRejectersFinished", Obj(panel, "-Rejecter_1", typeof(Animation)), Obj(panel, "-Rejecter_2", typeof(Animation)));
 	}
 
@@ -117,16 +116,21 @@ public static partial class Scene
 		C<GUI_BugTransformer>(tr).visibilator = C<GUI_Visibilator>(tr);
 		gc.bugTransformer = tr;
 		GameObject coin = EngineLoop.Prefab("BugCoin");
-		GUI_BugCoin bc = C<GUI_BugCoin>(coin);
-		bc.visibilator = C<GUI_Visibilator>(coin);
-		bc.itemSprite = C<UI2DSprite>(Obj(coin, "ItemSprite"));
-		bc.itemAmtLbl = C<UILabel>(Obj(coin, "Lbl_ItemAmt"));
-		bc.glow = Obj(coin, "-Glow", typeof(MeshRenderer));
+		CoinParts(coin, "ItemSprite").visibilator = C<GUI_Visibilator>(coin);
 		C<MeshRenderer>(coin);
-		C<SphereCollider>(coin);
 		gc.bugCoin = coin;
-		gc.storageItemPrefab = EngineLoop.Prefab("StorageItem");
 		foreach (string m in new[] { "bugCoinMtl", "bugCoinActiveMtl", "realCoinMtl", "bugGemMtl", "bugGemActiveMtl", "realGemMtl" })
 			typeof(GUI_Control).GetField(m).SetValue(gc, new Material(Shader.Find("Coin")) { name = m });
+	}
+
+	// A storage slot (GUI_BugCoin): the item's picture and amount, its glow and collider.
+	static GUI_BugCoin CoinParts(GameObject go, string sprite)
+	{
+		GUI_BugCoin bc = C<GUI_BugCoin>(go);
+		bc.itemSprite = C<UI2DSprite>(Obj(go, sprite));
+		bc.itemAmtLbl = C<UILabel>(Obj(go, "Lbl_ItemAmt"));
+		bc.glow = Obj(go, "-Glow", typeof(MeshRenderer));
+		C<SphereCollider>(go);
+		return bc;
 	}
 }

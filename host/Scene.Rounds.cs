@@ -1,7 +1,6 @@
 // The in-game hints on the tutorial panel: per view a hint holding markers (GUI_TutorialCircle)
 // that follow the parts of the monster it points at, one hint per eye, and the scripted first
 // round's arm, head and polyp hints.
-using System;
 using UnityEngine;
 
 public static partial class Scene

@@ -15,12 +15,8 @@ public static partial class Scene
 			sm.sprites = new Sprite[5];
 			for (int i = 0; i < sm.sprites.Length; i++) sm.sprites[i] = new Sprite { name = "item_" + i, texture = new Texture2D(2, 2) };
 		}
-		GameObject item = gc.storageItemPrefab;
-		GUI_BugCoin bc = C<GUI_BugCoin>(item);
-		bc.itemSprite = C<UI2DSprite>(Obj(item, "-ItemSprite"));
-		bc.itemAmtLbl = C<UILabel>(Obj(item, "Lbl_ItemAmt"));
-		bc.glow = Obj(item, "-Glow");
-		C<SphereCollider>(item);
+		GameObject item = EngineLoop.Prefab("StorageItem");
+		CoinParts(item, "-ItemSprite");
 		Tween<TweenScale>(item).from = Vector3.zero;
 		GUI_DiscoItemsSpawner ds = C<GUI_DiscoItemsSpawner>(gc.discoStuff);
 		ds.spawner = Obj(gc.discoStuff, "Items").transform;

@@ -1,6 +1,5 @@
 // The gem store's items (GUI_GemItemButton: the three carrier gem packs, the app wall, the WeChat
 // share, a video for reward) and the award screens the free gems end on.
-using System;
 using UnityEngine;
 
 public static partial class Scene

@@ -9,7 +9,7 @@ public static partial class Scene
 	// front of the play level's input plane; it hangs from the pivots beside it while held.
 	static void FillPhotoshootResult_Touch(GUI_Control gc, GameObject c, GameObject panel)
 	{
-		GameObject pic = panel.transform.Find("PhotoshootTexture").gameObject;
+		GameObject pic = Obj(panel, "PhotoshootTexture");
 		C<BoxCollider>(pic).size = new Vector3(318f * Screen.width / Screen.height, 318f, 10f);
 		GUI_ImageTouchControl t = C<GUI_ImageTouchControl>(pic);
 		t.image = pic.transform;

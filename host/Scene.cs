@@ -21,9 +21,8 @@ public static partial class Scene
 	{
 		EngineLoop.LoadedLevel = 1;
 		EngineLoop.LoadedLevelName = "1";
-		Load(1);
 		Root("Focuser");
-		Activate();
+		Load(1);
 	}
 
 	// Application.LoadLevel's end: builds the level's objects; those that survived the load
@@ -193,19 +192,10 @@ public static partial class Scene
 			foreach (Transform c in UiParent) tops.Add(c);
 			tops.Add(gc.transform);
 		}
-		if (s.Contains("/"))
-		{
-			foreach (Transform top in tops)
-			{
-				Transform t = top.Find(s);
-				if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-			}
-			return GameObject.Find(s);
-		}
 		foreach (Transform top in tops)
 		{
-			GameObject hit = Search(top, s);
-			if (hit != null) return hit;
+			GameObject hit = s.Contains("/") ? top.Find(s)?.gameObject : Search(top, s);
+			if (hit != null && hit.activeInHierarchy) return hit;
 		}
 		return GameObject.Find(s);
 	}

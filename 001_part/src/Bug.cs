@@ -17,10 +17,8 @@ public class Bug : MonoBehaviour
 	public int bombRadius = 1;
 	public int colorBombColor;
 	public bool collected;
-	public bool scheduled;
 	public bool connectActivated;
 	public bool isVisible;
-	public bool guiBug;
 	public GameObject bugsConnection;
 	public GameObject wings;
 	public GameObject indicator;
@@ -90,7 +88,6 @@ public class Bug : MonoBehaviour
 
 	public virtual void SetAsGuiBug()
 	{
-		guiBug = true;
 		isVisible = true;
 	}
 
@@ -119,11 +116,10 @@ public class Bug : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Marks a bomb queued for the next explosion wave; it blinks while it waits.
+	/// A bomb queued for the next explosion wave blinks while it waits.
 	/// </summary>
 	public virtual void Scheduled()
 	{
-		scheduled = true;
 		StartCoroutine(Blink());
 	}
 

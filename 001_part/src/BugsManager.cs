@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
@@ -33,7 +32,6 @@ public class BugsManager
 		}
 		bug.bombRadius = bugObj.tag == "BigBomb" ? 2 : 1;
 		bug.colorBombColor = UnityEngine.Random.Range(1, 6);
-		bug.guiBug = guiBug;
 		bug.isVisible = guiBug;
 		bug.ConnectActivate(false);
 		if (!guiBug)

@@ -103,7 +103,7 @@ public class ChineseIAPsManager : MonoBehaviour
 /// </summary>
 public class ChineseIAPCallback : MonoBehaviour
 {
-	public void Buy(string message)
+	public virtual void Buy(string message)
 	{
 		GameObject.Find("ChineseIAPsManager").SendMessage("Answered", message);
 	}

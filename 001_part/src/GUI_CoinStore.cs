@@ -7,7 +7,7 @@ using UnityEngine;
 [System.Serializable]
 public class GUI_CoinStore : MonoBehaviour
 {
-	public void HideGotCoins()
+	public virtual void HideGotCoins()
 	{
 		GameObject gotCoinsSprite = transform.Find("Panel_CoinStore/Sprt_GotCoins").gameObject;
 		GameObject dimmer = transform.Find("Panel_CoinStore/Dimmer").gameObject;

@@ -14,8 +14,7 @@ public class GUI_Visibilator : MonoBehaviour
 
 	public virtual void Update()
 	{
-		if (doVisibility)
-			CheckVisibility();
+		CheckVisibility();
 	}
 
 	public virtual void CheckVisibility()

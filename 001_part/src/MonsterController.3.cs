@@ -1,7 +1,5 @@
-using System;
 using System.Collections;
 using System.Collections.Generic;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 public partial class MonsterController
@@ -95,10 +93,10 @@ public partial class MonsterController
 		AnimationClip[] clips = currentMonsterDef != null ? currentMonsterDef.laughingAnimations : null;
 		if (clips == null || clips.Length < 4)
 			return;
-		laugh_S = new LaughingAnimation(clips[0], SoundManager.Load(RuntimeServices.op_Addition(Statics.monsterAudioDef, "_Laugh_S")), currentMonsterDef.laughSpitch);
-		laugh_M = new LaughingAnimation(clips[1], SoundManager.Load(RuntimeServices.op_Addition(Statics.monsterAudioDef, "_Laugh_M")), currentMonsterDef.laughMpitch);
-		laugh_L = new LaughingAnimation(clips[2], SoundManager.Load(RuntimeServices.op_Addition(Statics.monsterAudioDef, "_Laugh_L")), currentMonsterDef.laughLpitch);
-		laugh_XL = new LaughingAnimation(clips[3], SoundManager.Load(RuntimeServices.op_Addition(Statics.monsterAudioDef, "_Laugh_XL")), currentMonsterDef.laughXLpitch);
+		laugh_S = new LaughingAnimation(clips[0], SoundManager.Load(Statics.monsterAudioDef + "_Laugh_S"), currentMonsterDef.laughSpitch);
+		laugh_M = new LaughingAnimation(clips[1], SoundManager.Load(Statics.monsterAudioDef + "_Laugh_M"), currentMonsterDef.laughMpitch);
+		laugh_L = new LaughingAnimation(clips[2], SoundManager.Load(Statics.monsterAudioDef + "_Laugh_L"), currentMonsterDef.laughLpitch);
+		laugh_XL = new LaughingAnimation(clips[3], SoundManager.Load(Statics.monsterAudioDef + "_Laugh_XL"), currentMonsterDef.laughXLpitch);
 		// The laughs differ per monster, so their clips are added to the shared rig's Animation.
 		for (int i = 0; i < 4; i++)
 			if (clips[i])

@@ -84,8 +84,6 @@ public class UberManager : MonoBehaviour
 	[NonSerialized] public static Color currentColor_2 = Color.white;
 	[NonSerialized] public static Color currentColor_3 = Color.white;
 	[NonSerialized] public static Color currentEyeClr = Color.white;
-	[NonSerialized] public static bool darkLight;
-	[NonSerialized] public static bool eyeCat;
 
 	[NonSerialized] public static int loadedMonster = 1;
 	[NonSerialized] public static MonsterDefinition monster;
@@ -102,7 +100,7 @@ public class UberManager : MonoBehaviour
 	public Object usedFont_;
 	public Object usedFontLarge_;
 	public Object usedFontNumbers_;
-	public string fbPageUrl = "https://www.facebook.com/";
+	public string fbPageUrl;
 
 	/// <summary>
 	/// Loads the saved state and the labels of the language, before any other script starts.

@@ -93,11 +93,10 @@ public class UIDragScrollView : MonoBehaviour
 public class UIPlaySound : MonoBehaviour
 {
     public AudioClip audioClip;
-    public float volume = 1f;
 
     void OnClick()
     {
-        float v = volume * NGUITools.soundVolume;
+        float v = NGUITools.soundVolume;
         if (!enabled || audioClip == null || v <= 0.01f) return;
         AudioSource src = (AudioSource)GetComponent(typeof(AudioSource));
         if (src == null) src = (AudioSource)gameObject.AddComponent(typeof(AudioSource));

@@ -5,7 +5,6 @@ using UnityEngine;
 
 public class RealTime : MonoBehaviour
 {
-    public static float time { get { return Time.realtimeSinceStartup; } }
     public static float deltaTime { get { return Time.unscaledDeltaTime; } }
 }
 
@@ -16,7 +15,7 @@ public static class NGUITools
 
     public static int RandomRange(int min, int max)
     {
-        return min == max ? min : Random.Range(min, max + 1);
+        return Random.Range(min, max + 1);
     }
 
     public static GameObject AddChild(GameObject parent, GameObject prefab)

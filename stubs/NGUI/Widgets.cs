@@ -1,5 +1,5 @@
 // Stand-in for NGUI's widgets (UIWidget, UILabel, UISprite, UITexture, UI2DSprite) and the
-// UIAtlas/UIFont assets they point to. Nothing is drawn: each widget keeps the state the game sets.
+// UIAtlas/UIFont assets. Nothing is drawn: each widget keeps the state the game sets.
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour
@@ -8,7 +8,7 @@ public class UIWidget : MonoBehaviour
     public int depth;
     public int width = 100;
     public int height = 100;
-    public float aspectRatio = 1f;
+    public float aspectRatio;
 
     public void SetDimensions(int w, int h)
     {
@@ -19,23 +19,21 @@ public class UIWidget : MonoBehaviour
 
 public class UILabel : UIWidget
 {
-    public enum Crispness { Never, OnDesktop, Always }
+    public enum Crispness { Always }
 
     string mText = "";
     public string text { get { return mText; } set { mText = value ?? ""; } }
     public Object ambigiousFont;
-    public int fontSize = 16;
+    public int fontSize;
     public int spacingX;
     public int spacingY;
-    public Crispness keepCrispWhenShrunk = Crispness.OnDesktop;
+    public Crispness keepCrispWhenShrunk;
     public bool applyGradient;
-    public Color gradientTop = Color.white;
-    public Color gradientBottom = new Color(0.7f, 0.7f, 0.7f, 1f);
+    public Color gradientTop, gradientBottom;
 }
 
 public class UISprite : UIWidget
 {
-    public UIAtlas atlas;
     public string spriteName;
 }
 

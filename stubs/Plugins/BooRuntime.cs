@@ -8,23 +8,14 @@ namespace Boo.Lang.Runtime
 {
     public static class RuntimeServices
     {
-        // Converts value to type: as it is when it already fits, numbers and strings through
-        // their IConvertible conversions (invariant culture), null to the type's default.
+        // The decompiled loops coerce list items to the list's own reference types: a checked cast.
         public static object Coerce(object value, Type type)
         {
-            if (value == null) return type.IsValueType ? Activator.CreateInstance(type) : null;
-            if (type.IsInstanceOfType(value)) return value;
-            Type target = Nullable.GetUnderlyingType(type) ?? type;
-            if (target.IsEnum) return Enum.ToObject(target, Convert.ToInt64(value, CultureInfo.InvariantCulture));
-            if (value is IConvertible && (target.IsPrimitive || target == typeof(string) || target == typeof(decimal)))
-                return Convert.ChangeType(value, target, CultureInfo.InvariantCulture);
+            if (value == null || type.IsInstanceOfType(value)) return value;
             throw new InvalidCastException("Cannot coerce " + value.GetType() + " to " + type);
         }
 
-        public static int UnboxInt32(object value)
-        {
-            return value is int i ? i : Convert.ToInt32(value, CultureInfo.InvariantCulture);
-        }
+        public static int UnboxInt32(object value) { return (int)value; }
 
         public static string op_Addition(string lhs, string rhs) { return lhs + rhs; }
         public static string op_Addition(string lhs, object rhs) { return lhs + Text(rhs); }

@@ -1,13 +1,12 @@
 // Stand-in for the SoundManagerPro audio plug-in: clips come from Resources; one-shot effects play
 // on AudioSources of a "SoundManager" object, others on the object given. muteSFX stops and
 // silences the effects and the NGUI button sounds; Pause/UnPause hold and resume the effects
-// it started. Played lists the names of the clips played.
+// it started.
 using System.Collections.Generic;
 using UnityEngine;
 
 public static class SoundManager
 {
-    public static readonly List<string> Played = new List<string>();
     static readonly List<AudioSource> mUsed = new List<AudioSource>(), mPaused = new List<AudioSource>();
     static bool mMuted;
     static GameObject mHolder;
@@ -56,7 +55,6 @@ public static class SoundManager
         src.pitch = pitch;
         src.Play();
         if (!mUsed.Contains(src)) mUsed.Add(src);
-        Played.Add(clip.name);
         return src;
     }
 

@@ -1,32 +1,22 @@
-// Stand-in for the UniRate "rate this app" plug-in. PromptIfNetworkAvailable, when the network
-// check passes, asks the game for its own rate screen by sending PromptMessage to the object named
-// PromptReceiver; the game answers with SendMessage("UniRateUserWantToRate" / "UniRateUserWantRemind").
-// The rated version is kept in PlayerPrefs, so ratedThisVersion survives a restart.
+// Stand-in for the UniRate "rate this app" plug-in. PromptIfNetworkAvailable asks the game for its
+// own rate screen by sending PromptedForRating to "UI Root"; the game answers with
+// SendMessage("UniRateUserWantToRate" / "UniRateUserWantRemind"). The rated version is kept in
+// PlayerPrefs, so ratedThisVersion survives a restart.
 using UnityEngine;
 
 public class UniRate : MonoBehaviour
 {
-    public static bool NetworkAvailable = true;
-    public static string AppVersion = "1.0";
-    public static string StoreUrl = "market://details?id=app";
-    public static string PromptReceiver = "UI Root";
-    public static string PromptMessage = "PromptedForRating";
+    public const string StoreUrl = "market://details?id=app";
     public static int PromptCount, RemindCount;
 
-    const string RatedKey = "UniRateRatedVersion";
+    const string RatedKey = "UniRateRatedVersion", AppVersion = "1.0";
     static UniRate mInstance;
 
     public static UniRate Instance
     {
         get
         {
-            if (mInstance == null)
-            {
-                GameObject go = GameObject.Find("UniRate");
-                if (go == null) go = new GameObject("UniRate");
-                mInstance = (UniRate)go.GetComponent(typeof(UniRate));
-                if (mInstance == null) mInstance = (UniRate)go.AddComponent(typeof(UniRate));
-            }
+            if (mInstance == null) mInstance = (UniRate)new GameObject("UniRate").AddComponent(typeof(UniRate));
             return mInstance;
         }
     }
@@ -35,14 +25,9 @@ public class UniRate : MonoBehaviour
 
     public void PromptIfNetworkAvailable()
     {
-        if (!NetworkAvailable)
-        {
-            Debug.Log("UniRate: no network, no prompt");
-            return;
-        }
         PromptCount++;
-        GameObject receiver = GameObject.Find(PromptReceiver);
-        if (receiver != null) receiver.SendMessage(PromptMessage, SendMessageOptions.DontRequireReceiver);
+        GameObject receiver = GameObject.Find("UI Root");
+        if (receiver != null) receiver.SendMessage("PromptedForRating", SendMessageOptions.DontRequireReceiver);
     }
 
     public void UniRateUserWantToRate()

@@ -1,7 +1,7 @@
 // Stand-in for the UnityScript runtime (UnityScript.Lang.dll) helpers behind decompiled
-// `for (x in collection)` loops: GetEnumerator walks any enumerable (a list by index, so the loop
-// body may change the list), Update writes the loop variable back into the list slot it came
-// from when it is a changed value-type element (references need no write-back).
+// `for (x in list)` loops: GetEnumerator walks a list by index (so the loop body may change the
+// list), Update writes the loop variable back into the list slot it came from when it is a
+// changed value-type element (references need no write-back).
 using System.Collections;
 
 namespace UnityScript.Lang
@@ -10,12 +10,12 @@ namespace UnityScript.Lang
     {
         public static IEnumerator GetEnumerator(object obj)
         {
-            return obj is IList list ? new ListEnumerator(list) : ((IEnumerable)obj).GetEnumerator();
+            return new ListEnumerator((IList)obj);
         }
 
         public static void Update(IEnumerator e, object newValue)
         {
-            if (e is ListEnumerator le) le.Set(newValue);
+            ((ListEnumerator)e).Set(newValue);
         }
 
         sealed class ListEnumerator : IEnumerator
@@ -29,8 +29,7 @@ namespace UnityScript.Lang
 
             public void Set(object value)
             {
-                if (value != null && value.GetType().IsValueType && mIndex >= 0 && mIndex < mList.Count
-                    && !mList.IsReadOnly && !Equals(mList[mIndex], value))
+                if (value != null && value.GetType().IsValueType && mIndex < mList.Count && !Equals(mList[mIndex], value))
                     mList[mIndex] = value;
             }
         }

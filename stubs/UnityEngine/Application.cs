@@ -7,8 +7,6 @@ namespace UnityEngine
     public static class Application
     {
         public static string persistentDataPath { get; internal set; }
-        public static int loadedLevel => EngineLoop.LoadedLevel;
-        public static string loadedLevelName => EngineLoop.LoadedLevelName;
 
         public static void LoadLevel(int index) => EngineLoop.pendingLevel = index;
 

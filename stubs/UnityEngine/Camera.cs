@@ -5,14 +5,10 @@ namespace UnityEngine
 {
     public class Camera : Behaviour
     {
-        public float fieldOfView { get; set; } = 60f;
         public bool orthographic { get; set; }
         public float orthographicSize { get; set; } = 5f;
         public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
         public float aspect => Screen.height > 0 ? (float)Screen.width / Screen.height : 1f;
-        public int pixelWidth => Screen.width;
-        public int pixelHeight => Screen.height;
 
         // The first enabled camera tagged "MainCamera" on an active object; failing that the first such camera even if
         // disabled, so that the game's "if (Camera.main) Camera.main.enabled = true" can turn it back on.
@@ -29,10 +25,10 @@ namespace UnityEngine
             }
         }
 
-        // Half width and height of the view at distance z in front of the camera.
+        // Half width and height of the view at distance z in front of the camera (a perspective one sees 60° high).
         Vector2 Half(float z)
         {
-            float h = orthographic ? orthographicSize : z * (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+            float h = orthographic ? orthographicSize : z * (float)Math.Tan(30f * Mathf.Deg2Rad);
             return new Vector2(h * aspect, h);
         }
 
@@ -50,7 +46,7 @@ namespace UnityEngine
         public Vector3 WorldToScreenPoint(Vector3 p)
         {
             Vector3 v = WorldToViewportPoint(p);
-            return new Vector3(v.x * pixelWidth, v.y * pixelHeight, v.z);
+            return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z);
         }
         public Vector3 ScreenToWorldPoint(Vector3 s) => ViewportToWorldPoint(ToViewport(s, s.z));
 
@@ -62,6 +58,6 @@ namespace UnityEngine
         }
         public Ray ScreenPointToRay(Vector3 s) => ViewportPointToRay(ToViewport(s, 0f));
 
-        Vector3 ToViewport(Vector3 s, float z) => new Vector3(s.x / Math.Max(1, pixelWidth), s.y / Math.Max(1, pixelHeight), z);
+        Vector3 ToViewport(Vector3 s, float z) => new Vector3(s.x / Math.Max(1, Screen.width), s.y / Math.Max(1, Screen.height), z);
     }
 }

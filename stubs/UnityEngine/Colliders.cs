@@ -50,15 +50,13 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        public Vector3 center { get; set; }
         public Vector3 size { get; set; } = Vector3.one;
-        internal override bool Enter(Ray ray, float radius, out float t) => EnterBox(new Bounds(center, size), ray, radius, out t);
-        internal override Vector3 Surface(Vector3 p) => SurfaceBox(new Bounds(center, size), p);
+        internal override bool Enter(Ray ray, float radius, out float t) => EnterBox(new Bounds(Vector3.zero, size), ray, radius, out t);
+        internal override Vector3 Surface(Vector3 p) => SurfaceBox(new Bounds(Vector3.zero, size), p);
     }
 
     public class SphereCollider : Collider
     {
-        public Vector3 center { get; set; }
         public float radius { get; set; } = 0.5f;
 
         // The radius is scaled by the largest scale axis.
@@ -70,7 +68,7 @@ namespace UnityEngine
         {
             t = 0f;
             float r = WorldRadius + extra;
-            Vector3 m = ray.origin - transform.TransformPoint(center);
+            Vector3 m = ray.origin - transform.position;
             float b = Vector3.Dot(m, ray.direction), c = m.sqrMagnitude - r * r, disc = b * b - c;
             if (c <= 0f || b > 0f || disc < 0f) return false;
             t = -b - (float)Math.Sqrt(disc);
@@ -78,24 +76,15 @@ namespace UnityEngine
         }
         internal override Vector3 Surface(Vector3 p)
         {
-            Vector3 c = transform.TransformPoint(center);
+            Vector3 c = transform.position;
             return c + (p - c).normalized * WorldRadius;
         }
     }
 
-    // Tested against the mesh's bounds (the MeshFilter's mesh when none is set; a unit cube without a mesh).
+    // No mesh shapes are kept: tested as a unit cube in its transform's space.
     public class MeshCollider : Collider
     {
-        public Mesh sharedMesh { get; set; }
-        Bounds Box
-        {
-            get
-            {
-                Mesh m = sharedMesh != null ? sharedMesh : GetComponent<MeshFilter>()?.sharedMesh;
-                return m != null ? m.bounds : new Bounds(Vector3.zero, Vector3.one);
-            }
-        }
-        internal override bool Enter(Ray ray, float radius, out float t) => EnterBox(Box, ray, radius, out t);
-        internal override Vector3 Surface(Vector3 p) => SurfaceBox(Box, p);
+        internal override bool Enter(Ray ray, float radius, out float t) => EnterBox(new Bounds(Vector3.zero, Vector3.one), ray, radius, out t);
+        internal override Vector3 Surface(Vector3 p) => SurfaceBox(new Bounds(Vector3.zero, Vector3.one), p);
     }
 }

@@ -18,6 +18,7 @@ namespace UnityEngine
         internal static readonly List<string> pendingShots = new List<string>();
         internal static int? pendingLevel;
         static bool inFrame;
+        // While a level loads, new and changed objects get no Awake/OnEnable; once it is in place the whole scene wakes.
         internal static bool loading;
         internal static string resourcesPath;
 
@@ -29,19 +30,6 @@ namespace UnityEngine
         public static readonly List<string> OpenedUrls = new List<string>();
         public static bool QuitRequested { get; set; }
 
-        // While true, new and changed objects get no Awake/OnEnable; setting it back to false wakes the whole scene,
-        // as a Unity scene load does once every object is in place. LevelLoader runs inside such a load.
-        public static bool Loading
-        {
-            get => loading;
-            set
-            {
-                if (loading == value) return;
-                loading = value;
-                if (!value) foreach (var go in objects.ToArray()) if (go.transform.m_parent == null && !go.m_destroyed) RefreshTree(go);
-            }
-        }
-
         public static void Reset(string dataPath, string resourcesPath = null)
         {
             foreach (var go in objects)
@@ -51,10 +39,10 @@ namespace UnityEngine
             }
             objects.Clear(); behaviours.Clear(); pendingStart.Clear(); routines.Clear(); endOfFrame.Clear();
             pendingDestroy.Clear(); pendingShots.Clear(); pendingLevel = null; loading = false;
-            Time.m_time = Time.m_unscaled = 0; Time.deltaTime = Time.unscaledDeltaTime = 0; Time.frameCount = 0; Time.timeScale = 1f;
+            Time.m_time = 0; Time.deltaTime = Time.unscaledDeltaTime = 0; Time.frameCount = 0; Time.timeScale = 1f;
             Input.Clear();
             Log.Clear(); OpenedUrls.Clear(); QuitRequested = false; LoadedLevel = 0; LoadedLevelName = "";
-            SetScreen(1280, 720); Screen.sleepTimeout = SleepTimeout.SystemSetting;
+            Screen.width = 1280; Screen.height = 720; Screen.sleepTimeout = SleepTimeout.SystemSetting;
             Application.persistentDataPath = Directory.CreateDirectory(dataPath).FullName;
             EngineLoop.resourcesPath = resourcesPath ?? FindResources();
             Resources.Clear();
@@ -80,7 +68,7 @@ namespace UnityEngine
             inFrame = true;
             try
             {
-                Time.unscaledDeltaTime = dt; Time.m_unscaled += dt;
+                Time.unscaledDeltaTime = dt;
                 Time.deltaTime = dt * Time.timeScale; Time.m_time += Time.deltaTime;
                 Time.frameCount++;
                 Input.BeginFrame();
@@ -108,7 +96,6 @@ namespace UnityEngine
         public static void KeyDown(KeyCode k) => Input.queuedKeys.Add(k);
         public static void SetMouse(Vector3 position, bool button0Held) { Input.mousePosition = position; Input.nextMouseHeld = button0Held; }
         public static void SetTouches(params Touch[] touches) => Input.next = (Touch[])touches.Clone();
-        public static void SetScreen(int w, int h) { Screen.width = w; Screen.height = h; }
 
         // A prefab-like object outside the scene: never found, never updated; Instantiate copies it into the scene.
         // Parent children to it before adding their components.
@@ -141,9 +128,10 @@ namespace UnityEngine
             foreach (var go in objects.ToArray())
                 if (!go.m_destroyed && go.transform.m_parent == null && !go.m_asset && !go.m_keep) DestroyNow(go);
             LoadedLevel = level; LoadedLevelName = level.ToString();
-            Loading = true;
+            loading = true;
             try { LevelLoader?.Invoke(level); }
-            finally { Loading = false; }
+            finally { loading = false; }
+            foreach (var go in objects.ToArray()) if (go.transform.m_parent == null && !go.m_destroyed) RefreshTree(go);
             SendAll("OnLevelWasLoaded", level);
         }
 
@@ -175,7 +163,7 @@ namespace UnityEngine
         {
             var m = FindMethod(mb.GetType(), name);
             if (m == null || m.GetParameters().Length != 0) return;
-            if (Invoke(mb, m, null) is IEnumerator e) StartRoutine(mb, e, null);
+            if (Invoke(mb, m, null) is IEnumerator e) StartRoutine(mb, e);
         }
 
         static void Deliver(GameObject go, string name, object value, ref bool found)
@@ -186,7 +174,7 @@ namespace UnityEngine
                 var m = FindMethod(mb.GetType(), name, value != null);
                 if (m == null) continue;
                 found = true;
-                if (Invoke(mb, m, value) is IEnumerator e) StartRoutine(mb, e, null);
+                if (Invoke(mb, m, value) is IEnumerator e) StartRoutine(mb, e);
             }
         }
 
@@ -216,7 +204,7 @@ namespace UnityEngine
         const int Next = 0, Seconds = 1, EndFrame = 2, Wait = 3, Poll = 4;
         static readonly Dictionary<Type, PropertyInfo> isDone = new Dictionary<Type, PropertyInfo>();
 
-        internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator routine, string method)
+        internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine == null) return null;
             if (owner.m_destroyed || !owner.m_go.activeInHierarchy)
@@ -224,16 +212,16 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var c = new Coroutine { owner = owner, routine = routine, method = method };
+            var c = new Coroutine { owner = owner, routine = routine };
             routines.Add(c);
             Step(c);
             return c;
         }
 
-        internal static void StopRoutines(MonoBehaviour owner, Predicate<Coroutine> which)
+        internal static void StopRoutines(MonoBehaviour owner)
         {
             foreach (var c in routines.ToArray())
-                if (c.owner == owner && which(c)) { c.done = true; routines.Remove(c); }
+                if (c.owner == owner) { c.done = true; routines.Remove(c); }
         }
 
         static bool Alive(Coroutine c) => !c.owner.m_destroyed && c.owner.m_go.activeInHierarchy;
@@ -259,7 +247,7 @@ namespace UnityEngine
                 case WaitForEndOfFrame: c.kind = EndFrame; endOfFrame.Add(c); return;
                 case Coroutine o: if (!o.done) { c.kind = Wait; o.waiters.Add(c); } return;
                 case IEnumerator e:
-                    var n = StartRoutine(c.owner, e, null);
+                    var n = StartRoutine(c.owner, e);
                     if (n != null && !n.done) { c.kind = Wait; n.waiters.Add(c); }
                     return;
             }
@@ -336,7 +324,7 @@ namespace UnityEngine
             {
                 if (mb.m_live) { mb.m_live = false; CallLifecycle(mb, "OnDisable"); }
                 if (mb.m_awoken) CallLifecycle(mb, "OnDestroy");
-                StopRoutines(mb, _ => true);
+                StopRoutines(mb);
                 behaviours.Remove(mb);
             }
             c.m_destroyed = true;
@@ -346,11 +334,11 @@ namespace UnityEngine
         // ---- Instantiate ----
         static readonly MethodInfo memberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
 
+        // The callers instantiate GameObjects only.
         internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
         {
             if ((object)original == null) throw new ArgumentException("The Object you want to instantiate is null.");
-            GameObject src = original as GameObject ?? (original as Component)?.m_go;
-            if (src == null) return original.EngineCloneAsset();
+            var src = (GameObject)original;
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             var copy = CopyTree(src, null, map);
             copy.name = src.name + "(Clone)";
@@ -359,7 +347,7 @@ namespace UnityEngine
             foreach (var o in new List<object>(map.Values))
                 if (o is Component c && c is not Transform) RemapFields(c, c.GetType(), map);
             RefreshTree(copy);
-            return (Object)map[original];
+            return copy;
         }
 
         static GameObject CopyTree(GameObject src, Transform parent, Dictionary<object, object> map)

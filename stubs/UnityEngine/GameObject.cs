@@ -10,7 +10,6 @@ namespace UnityEngine
         internal bool m_activeSelf = true, m_asset, m_keep;
         readonly Transform m_transform;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -67,33 +66,22 @@ namespace UnityEngine
             return l.ToArray();
         }
 
-        public Component GetComponentInChildren(Type type)
-        {
-            var all = GetComponentsInChildren(type, false);
-            return all.Length > 0 ? all[0] : null;
-        }
         public T GetComponentInChildren<T>()
         {
             var all = GetComponentsInChildren<T>(false);
             return all.Length > 0 ? all[0] : default;
         }
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
-        {
-            var l = new List<Component>();
-            Collect(this, includeInactive, c => { if (type.IsInstanceOfType(c)) l.Add(c); });
-            return l.ToArray();
-        }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             var l = new List<T>();
-            Collect(this, includeInactive, c => { if (c is T t) l.Add(t); });
+            Collect(this, includeInactive, l);
             return l.ToArray();
         }
-        static void Collect(GameObject go, bool inactive, Action<Component> add)
+        static void Collect<T>(GameObject go, bool inactive, List<T> l)
         {
             if (!inactive && !go.activeInHierarchy) return;
-            foreach (var c in go.m_components) add(c);
-            foreach (var ch in go.m_transform.m_children) Collect(ch.m_go, inactive, add);
+            foreach (var c in go.m_components) if (c is T t) l.Add(t);
+            foreach (var ch in go.m_transform.m_children) Collect(ch.m_go, inactive, l);
         }
 
         public void SendMessage(string methodName) => EngineLoop.Send(this, methodName, null, SendMessageOptions.RequireReceiver, false);
@@ -101,16 +89,10 @@ namespace UnityEngine
         public void SendMessage(string methodName, SendMessageOptions options) => EngineLoop.Send(this, methodName, null, options, false);
         public void SendMessage(string methodName, object value, SendMessageOptions options) => EngineLoop.Send(this, methodName, value, options, false);
         public void BroadcastMessage(string methodName) => EngineLoop.Send(this, methodName, null, SendMessageOptions.RequireReceiver, true);
-        public void BroadcastMessage(string methodName, object value) => EngineLoop.Send(this, methodName, value, SendMessageOptions.RequireReceiver, true);
-        public void BroadcastMessage(string methodName, object value, SendMessageOptions options) => EngineLoop.Send(this, methodName, value, options, true);
 
         public Renderer renderer => GetComponent<Renderer>();
         public Collider collider => GetComponent<Collider>();
         public Animation animation => GetComponent<Animation>();
-        public AudioSource audio => GetComponent<AudioSource>();
-        public Camera camera => GetComponent<Camera>();
-        public Light light => GetComponent<Light>();
-        public ParticleSystem particleSystem => GetComponent<ParticleSystem>();
 
         // Active scene objects by name, or by "a/b" path (a leading '/' means a root object).
         public static GameObject Find(string name)

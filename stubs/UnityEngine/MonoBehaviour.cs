@@ -8,23 +8,19 @@ namespace UnityEngine
     {
         internal bool m_awoken, m_started, m_live, m_startQueued;
 
-        public Coroutine StartCoroutine(IEnumerator routine) => EngineLoop.StartRoutine(this, routine, null);
-        public Coroutine StartCoroutine_Auto(IEnumerator routine) => EngineLoop.StartRoutine(this, routine, null);
-        public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
-        public Coroutine StartCoroutine(string methodName, object value)
+        public Coroutine StartCoroutine(IEnumerator routine) => EngineLoop.StartRoutine(this, routine);
+        public Coroutine StartCoroutine_Auto(IEnumerator routine) => EngineLoop.StartRoutine(this, routine);
+        public Coroutine StartCoroutine(string methodName)
         {
-            var m = EngineLoop.FindMethod(GetType(), methodName, value != null);
+            var m = EngineLoop.FindMethod(GetType(), methodName);
             if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
             {
                 Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
                 return null;
             }
-            return EngineLoop.StartRoutine(this, (IEnumerator)EngineLoop.Invoke(this, m, value), methodName);
+            return EngineLoop.StartRoutine(this, (IEnumerator)EngineLoop.Invoke(this, m, null));
         }
-        public void StopCoroutine(string methodName) => EngineLoop.StopRoutines(this, c => c.method == methodName);
-        public void StopCoroutine(IEnumerator routine) => EngineLoop.StopRoutines(this, c => c.routine == routine);
-        public void StopCoroutine(Coroutine routine) => EngineLoop.StopRoutines(this, c => c == routine);
-        public void StopAllCoroutines() => EngineLoop.StopRoutines(this, c => true);
+        public void StopAllCoroutines() => EngineLoop.StopRoutines(this);
 
         public static void print(object message) => Debug.Log(message);
 
@@ -72,7 +68,6 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
-        internal string method;
         internal bool done;
         internal int kind, frame;
         internal double until;

@@ -1,6 +1,5 @@
 // Stands in for the Unity engine's Object, Component and Behaviour.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -28,25 +27,16 @@ namespace UnityEngine
         public static void Destroy(Object obj) => EngineLoop.ScheduleDestroy(obj, 0f);
         public static void Destroy(Object obj, float t) => EngineLoop.ScheduleDestroy(obj, t);
         public static void DestroyObject(Object obj) => EngineLoop.ScheduleDestroy(obj, 0f);
-        public static void DestroyObject(Object obj, float t) => EngineLoop.ScheduleDestroy(obj, t);
-        public static void DestroyImmediate(Object obj) => EngineLoop.DestroyNow(obj);
 
         public static void DontDestroyOnLoad(Object target)
         {
-            GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-            if (go) go.transform.root.gameObject.m_keep = true;
+            if (target is GameObject go && go) go.transform.root.gameObject.m_keep = true;
         }
 
         public static Object Instantiate(Object original) => EngineLoop.Clone(original, null, null);
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) =>
             EngineLoop.Clone(original, position, rotation);
 
-        internal virtual Object EngineCloneAsset()
-        {
-            var o = (Object)MemberwiseClone();
-            o.m_id = ++nextId; o.m_destroyed = false; o.m_name = m_name + "(Clone)";
-            return o;
-        }
         internal object EngineShallowCopy() => MemberwiseClone();
         internal void EngineNewId() => m_id = ++nextId;
     }
@@ -61,25 +51,11 @@ namespace UnityEngine
 
         public Component GetComponent(Type type) => m_go.GetComponent(type);
         public T GetComponent<T>() => m_go.GetComponent<T>();
-        public Component GetComponent(string type) => m_go.GetComponent(type);
-        public Component GetComponentInChildren(Type type) => m_go.GetComponentInChildren(type);
         public T GetComponentInChildren<T>() => m_go.GetComponentInChildren<T>();
-        public T[] GetComponents<T>() => m_go.GetComponents<T>();
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => m_go.GetComponentsInChildren(type, includeInactive);
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_go.GetComponentsInChildren<T>(includeInactive);
 
         public void SendMessage(string methodName) => m_go.SendMessage(methodName);
-        public void SendMessage(string methodName, object value) => m_go.SendMessage(methodName, value);
-        public void SendMessage(string methodName, SendMessageOptions options) => m_go.SendMessage(methodName, options);
-        public void SendMessage(string methodName, object value, SendMessageOptions options) => m_go.SendMessage(methodName, value, options);
 
-        public Renderer renderer => m_go.renderer;
         public Collider collider => m_go.collider;
-        public Animation animation => m_go.animation;
-        public AudioSource audio => m_go.audio;
-        public Camera camera => m_go.camera;
-        public Light light => m_go.light;
-        public ParticleSystem particleSystem => m_go.particleSystem;
 
         // Engine components (camera, animation, ...) may override this to advance each frame while active.
         internal virtual void EngineUpdate() { }

@@ -1,6 +1,5 @@
 // Stands in for the Unity engine's Physics queries, Ray, RaycastHit and Bounds.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -8,10 +7,9 @@ namespace UnityEngine
     {
         Vector3 m_origin, m_dir;
         public Ray(Vector3 origin, Vector3 direction) { m_origin = origin; m_dir = direction.normalized; }
-        public Vector3 origin { get => m_origin; set => m_origin = value; }
-        public Vector3 direction { get => m_dir; set => m_dir = value.normalized; }
+        public Vector3 origin => m_origin;
+        public Vector3 direction => m_dir;
         public Vector3 GetPoint(float distance) => m_origin + m_dir * distance;
-        public override string ToString() => "Origin: " + m_origin + ", Dir: " + m_dir;
     }
 
     public struct RaycastHit
@@ -19,15 +17,14 @@ namespace UnityEngine
         public Vector3 point { get; set; }
         public float distance { get; set; }
         public Collider collider { get; internal set; }
-        public Transform transform => collider != null ? collider.transform : null;
     }
 
     public struct Bounds
     {
         public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
-        public Vector3 center { get; set; }
+        public Vector3 center { get; }
         public Vector3 extents { get; set; }
-        public Vector3 size { get => extents * 2f; set => extents = value * 0.5f; }
+        public Vector3 size => extents * 2f;
         public Vector3 min => center - extents;
         public Vector3 max => center + extents;
         // Slab test; distance is the entry distance, negative when the ray starts inside.
@@ -49,7 +46,6 @@ namespace UnityEngine
             distance = near;
             return true;
         }
-        public override string ToString() => "Center: " + center + ", Extents: " + extents;
     }
 
     public static class Physics
@@ -61,25 +57,17 @@ namespace UnityEngine
         public static bool SphereCast(Ray ray, float radius, out RaycastHit hitInfo, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
             => Cast(ray, radius, out hitInfo, distance, layerMask);
 
+        // The nearest hit among the enabled colliders on active objects whose layer is in the mask.
         static bool Cast(Ray ray, float radius, out RaycastHit hitInfo, float distance, int layerMask)
         {
             hitInfo = default;
-            foreach (var h in Hits(ray, radius, distance, layerMask))
-                if (hitInfo.collider == null || h.distance < hitInfo.distance) hitInfo = h;
-            return hitInfo.collider != null;
-        }
-
-        // Every enabled collider on an active object whose layer is in the mask.
-        static List<RaycastHit> Hits(Ray ray, float radius, float distance, int layerMask)
-        {
-            var list = new List<RaycastHit>();
-            foreach (var go in EngineLoop.objects.ToArray())
+            foreach (var go in EngineLoop.objects)
             {
                 if (!go.activeInHierarchy || (layerMask & (1 << go.layer)) == 0) continue;
                 foreach (var c in go.m_components)
-                    if (c is Collider col && col.Cast(ray, radius, distance, out var hit)) list.Add(hit);
+                    if (c is Collider col && col.Cast(ray, radius, distance, out var h) && (hitInfo.collider == null || h.distance < hitInfo.distance)) hitInfo = h;
             }
-            return list;
+            return hitInfo.collider != null;
         }
     }
 }

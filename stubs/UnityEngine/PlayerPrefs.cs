@@ -1,6 +1,5 @@
 // Stands in for the Unity engine's PlayerPrefs (kept in a text file in persistentDataPath).
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Text;
 
@@ -8,31 +7,17 @@ namespace UnityEngine
 {
     public static class PlayerPrefs
     {
-        static readonly Dictionary<string, object> prefs = new Dictionary<string, object>();
+        static readonly Dictionary<string, string> prefs = new Dictionary<string, string>();
         static string FilePath => Path.Combine(Application.persistentDataPath, "playerprefs.txt");
 
-        public static int GetInt(string key, int defaultValue = 0) => prefs.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0f) => prefs.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
-        public static string GetString(string key, string defaultValue = "") => prefs.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
-        public static void SetInt(string key, int value) => Set(key, value);
-        public static void SetFloat(string key, float value) => Set(key, value);
-        public static void SetString(string key, string value) => Set(key, value ?? "");
-        public static bool HasKey(string key) => prefs.ContainsKey(key);
-        public static void DeleteKey(string key) { if (prefs.Remove(key)) Save(); }
-        public static void DeleteAll() { prefs.Clear(); Save(); }
+        public static string GetString(string key, string defaultValue = "") => prefs.TryGetValue(key, out var v) ? v : defaultValue;
+        public static void SetString(string key, string value) { prefs[key] = value ?? ""; Save(); }
 
-        static void Set(string key, object value) { prefs[key] = value; Save(); }
-
-        // One line per key: type letter, escaped key, escaped value, tab-separated.
+        // One line per key: escaped key, tab, escaped value.
         public static void Save()
         {
             var sb = new StringBuilder();
-            foreach (var kv in prefs)
-            {
-                string type = kv.Value is int ? "i" : kv.Value is float ? "f" : "s";
-                string val = kv.Value is float f ? f.ToString("R", CultureInfo.InvariantCulture) : kv.Value.ToString();
-                sb.Append(type).Append('\t').Append(Escape(kv.Key)).Append('\t').Append(Escape(val)).Append('\n');
-            }
+            foreach (var kv in prefs) sb.Append(Escape(kv.Key)).Append('\t').Append(Escape(kv.Value)).Append('\n');
             File.WriteAllText(FilePath, sb.ToString());
         }
 
@@ -43,11 +28,7 @@ namespace UnityEngine
             foreach (var line in File.ReadAllLines(FilePath))
             {
                 var p = line.Split('\t');
-                if (p.Length != 3) continue;
-                string key = Unescape(p[1]), val = Unescape(p[2]);
-                if (p[0] == "i" && int.TryParse(val, NumberStyles.Integer, CultureInfo.InvariantCulture, out var i)) prefs[key] = i;
-                else if (p[0] == "f" && float.TryParse(val, NumberStyles.Float, CultureInfo.InvariantCulture, out var f)) prefs[key] = f;
-                else if (p[0] == "s") prefs[key] = val;
+                if (p.Length == 2) prefs[Unescape(p[0])] = Unescape(p[1]);
             }
         }
 

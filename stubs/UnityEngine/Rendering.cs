@@ -26,31 +26,14 @@ namespace UnityEngine
 
     public class SkinnedMeshRenderer : Renderer { }
 
+    // No caller reads mesh back, so it is the shared mesh (the engine's per-filter copy is not made).
     public class MeshFilter : Component
     {
-        Mesh m_mesh;
-        bool m_instanced;
-        public Mesh sharedMesh { get => m_mesh; set { m_mesh = value; m_instanced = false; } }
-        // Reading mesh gives this filter its own copy of the shared mesh (a new empty mesh when there is none).
-        public Mesh mesh
-        {
-            get
-            {
-                if (!m_instanced)
-                {
-                    m_mesh = m_mesh != null ? new Mesh { name = m_mesh.name + " Instance", bounds = m_mesh.bounds } : new Mesh();
-                    m_instanced = true;
-                }
-                return m_mesh;
-            }
-            set => sharedMesh = value;
-        }
+        public Mesh sharedMesh { get; set; }
+        public Mesh mesh { get => sharedMesh; set => sharedMesh = value; }
     }
 
-    public class Mesh : Object
-    {
-        public Bounds bounds { get; set; }
-    }
+    public class Mesh : Object { }
 
     public sealed class Shader : Object
     {
@@ -75,7 +58,9 @@ namespace UnityEngine
         public Material(Material source)
         {
             name = source.name; shader = source.shader;
-            CopyFrom(source);
+            m_colors = new Dictionary<string, Color>(source.m_colors);
+            m_textures = new Dictionary<string, Texture>(source.m_textures);
+            m_floats = new Dictionary<string, float>(source.m_floats);
         }
 
         public Shader shader { get; set; }
@@ -89,19 +74,6 @@ namespace UnityEngine
         public Texture GetTexture(string propertyName) => m_textures.TryGetValue(propertyName, out var t) ? t : null;
         public void SetFloat(string propertyName, float value) => m_floats[propertyName] = value;
         public float GetFloat(string propertyName) => m_floats.TryGetValue(propertyName, out var f) ? f : 0f;
-
-        void CopyFrom(Material m)
-        {
-            m_colors = new Dictionary<string, Color>(m.m_colors);
-            m_textures = new Dictionary<string, Texture>(m.m_textures);
-            m_floats = new Dictionary<string, float>(m.m_floats);
-        }
-        internal override Object EngineCloneAsset()
-        {
-            var copy = (Material)base.EngineCloneAsset();
-            copy.CopyFrom(this);
-            return copy;
-        }
     }
 
     public class Light : Behaviour

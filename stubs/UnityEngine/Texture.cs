@@ -1,7 +1,7 @@
 // Stands in for the Unity engine's Texture, Texture2D and TextureFormat (sizes only; no pixels are kept).
 namespace UnityEngine
 {
-    public enum TextureFormat { RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+    public enum TextureFormat { RGB24 = 3 }
 
     public class Texture : Object
     {
@@ -12,26 +12,21 @@ namespace UnityEngine
 
     public class Texture2D : Texture
     {
-        public Texture2D(int width, int height) : this(width, height, TextureFormat.ARGB32, true) { }
-        public Texture2D(int width, int height, TextureFormat format, bool mipmap)
-        {
-            m_width = width; m_height = height; this.format = format;
-        }
-
-        public TextureFormat format { get; private set; }
+        public Texture2D(int width, int height) { m_width = width; m_height = height; }
+        public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
 
         // Takes the size from a PNG (IHDR) or JPEG (SOFn) header; false, and the texture unchanged, for anything else.
         public bool LoadImage(byte[] data)
         {
-            if (!ImageSize(data, out int w, out int h, out bool png)) return false;
-            m_width = w; m_height = h; format = png ? TextureFormat.ARGB32 : TextureFormat.RGB24;
+            if (!ImageSize(data, out int w, out int h)) return false;
+            m_width = w; m_height = h;
             return true;
         }
 
-        internal static bool ImageSize(byte[] d, out int w, out int h, out bool png)
+        static bool ImageSize(byte[] d, out int w, out int h)
         {
             w = h = 0;
-            png = d != null && d.Length >= 24 && d[0] == 0x89 && d[1] == 'P' && d[2] == 'N' && d[3] == 'G'
+            bool png = d != null && d.Length >= 24 && d[0] == 0x89 && d[1] == 'P' && d[2] == 'N' && d[3] == 'G'
                 && d[12] == 'I' && d[13] == 'H' && d[14] == 'D' && d[15] == 'R';
             if (png)
             {

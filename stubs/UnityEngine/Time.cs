@@ -5,12 +5,10 @@ namespace UnityEngine
 {
     public static class Time
     {
-        internal static double m_time, m_unscaled;
+        internal static double m_time;
         static float m_scale = 1f;
         public static float deltaTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
-        public static float time => (float)m_time;
-        public static float realtimeSinceStartup => (float)m_unscaled;
         public static int frameCount { get; internal set; }
         public static float timeScale { get => m_scale; set => m_scale = Math.Max(0f, value); }
     }

@@ -31,9 +31,9 @@ namespace UnityEngine
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 lossyScale => m_parent != null ? Vector3.Scale(m_parent.lossyScale, m_scale) : m_scale;
 
-        public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
+        public Vector3 forward => rotation * Vector3.forward;
         public Vector3 right { get => rotation * Vector3.right; set => rotation = Quaternion.FromToRotation(Vector3.right, value); }
-        public Vector3 up { get => rotation * Vector3.up; set => rotation = Quaternion.FromToRotation(Vector3.up, value); }
+        public Vector3 up => rotation * Vector3.up;
 
         public Vector3 TransformPoint(Vector3 p)
         {
@@ -47,11 +47,10 @@ namespace UnityEngine
             return new Vector3(Div(v.x, m_scale.x), Div(v.y, m_scale.y), Div(v.z, m_scale.z));
         }
         static float Div(float a, float b) => b == 0f ? 0f : a / b;
-        public Vector3 TransformDirection(Vector3 d) => rotation * d;
 
-        public Transform parent { get => m_parent; set => SetParent(value, true); }
-        public void SetParent(Transform p) => SetParent(p, true);
-        public void SetParent(Transform p, bool worldPositionStays)
+        // The world position, rotation and scale stay.
+        public Transform parent { get => m_parent; set => SetParent(value); }
+        void SetParent(Transform p)
         {
             if ((object)p != null && p.m_destroyed) p = null;
             if (ReferenceEquals(p, m_parent)) return;
@@ -62,12 +61,9 @@ namespace UnityEngine
             m_parent?.m_children.Remove(this);
             m_parent = p;
             p?.m_children.Add(this);
-            if (worldPositionStays)
-            {
-                position = wp; rotation = wr;
-                Vector3 ps = p != null ? p.lossyScale : Vector3.one;
-                m_scale = new Vector3(Div(ws.x, ps.x), Div(ws.y, ps.y), Div(ws.z, ps.z));
-            }
+            position = wp; rotation = wr;
+            Vector3 ps = p != null ? p.lossyScale : Vector3.one;
+            m_scale = new Vector3(Div(ws.x, ps.x), Div(ws.y, ps.y), Div(ws.z, ps.z));
             if (wasActive != m_go.activeInHierarchy) EngineLoop.RefreshTree(m_go);
         }
 

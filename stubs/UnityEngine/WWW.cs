@@ -12,13 +12,8 @@ namespace UnityEngine
         static readonly HttpClient http = new HttpClient();
         readonly Task<byte[]> m_load;
 
-        public WWW(string url)
-        {
-            this.url = url;
-            m_load = Load(url);
-        }
+        public WWW(string url) => m_load = Load(url);
 
-        public string url { get; }
         // The coroutine runner waits on this.
         public bool isDone => m_load.IsCompleted;
         public string error => isDone && m_load.IsFaulted ? m_load.Exception.InnerException.Message : null;
