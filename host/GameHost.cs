@@ -1,6 +1,6 @@
 // The player's side of the start: runs the frame loop over the scene that Scene builds and turns
-// typed commands (click, key, touch, drag, wait, show, quit) into input, as NGUI's camera and the
-// touch screen would deliver it.
+// typed commands (click, key, touch, drag, wait, pause, resume, show, quit) into input, as NGUI's
+// camera, the touch screen and the phone would deliver it.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -9,6 +9,7 @@ using System.IO;
 using System.Reflection;
 using System.Text;
 using UnityEngine;
+using UnityEngine.AndroidStandIns;
 
 public class GameHost
 {
@@ -22,8 +23,9 @@ public class GameHost
 	}
 
 	// Starts the game on the saved data in dataDir (created if missing), as a new process would:
-	// the scripts' static state begins afresh, then setup (if any) may set build switches before
-	// the scene is built; it settles on the first screen.
+	// the scripts' static state begins afresh on a phone with no SIM and no WeChat, then setup (if
+	// any) may set what the phone, the build and the scene hold before the scene is built; it
+	// settles on the first screen.
 	public static GameHost Start(string dataDir, TextWriter output = null, Action setup = null)
 	{
 		GameHost host = new GameHost();
@@ -34,6 +36,9 @@ public class GameHost
 		logHook = line => host.Out.WriteLine(line);
 		EngineLoop.Logged += logHook;
 		EngineLoop.LevelLoader = Scene.Load;
+		SOMActivity.OperatorCode = "";
+		WCOMActivity.WeChatInstalled = false;
+		Scene.ConnectionCheckUrl = Scene.PromoListUrl = null;
 		if (setup != null) setup();
 		Scene.Start();
 		host.Settle();
@@ -106,9 +111,11 @@ public class GameHost
 				case "touch": if (a.Length == 3) { Touch(F(a[1]), F(a[2])); return true; } break;
 				case "drag": if (a.Length == 5) { Drag(F(a[1]), F(a[2]), F(a[3]), F(a[4])); return true; } break;
 				case "wait": if (a.Length == 2) { Wait(F(a[1])); return true; } break;
+				case "pause": Pause(true); return true;
+				case "resume": Pause(false); return true;
 				case "show": Out.Write(Show()); return true;
 			}
-			Out.WriteLine("? " + line.Trim() + "  (click NAME-OR-PATH | key KEYCODE | touch X Y | drag X1 Y1 X2 Y2 | wait SECONDS | show | quit)");
+			Out.WriteLine("? " + line.Trim() + "  (click NAME-OR-PATH | key KEYCODE | touch X Y | drag X1 Y1 X2 Y2 | wait SECONDS | pause | resume | show | quit)");
 		}
 		catch (Exception e) when (e is FormatException || e is ArgumentException)
 		{
@@ -184,6 +191,14 @@ public class GameHost
 	}
 
 	public void Wait(float seconds) { EngineLoop.Run(seconds, Dt); }
+
+	// The app goes to the background (paused) or comes back, as the engine tells the scene.
+	public void Pause(bool paused)
+	{
+		EngineLoop.ApplicationPause(paused);
+		EngineLoop.ApplicationFocus(!paused);
+		Settle();
+	}
 
 	// The active containers (children of the GUI camera) and the text of every active label in them.
 	public string Show()

@@ -118,21 +118,27 @@ public static partial class Scene
 		return go;
 	}
 
-	// A carousel at the bottom of the screen that swipes and taps reach (its tagged collider), one
-	// button width per finger width, and the tween that opens it.
+	// A carousel at the bottom of the screen and the tween that opens it.
 	static UITweener Movable(GUI_Carousel car)
+	{
+		GameObject go = Swipeable(car);
+		go.transform.localPosition = new Vector3(0f, -300f, 0f);
+		TweenScale tw = Tween<TweenScale>(go);
+		tw.from = new Vector3(1f, 0.1f, 1f);
+		return tw;
+	}
+
+	// A carousel that swipes and taps reach (its tagged collider), one button width per finger width.
+	static GameObject Swipeable(GUI_Carousel car)
 	{
 		GameObject go = car.gameObject;
 		go.tag = "Carousel";
-		go.transform.localPosition = new Vector3(0f, -300f, 0f);
 		C<BoxCollider>(go).size = new Vector3(600f, 120f, 1f);
 		UIWidget w = C<UISprite>(go);
 		w.width = 600; w.height = 120;
 		car.swipeSpeed = 600f;
 		car.swipeMultiplier = 360f / car.sideBtnsOffset;
-		TweenScale tw = Tween<TweenScale>(go);
-		tw.from = new Vector3(1f, 0.1f, 1f);
-		return tw;
+		return go;
 	}
 
 	// A carousel's first button with its price (coin or gem icon and amount) for the panel.

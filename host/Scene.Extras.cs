@@ -7,6 +7,8 @@ public static partial class Scene
 	// Where the promotion reader reads its list (both its free and premium address); unset, the
 	// reader keeps its own addresses.
 	public static string PromoListUrl;
+	// The address of GUI_Control's connection check; unset, it keeps its own.
+	public static string ConnectionCheckUrl;
 
 	static void FillMainMenu_Extras(GUI_Control gc, GameObject c, GameObject panel)
 	{
@@ -45,6 +47,7 @@ public static partial class Scene
 		GUI_CrossPromoReader reader = C<GUI_CrossPromoReader>(Obj(gc.gameObject, "CrossPromoReader"));
 		if (PromoListUrl != null) reader.freeUrl = reader.premiumUrl = PromoListUrl;
 		GUI_Carousel car = C<GUI_MoreGames>(c).myCarousel = Carousel(null, null, panel, "-Carousel");
+		Swipeable(car);
 		GameObject promo = Btn(car.carrier.gameObject, "Promo_01", "OpenAppPage", int.MinValue, typeof(UITexture), typeof(GUI_CarouselBtn), typeof(GUI_MoreGamesBtn));
 		SetAll(car, "orderedButtons", promo);
 		Btn(panel, "Btn_Back", "Back");

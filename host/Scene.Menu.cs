@@ -40,6 +40,7 @@ public static partial class Scene
 		GUI_Control gc = root.GetComponent<GUI_Control>();
 		InputController ic = root.GetComponent<InputController>();
 		gc.HDresLimit = 1000;
+		if (ConnectionCheckUrl != null) gc.connectionCheckUrl = ConnectionCheckUrl;
 		ic.swipeScreenLimitRelative = 10f;
 
 		GameObject cam = Obj(root, "Camera", typeof(Camera), typeof(UICamera));

@@ -134,7 +134,9 @@ public static partial class Scene
 		}
 		Root("DebugCntrlSphere", typeof(MeshRenderer));
 		Root("DebugBhvSphere", typeof(MeshRenderer));
-		Root("InputBlocker").layer = (int)Layers.InputBlocker;
+		// In front of the monster where the camera stands in the default view: the hints' markers hide
+		// as the camera comes nearer their parts than to it.
+		At(Root("InputBlocker"), 0f, 1f, -10f).layer = (int)Layers.InputBlocker;
 
 		GameObject mcGo = Root("__MonsterController", typeof(MonsterController), typeof(MonsterBehaviour), typeof(MonsterAudio), typeof(MonsterDance));
 		MonsterController mc = mcGo.GetComponent<MonsterController>();

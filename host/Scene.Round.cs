@@ -71,6 +71,7 @@ public static partial class Scene
 		Play(store);
 		Tween<TweenColor>(store, 3).to = Color.red;
 		SetAll(gc, "finishButtons", Obj(panel, "Btn_Storage"), Obj(panel, "Btn_Home"), Btn(panel, "Btn_Restart", "Restart"));
+		Set(gc, "storageTutHand", panel, "Btn_Storage/-Sprt_StorageTutHand", typeof(UISprite));
 		SetAll(gc, "bugRejectersFinished", Obj(panel, "-Rejecter_1", typeof(Animation)), Obj(panel, "-Rejecter_2", typeof(Animation)));
 	}
 
@@ -97,8 +98,7 @@ public static partial class Scene
 		w.width = 1280; w.height = 720;
 		Set(ic, "fingerParticles", panel, "FingerParticles", typeof(ParticleSystem));
 		gc.noComboLbl = Lbl(Popup(panel, "-Lbl_NoCombo", false, typeof(UILabel)), "", LabelText.NoCombo);
-		Set(gc, "storageBugTut", panel, "-StorageBugTut", typeof(UISprite));
-		Set(gc, "storageTutHand", panel, "-Sprt_StorageTutHand", typeof(UISprite));
+		StorageTut(Set(gc, "storageBugTut", panel, "-StorageBugTut", typeof(UISprite)));
 		GameObject clear = Set(gc, "clearLabel", panel, "-Lbl_Clear", typeof(UILabel));
 		Play(clear);
 		Set(gc, "clearanceCoinsLbl", clear, "Lbl_Coins", typeof(UILabel));
@@ -107,6 +107,8 @@ public static partial class Scene
 		Set(gc, "discoStuff", panel, "-DiscoStuff");
 		Set(gc, "coinGainEffect", panel, "-CoinGain").GetComponent<GUI_CoinGainEffect>().coinsLabel = C<UILabel>(Obj(panel, "-CoinGain/Lbl_Coins"));
 		Btn(panel, "Btn_Back", "Back");
+		// The scroll back after a clear runs at about the pace of the scroll out before it (0.45 a second).
+		gc.storageClearingSpeed = 1500f;
 
 		// The grid's prefabs and materials, as the scene's references to project assets.
 		GameObject cell = EngineLoop.Prefab("BugCell");
@@ -121,6 +123,15 @@ public static partial class Scene
 		gc.bugCoin = coin;
 		foreach (string m in new[] { "bugCoinMtl", "bugCoinActiveMtl", "realCoinMtl", "bugGemMtl", "bugGemActiveMtl", "realGemMtl" })
 			typeof(GUI_Control).GetField(m).SetValue(gc, new Material(Shader.Find("Coin")) { name = m });
+	}
+
+	// The storage tutorial's hand: its tween runs to and fro along the first row of bugs; the hand
+	// up the fifth column waits beside it.
+	static void StorageTut(GameObject tut)
+	{
+		GameObject row = Obj(tut, "Sprt_TutHand", typeof(UISprite), typeof(TweenPosition));
+		C<GUI_StorageTut>(row).verticalHand = Obj(tut, "-Sprt_TutHandColumn", typeof(UISprite));
+		row.GetComponent<TweenPosition>().style = UITweener.Style.PingPong;
 	}
 
 	// A storage slot (GUI_BugCoin): the item's picture and amount, its glow and collider.

@@ -1,6 +1,6 @@
 // The in-game hints on the tutorial panel: per view a hint holding markers (GUI_TutorialCircle)
-// that follow the parts of the monster it points at, one hint per eye, and the scripted first
-// round's arm, head and polyp hints.
+// that follow the parts of the monster it points at, each with a line from the hint's centre to it
+// (GUI_LinePointer), one hint per eye, and the scripted first round's arm, head and polyp hints.
 using UnityEngine;
 
 public static partial class Scene
@@ -24,7 +24,12 @@ public static partial class Scene
 	static GameObject Marks(GameObject hint, params TutParent[] parts)
 	{
 		foreach (TutParent p in parts)
-			C<GUI_TutorialCircle>(Obj(hint, "Mark_" + p, typeof(UISprite))).tutParent = p;
+		{
+			GUI_TutorialCircle mark = C<GUI_TutorialCircle>(Obj(hint, "Mark_" + p, typeof(UISprite)));
+			mark.tutParent = p;
+			mark.myPointer = C<UISprite>(Obj(hint, "Pointer_" + p, typeof(GUI_LinePointer)));
+			mark.myPointer.GetComponent<GUI_LinePointer>().pointTo = mark.transform;
+		}
 		return hint;
 	}
 }

@@ -143,11 +143,9 @@ public static class CustomizationAccessories
 		new CustomAcsr("Gloves", AcsrType.Hands, "Acsr_Gloves", "", "", 300, 3, 300, Modifier.ArmsScale, 0.5f),
 		new CustomAcsr("Boots", AcsrType.Feet, "", "Root/FeetAcsr", "Boots", 300, 3, 0),
 		new CustomAcsr("Tie", AcsrType.Front, "", "Root/Bn_Belly/Tie", "Tie", 200, 2, 200),
-		new CustomAcsr("Wings", AcsrType.Back, "Acsr_Wings", "", "", 400, 4, 0),
 		new CustomAcsr("Hat", AcsrType.Head, "Acsr_Hat", "", "", 300, 3, 300),
 		new CustomAcsr("Glasses", AcsrType.Eyes, "Acsr_Glasses", "", "", 200, 2, 0),
 		new CustomAcsr("Moustache", AcsrType.Mouth, "", "Moustache", "Moustache", 200, 2, 200),
-		new CustomAcsr("Bows", AcsrType.Polyps, "Acsr_Bows", "", "", 200, 2, 0),
 	});
 	public static List<CustomAcsr> acsrsHands = customAcsrs.FindAll(a => a.place == AcsrType.Hands);
 	public static List<CustomAcsr> acsrsFeet = customAcsrs.FindAll(a => a.place == AcsrType.Feet);

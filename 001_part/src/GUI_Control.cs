@@ -244,6 +244,7 @@ public partial class GUI_Control : MonoBehaviour
             yield return null;
         UpdateCoinLabel();
         UpdateGemsLabel();
+        UpdateStorageLabels();
 
         if (quality == "Undefined")
             qualitySwitch.gameObject.SetActive(false);

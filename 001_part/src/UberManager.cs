@@ -166,8 +166,8 @@ public class UberManager : MonoBehaviour
 		bugCoinsActives = Parts("bugCoinsActives").ConvertAll(int.Parse);
 		storageItems = Vectors("storageItems");
 		for (int slot = storageItems.Count; slot < Statics.storageLimit; slot++)
-			storageItems.Add(slot % 10 == 9 ? new Vector2(-2, 1) : slot % 10 == 4 ? new Vector2(slot / 10 % 5, 1) : new Vector2(-1, 0));
-		ownedItems = firstRun ? new List<Vector2> { new Vector2(0, 1), new Vector2(1, 1), new Vector2(2, 1) } : Vectors("ownedItems");
+			storageItems.Add(slot % 10 == 9 ? new Vector2(-2, 1) : slot % 10 == 4 ? new Vector2(0, 1) : new Vector2(-1, 0));
+		ownedItems = firstRun ? new List<Vector2> { new Vector2(0, 1) } : Vectors("ownedItems");
 
 		customSavedSkins_Ints = PerMonster("customSkins");
 		customSavedColors_1_Ints = PerMonster("customColors_1");

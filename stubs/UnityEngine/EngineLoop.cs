@@ -178,8 +178,10 @@ namespace UnityEngine
             }
         }
 
+        // As the engine does, an object deactivated with SetActive gets no message.
         internal static void Send(GameObject go, string name, object value, SendMessageOptions options, bool broadcast)
         {
+            if (!go.activeInHierarchy) return;
             bool found = false;
             Deliver(go, name, value, ref found);
             if (broadcast)

@@ -19,8 +19,6 @@ public class ExtrasTests : IDisposable
 	public void Dispose()
 	{
 		UniRate.PromptCount = UniRate.RemindCount = 0;
-		Scene.PromoListUrl = null;
-		WCOMActivity.WeChatInstalled = false;
 		WCOMActivity.Calls.Clear();
 		Directory.Delete(data, true);
 	}
@@ -126,8 +124,7 @@ public class ExtrasTests : IDisposable
 		});
 		try
 		{
-			Scene.PromoListUrl = root + "list.txt";
-			GameHost host = GameHost.Start(data);
+			GameHost host = GameHost.Start(data, null, () => Scene.PromoListUrl = root + "list.txt");
 			Until(host, () => GUI_CrossPromoReader.crossPromos.Count == 2);
 			host.Click("Btn_MoreGames");
 			Assert.Equal(Containers.MoreGames, Screen_);
@@ -135,8 +132,11 @@ public class ExtrasTests : IDisposable
 			Assert.True(promos.gameObject.activeInHierarchy);
 			Assert.Equal(new[] { 40, 50 }, promos.orderedButtons.Select(b => b.GetComponent<UITexture>().mainTexture.width));
 			Assert.Equal(new[] { "http://promo.test/a", "http://promo.test/b" }, promos.orderedButtons.Select(b => b.GetComponent<GUI_MoreGamesBtn>().myAppUrl));
-			host.Click("Promo_01");
-			Assert.Equal("http://promo.test/a", EngineLoop.OpenedUrls.Single());
+			// A swipe to the left brings the second promotion to the centre.
+			host.Drag(740, 360, 540, 360);
+			host.Click("Promo_02");
+			Assert.Equal("http://promo.test/b", EngineLoop.OpenedUrls.Single());
+			Assert.DoesNotContain(EngineLoop.Log, l => l.StartsWith("Exception"));
 			host.Click("Back");
 			// The cross-promotion shows each promotion once, in the list's order.
 			foreach (string link in new[] { "http://promo.test/a", "http://promo.test/b" })
@@ -152,7 +152,7 @@ public class ExtrasTests : IDisposable
 		}
 		finally { http.Stop(); }
 
-		GameHost again = GameHost.Start(data);
+		GameHost again = GameHost.Start(data, null, () => Scene.PromoListUrl = root + "list.txt");
 		again.Wait(1f);
 		again.Click("Btn_MoreGames");
 		Assert.Equal(Containers.MainMenu, Screen_);
@@ -162,8 +162,7 @@ public class ExtrasTests : IDisposable
 	[Fact]
 	public void PhotoshootShowsThePictureSharesItToWeChatAndBackResumesPlay()
 	{
-		WCOMActivity.WeChatInstalled = true;
-		GameHost host = GameHost.Start(data);
+		GameHost host = GameHost.Start(data, null, () => WCOMActivity.WeChatInstalled = true);
 		host.Click("Monsters");
 		host.Click("Btn_Monster1");
 		Assert.Equal(Containers.InGame, Screen_);

@@ -7,12 +7,14 @@ using Xunit;
 
 public class MonsterTests
 {
-	// A round with monster 1 after the tutorials (whose hints and scripted steps would hold the views).
+	// A round with monster 1 after the tutorials (whose hints and scripted steps would hold the
+	// views), with two X-rays.
 	static (GameHost, MonsterController) Round()
 	{
 		GameHost host = GameHost.Start(Directory.CreateTempSubdirectory().FullName);
 		UberManager.stats[(int)Stat.everSeenScriptedTutorial] = 1;
 		UberManager.stats[(int)Stat.everSeenTutorial] = 1;
+		UberManager.ownedItems = new List<Vector2> { new Vector2(0, 2) };
 		host.Click("Monsters");
 		host.Click("Btn_Monster1");
 		host.Wait(3f);
@@ -80,14 +82,17 @@ public class MonsterTests
 	}
 
 	[Fact]
-	public void XrayMarksEachHiddenBugAndStopsOnLeavingToTheMenu()
+	public void AnXrayUsedMarksEachHiddenBugAndStopsOnLeavingToTheMenu()
 	{
 		(GameHost host, MonsterController mc) = Round();
 		List<GameObject> places = GameObject.Find("__Gameplay").GetComponent<HideAndSeek>().usedHidingPlaces;
 		Assert.True(places.Count > 1);
-		Statics.xRayTrue = true;
-		GameHost.Gui.ShowXrayBugs(places);
+		Assert.False(Statics.xRayTrue);
+		host.Click("Item_0");
 		host.Wait(0.2f);
+		Assert.True(Statics.xRayTrue);
+		Assert.Contains("Item_0/Lbl_Amount: 1", host.Show());
+		Assert.Equal(new Vector2(0, 1), UberManager.ownedItems[0]);
 		GUI_Xray xray = GameHost.Gui.menuContainers[(int)Containers.InGame].transform.Find("Panel_InGame/XrayGraphics").GetComponent<GUI_Xray>();
 		Assert.True(xray.gameObject.activeInHierarchy);
 		Assert.Equal(places.Count, xray.xRayBugs.Count);
@@ -113,6 +118,16 @@ public class MonsterTests
 		Assert.False(Statics.xRayTrue);
 		Assert.False(xray.gameObject.activeSelf);
 		Assert.Single(xray.xRayBugs);
+
+		// The last one: its button goes.
+		host.Click("Monsters");
+		host.Click("Btn_Monster1");
+		host.Wait(3f);
+		host.Click("Item_0");
+		host.Wait(1f);
+		Assert.Null(Scene.FindActive("Item_0"));
+		Assert.Equal(new Vector2(0, 0), UberManager.ownedItems[0]);
+		Assert.DoesNotContain(EngineLoop.Log, l => l.StartsWith("Exception"));
 	}
 
 	[Fact]

@@ -101,6 +101,7 @@ public class RoundTests
 		TutorialManager tm = Round.GetComponent<TutorialManager>();
 		Assert.Equal(GameObject.Find("Tut_ArmL").transform, tm.armLCircle.GetComponent<GUI_TutorialCircle>().myParent);
 		Assert.Equal(tuts.tutScriptedArm.transform, tm.armLCircle.transform.parent);
+		Assert.True(tm.armLCircle.GetComponent<UIWidget>().color.a > 0f);
 		GameObject armpit = tm.armTutBug.transform.parent.gameObject;
 		Tap(host, armpit, 2f);
 		Assert.Empty(UberManager.caughtInPlaythrough);
@@ -113,6 +114,7 @@ public class RoundTests
 		foreach (GameObject place in Round.usedHidingPlaces.ToArray()) Catch(host, place);
 		host.Wait(20f);
 		Assert.Contains("Score/Lbl_CaughtBugs: 10", host.Show());
+		Assert.True(GameHost.Gui.storageTutHand.activeInHierarchy);
 		Assert.Equal(1, UberManager.stats[(int)Stat.everSeenScriptedTutorial]);
 
 		PlayMonster1(data);

@@ -20,11 +20,13 @@ public class StartTests
 
         UberManager.stats[(int)Stat.coins] = 12345;
         UberManager.stats[(int)Stat.gems] = 67;
+        UberManager.caughtColumn_1.Add(new BugSpecies(3, 0, 0, 0, false));
         UberManager.SaveStats();
 
         shown = GameHost.Start(data).Show();
         Assert.Contains("Lbl_Coins: 12 345\n", shown.Replace("\r", ""));
         Assert.Contains("Lbl_Gems: 67\n", shown.Replace("\r", ""));
+        Assert.Contains("Btn_Storage/Lbl_Storage: 1\n", shown.Replace("\r", ""));
         Directory.Delete(data, true);
     }
 }

@@ -67,6 +67,30 @@ public class StorageTests
         Directory.Delete(data, true);
     }
 
+    // Three full rows: a column at a time, then the clear pays every slot within seconds.
+    [Fact]
+    public void ClearingTheStoragePaysItsCoinsGemsAndItems()
+    {
+        string data = Directory.CreateTempSubdirectory().FullName;
+        GameHost host = OpenStorage(data, new[] { 1, 1, 1 }, new[] { 2, 2, 2 }, new[] { 3, 3, 3 }, new[] { 4, 4, 4 }, new[] { 5, 5, 5 });
+        GUI_Control gc = GameHost.Gui;
+        foreach (Column column in gc.columns.ToArray())
+        {
+            Vector2 a = Scene.ScreenPos(column.bugs[0]), b = Scene.ScreenPos(column.bugs[2]);
+            host.Drag(a.x, a.y, b.x, b.y);
+            host.Wait(2);
+        }
+        host.Wait(3);
+        string shown = host.Show();
+        Assert.Contains("Lbl_Clear/Lbl_Coins: 1 200", shown);
+        Assert.Contains("Lbl_Clear/Lbl_Gems: 1", shown);
+        Assert.Equal(1700f, UberManager.stats[(int)Stat.coins]);
+        Assert.Equal(11f, UberManager.stats[(int)Stat.gems]);
+        Assert.Equal(new Vector2(0, 3), UberManager.ownedItems.Single());
+        Assert.Equal(0, Statics.GUI_Controllable);
+        Directory.Delete(data, true);
+    }
+
     [Fact]
     public void NeighboursItemCountsAndABombsReach()
     {

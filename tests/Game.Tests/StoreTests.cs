@@ -23,16 +23,24 @@ public class StoreTests : IDisposable
 
 	public void Dispose()
 	{
-		SOMActivity.OperatorCode = "";
-		TOMActivity.Paid = WCOMActivity.WeChatInstalled = false;
+		TOMActivity.Paid = false;
 		TOMActivity.Calls.Clear();
 		WOMActivity.Calls.Clear();
 		WCOMActivity.Calls.Clear();
 		Directory.Delete(data, true);
 	}
 
-	// The Chinese build; the SIM is read afresh (tests without the host may have left a channel behind).
-	GameHost Start() => GameHost.Start(data, output, () => { UberManager.buildInfo.chineseVersion = true; UberManager.fv = true; SIM_Manager.iapChannel = null; });
+	// The Chinese build on a phone with the SIM and WeChat given; the SIM is read afresh (tests
+	// without the host may have left a channel behind).
+	GameHost Start(string sim = "", bool weChat = false, string connectionUrl = null) => GameHost.Start(data, output, () =>
+	{
+		UberManager.buildInfo.chineseVersion = true;
+		UberManager.fv = true;
+		SIM_Manager.iapChannel = null;
+		SOMActivity.OperatorCode = sim;
+		WCOMActivity.WeChatInstalled = weChat;
+		Scene.ConnectionCheckUrl = connectionUrl;
+	});
 
 	static float Stats(Stat s) => UberManager.stats[(int)s];
 
@@ -48,8 +56,7 @@ public class StoreTests : IDisposable
 	[Fact]
 	public void GemPackOnTelecomSimReachesTheCarrierAndPaysOnlyWhenPaid()
 	{
-		SOMActivity.OperatorCode = "46003";
-		GameHost host = GemStore(Start());
+		GameHost host = GemStore(Start("46003"));
 		Assert.True(host.Click("Btn_Gems1000"));
 		Assert.Equal("5159704", TOMActivity.Calls.Last(c => (string)c[0] == "BuyItem")[1]);
 		Assert.Equal(10, Stats(Stat.gems));
@@ -78,8 +85,7 @@ public class StoreTests : IDisposable
 		{
 			ChinamobileIAPPlugin.Calls.Clear();
 			ChinaunicomIAPPlugin.Calls.Clear();
-			SOMActivity.OperatorCode = code;
-			GemStore(Start()).Click("Btn_Gems4000");
+			GemStore(Start(code)).Click("Btn_Gems4000");
 			Assert.Equal(code == "46000" ? new object[] { "purchase", pack.mmPaycode, 1, null } : null, ChinamobileIAPPlugin.Calls.LastOrDefault());
 			Assert.Equal(code == "46001" ? new object[] { "pay", pack.unicomSku } : null, ChinaunicomIAPPlugin.Calls.LastOrDefault());
 			Assert.Equal(0, Count(TOMActivity.Calls, "BuyItem"));
@@ -93,8 +99,7 @@ public class StoreTests : IDisposable
 	[Fact]
 	public void WeChatSharePaysOnceADay()
 	{
-		WCOMActivity.WeChatInstalled = true;
-		GameHost host = GemStore(Start());
+		GameHost host = GemStore(Start(weChat: true));
 		host.Click("Btn_WeChat");
 		Assert.Equal(15, Stats(Stat.gems));
 		Assert.Contains("Lbl_Gems: You got 5 gems!", host.Show());
@@ -108,6 +113,21 @@ public class StoreTests : IDisposable
 		Assert.True(GameObject.Find("MusicManager").GetComponent<AudioSource>().isPlaying);
 	}
 
+	// Not in the Chinese build, which hides the button; the award screen goes to the gem store only while it shows.
+	[Fact]
+	public void LikingTheFacebookPagePaysOnce()
+	{
+		GameHost host = GameHost.Start(data, output);
+		host.Click("Btn_Facebook");
+		host.Wait(4f);
+		host.Click("Btn_Facebook");
+		host.Wait(4f);
+		Assert.Equal(15, Stats(Stat.gems));
+		Assert.Equal(2, EngineLoop.OpenedUrls.Count);
+		Assert.DoesNotContain("Lbl_GotGems", GemStore(host).Show());
+		Assert.DoesNotContain(EngineLoop.Log, l => l.StartsWith("Coroutine couldn't be started"));
+	}
+
 	[Fact]
 	public void AppWallPaysOnReturnOnlyWithAConnection()
 	{
@@ -115,8 +135,7 @@ public class StoreTests : IDisposable
 		free.Start();
 		string url = "http://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port + "/";
 		free.Stop();
-		GameHost host = GemStore(Start());
-		GameHost.Gui.connectionCheckUrl = url;
+		GameHost host = GemStore(Start(connectionUrl: url));
 		host.Click("Btn_Wandoujia");
 		Assert.Contains("Lbl_Gems: No internet connection", host.Show());
 		Return(host);
@@ -143,10 +162,8 @@ public class StoreTests : IDisposable
 	// The player leaves for another app and comes back.
 	static void Return(GameHost host)
 	{
-		EngineLoop.ApplicationFocus(false);
-		EngineLoop.ApplicationFocus(true);
-		host.Wait(1.5f);
-		host.Settle();
+		host.Pause(true);
+		host.Pause(false);
 	}
 
 	void PlayAndGoHome(GameHost host)
@@ -162,8 +179,7 @@ public class StoreTests : IDisposable
 		Start();
 		foreach (Stat s in new[] { Stat.everSeenTutorial, Stat.everSeenStorageTutorial, Stat.everSeenScriptedTutorial }) UberManager.stats[(int)s] = 1;
 		UberManager.SaveStats();
-		SOMActivity.OperatorCode = "46003";
-		GameHost host = Start();
+		GameHost host = Start("46003");
 		PlayAndGoHome(host);
 		Assert.Equal(0, Count(WOMActivity.Calls, "openInterstitial"));
 		PlayAndGoHome(host);
@@ -173,8 +189,7 @@ public class StoreTests : IDisposable
 		GemStore(host).Click("Btn_Gems1000");
 		Assert.Equal(1010, Stats(Stat.gems));
 		host.Click("Back");
-		EngineLoop.ApplicationPause(true);
-		EngineLoop.ApplicationPause(false);
+		Return(host);
 		PlayAndGoHome(host);
 		PlayAndGoHome(host);
 		PlayAndGoHome(host);
