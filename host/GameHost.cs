@@ -131,8 +131,7 @@ public class GameHost
 	{
 		GameObject go = Scene.FindActive(nameOrPath);
 		if (go == null) { Out.WriteLine("no active object: " + nameOrPath); return false; }
-		Vector2 p = Scene.ScreenPos(go);
-		Hover(go, p);
+		Hover(go);
 		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 		go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 		go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
@@ -173,14 +172,11 @@ public class GameHost
 			p = next;
 			if (ui != null)
 			{
-				UICamera.currentTouch.pos = p;
-				UICamera.currentTouch.delta = d;
 				UICamera.currentTouch.totalDelta += d;
-				UICamera.lastTouchPosition = p;
 				if (i == 1) ui.SendMessage("OnDragStart", SendMessageOptions.DontRequireReceiver);
 				ui.SendMessage("OnDrag", d, SendMessageOptions.DontRequireReceiver);
 			}
-			Feed(p, d, TouchPhase.Moved);
+			Feed(p, TouchPhase.Moved);
 		}
 		if (ui != null)
 		{
@@ -225,12 +221,10 @@ public class GameHost
 		foreach (Transform c in t) Labels(top, c, sb);
 	}
 
-	static void Hover(GameObject go, Vector2 p)
+	static void Hover(GameObject go)
 	{
-		UICamera.currentCamera = Scene.GuiCamera;
 		UICamera.hoveredObject = go != null ? go : UICamera.fallThrough;
-		UICamera.currentTouch = go != null ? new UICamera.MouseOrTouch { pos = p } : null;
-		UICamera.lastTouchPosition = p;
+		UICamera.currentTouch = go != null ? new UICamera.MouseOrTouch() : null;
 	}
 
 	static void Unhover()
@@ -239,10 +233,10 @@ public class GameHost
 		UICamera.currentTouch = null;
 	}
 
-	static void Feed(Vector2 p, Vector2 d, TouchPhase phase)
+	static void Feed(Vector2 p, TouchPhase phase)
 	{
 		EngineLoop.SetMouse(new Vector3(p.x, p.y, 0f), false);
-		EngineLoop.SetTouches(new Touch { fingerId = 0, position = p, deltaPosition = d, phase = phase });
+		EngineLoop.SetTouches(new Touch { position = p, phase = phase });
 		EngineLoop.Frame(Dt);
 	}
 
@@ -250,15 +244,15 @@ public class GameHost
 	static GameObject Press(Vector2 p)
 	{
 		GameObject ui = Scene.UiHit(p);
-		Hover(ui, p);
+		Hover(ui);
 		if (ui != null) ui.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
-		Feed(p, Vector2.zero, TouchPhase.Began);
+		Feed(p, TouchPhase.Began);
 		return ui;
 	}
 
 	void Release(Vector2 p)
 	{
-		Feed(p, Vector2.zero, TouchPhase.Ended);
+		Feed(p, TouchPhase.Ended);
 		EngineLoop.SetTouches();
 		Unhover();
 		Settle();

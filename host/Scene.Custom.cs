@@ -171,7 +171,6 @@ public static partial class Scene
 			Tween<TweenScale>(b).from = Vector3.one * 1.2f;
 			Lbl(b, "Sprt_ItemAmtBkgnd/Lbl_ItemAmt", null);
 			C<UISprite>(Obj(b, "Sprt_ItemAmtBkgnd"));
-			Lbl(b, "Lbl_Price", UberManager.fv ? (defs[i].itemFvCoinPrice > 0 ? defs[i].itemFvCoinPrice : defs[i].itemPriceGems) : defs[i].itemPriceCoins);
 			(store.heldItems[i] = b.GetComponent<GUI_HeldItem_Store>()).itemIndex = defs[i].itemIndex;
 		}
 	}

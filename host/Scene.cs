@@ -19,8 +19,6 @@ public static partial class Scene
 	// The first scene: the menu level with the objects that start the game.
 	public static void Start()
 	{
-		EngineLoop.LoadedLevel = 1;
-		EngineLoop.LoadedLevelName = "1";
 		Root("Focuser");
 		Load(1);
 	}

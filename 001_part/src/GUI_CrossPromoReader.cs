@@ -80,19 +80,19 @@ public class GUI_CrossPromoReader : MonoBehaviour
 	{
 		string list = testing ? txtFile.text : wwwCheck.text;
 		StartCoroutine(LoadPromos(list.Split('\n')));
-		
-		IEnumerator LoadPromos(string[] lines)
+	}
+	
+	public virtual IEnumerator LoadPromos(string[] lines)
+	{
+		foreach (string line in lines)
 		{
-			foreach (string line in lines)
-			{
-				string[] promo = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-				if (promo.Length < 2)
-					continue;
-				WWW wwwImage = new WWW(promo[0]);
-				yield return wwwImage;
-				if (wwwImage.error == null)
-					crossPromos.Add(new CrossPromoAd(wwwImage.texture, promo[1], false));
-			}
+			string[] promo = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+			if (promo.Length < 2)
+				continue;
+			WWW wwwImage = new WWW(promo[0]);
+			yield return wwwImage;
+			if (wwwImage.error == null)
+				crossPromos.Add(new CrossPromoAd(wwwImage.texture, promo[1], false));
 		}
 	}
 	

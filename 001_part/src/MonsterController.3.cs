@@ -24,7 +24,6 @@ public partial class MonsterController
 		inputController = (InputController)uiRoot.GetComponent(typeof(InputController));
 		hideAndSeek = (HideAndSeek)GameObject.Find("__Gameplay").GetComponent(typeof(HideAndSeek));
 		monsterAnimation = (Animation)monster.GetComponent(typeof(Animation));
-		monsterAudio = (MonsterAudio)gameObject.GetComponent(typeof(MonsterAudio));
 		monsterBehaviour = (MonsterBehaviour)gameObject.GetComponent(typeof(MonsterBehaviour));
 	}
 

@@ -1,5 +1,5 @@
 // Stands in for the phone's Java side of the two carrier billing plug-ins that ChinamobileIAP and ChinaunicomIAP
-// create through their native helpers; they take Unity's current activity themselves. Calls are recorded (Calls) and logged; every purchase is answered unpaid through
+// create through their native helpers; they take Unity's current activity themselves. Calls are logged; every purchase is answered unpaid through
 // UnitySendMessage to the "ChinamobileIAPCallback"/"ChinaunicomIAPCallback" object's Buy as "<sku> false".
 namespace UnityEngine.AndroidStandIns
 {

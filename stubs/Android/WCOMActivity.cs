@@ -1,5 +1,5 @@
-// Stands in for the phone's Java side of the WeChat sharing plug-in (com.om.wcom.WCOMActivity). Calls are recorded
-// (Calls) and logged; shares are answered through UnitySendMessage to the "WCOMCallback" object's Buy as "<method> true|false".
+// Stands in for the phone's Java side of the WeChat sharing plug-in (com.om.wcom.WCOMActivity). Calls are logged;
+// shares are answered through UnitySendMessage to the "WCOMCallback" object's Buy as "<method> true|false".
 // Settings: WeChatInstalled, TimelineSupported. A share succeeds once Initialize has run, WeChat is installed, the
 // timeline is supported if asked for, and an image file exists.
 using System.IO;

@@ -1,5 +1,5 @@
-// Stands in for the phone's Java side of the ads/app-wall plug-in (com.om.wom.WOMActivity): it records the calls
-// (Calls), logs them and shows no ad.
+// Stands in for the phone's Java side of the ads/app-wall plug-in (com.om.wom.WOMActivity): it logs the calls and
+// shows no ad.
 namespace UnityEngine.AndroidStandIns
 {
 	[JavaClass("com.om.wom.WOMActivity")]

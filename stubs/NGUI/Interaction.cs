@@ -7,14 +7,10 @@ public class UICamera : MonoBehaviour
 {
     public class MouseOrTouch
     {
-        public Vector2 pos;
-        public Vector2 delta;
         public Vector2 totalDelta;
     }
 
     public static MouseOrTouch currentTouch;
-    public static Vector2 lastTouchPosition;
-    public static Camera currentCamera;
     public static GameObject hoveredObject;
     public static GameObject fallThrough;
 

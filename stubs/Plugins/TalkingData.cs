@@ -1,6 +1,6 @@
 // Stand-in for the TalkingData game-analytics SDK (TalkingDataGA, TDGAAccount, TDGAItem,
-// TDGAVirtualCurrency, AccountType). Nothing is sent anywhere: every call is logged and kept in
-// TalkingDataGA.Events (one line per call, e.g. "OnReward 5 Cleared MiniGame") for tests to read.
+// TDGAVirtualCurrency, AccountType). Nothing is sent anywhere: every call is logged, one line per
+// call (e.g. "TalkingData: OnReward 5 Cleared MiniGame").
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -13,25 +13,18 @@ public enum AccountType { ANONYMOUS }
 
 public static class TalkingDataGA
 {
-    public static readonly List<string> Events = new List<string>();
-    public static bool SessionStarted { get; private set; }
-
     internal static void Record(params object[] parts)
     {
-        string line = string.Join(" ", parts.Select(p => Convert.ToString(p, CultureInfo.InvariantCulture)));
-        Events.Add(line);
-        Debug.Log("TalkingData: " + line);
+        Debug.Log("TalkingData: " + string.Join(" ", parts.Select(p => Convert.ToString(p, CultureInfo.InvariantCulture))));
     }
 
     public static void OnStart(string appId, string channelId)
     {
-        SessionStarted = true;
         Record("OnStart", appId, channelId);
     }
 
     public static void OnEnd()
     {
-        SessionStarted = false;
         Record("OnEnd");
     }
 

@@ -7,7 +7,6 @@ using UnityEngine;
 public class UniRate : MonoBehaviour
 {
     public const string StoreUrl = "market://details?id=app";
-    public static int PromptCount, RemindCount;
 
     const string RatedKey = "UniRateRatedVersion", AppVersion = "1.0";
     static UniRate mInstance;
@@ -25,7 +24,6 @@ public class UniRate : MonoBehaviour
 
     public void PromptIfNetworkAvailable()
     {
-        PromptCount++;
         GameObject receiver = GameObject.Find("UI Root");
         if (receiver != null) receiver.SendMessage("PromptedForRating", SendMessageOptions.DontRequireReceiver);
     }
@@ -38,7 +36,6 @@ public class UniRate : MonoBehaviour
 
     public void UniRateUserWantRemind()
     {
-        RemindCount++;
         Debug.Log("UniRate: remind later");
     }
 }

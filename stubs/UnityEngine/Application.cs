@@ -12,13 +12,11 @@ namespace UnityEngine
 
         public static void Quit()
         {
-            EngineLoop.QuitRequested = true;
             Debug.Log("Application.Quit");
         }
 
         public static void OpenURL(string url)
         {
-            EngineLoop.OpenedUrls.Add(url);
             Debug.Log("Application.OpenURL " + url);
         }
 

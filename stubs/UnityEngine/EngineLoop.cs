@@ -23,12 +23,8 @@ namespace UnityEngine
         internal static string resourcesPath;
 
         public static Action<int> LevelLoader;
-        public static int LoadedLevel { get; set; }
-        public static string LoadedLevelName { get; set; } = "";
         public static readonly List<string> Log = new List<string>();
         public static event Action<string> Logged;
-        public static readonly List<string> OpenedUrls = new List<string>();
-        public static bool QuitRequested { get; set; }
 
         public static void Reset(string dataPath, string resourcesPath = null)
         {
@@ -41,7 +37,7 @@ namespace UnityEngine
             pendingDestroy.Clear(); pendingShots.Clear(); pendingLevel = null; loading = false;
             Time.m_time = 0; Time.deltaTime = Time.unscaledDeltaTime = 0; Time.frameCount = 0; Time.timeScale = 1f;
             Input.Clear();
-            Log.Clear(); OpenedUrls.Clear(); QuitRequested = false; LoadedLevel = 0; LoadedLevelName = "";
+            Log.Clear();
             Screen.width = 1280; Screen.height = 720; Screen.sleepTimeout = SleepTimeout.SystemSetting;
             Application.persistentDataPath = Directory.CreateDirectory(dataPath).FullName;
             EngineLoop.resourcesPath = resourcesPath ?? FindResources();
@@ -127,7 +123,6 @@ namespace UnityEngine
         {
             foreach (var go in objects.ToArray())
                 if (!go.m_destroyed && go.transform.m_parent == null && !go.m_asset && !go.m_keep) DestroyNow(go);
-            LoadedLevel = level; LoadedLevelName = level.ToString();
             loading = true;
             try { LevelLoader?.Invoke(level); }
             finally { loading = false; }

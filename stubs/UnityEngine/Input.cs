@@ -34,7 +34,7 @@ namespace UnityEngine
             foreach (var t in current)
             {
                 if (t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled) continue;
-                var s = t; s.phase = TouchPhase.Stationary; s.deltaPosition = Vector2.zero; l.Add(s);
+                var s = t; s.phase = TouchPhase.Stationary; l.Add(s);
             }
             current = l.ToArray();
         }
@@ -44,9 +44,7 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
     }
 

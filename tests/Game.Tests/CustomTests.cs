@@ -74,7 +74,6 @@ public class CustomTests
 	public void WithFvAnAccessoryIsBoughtWithGemsAndWornAndAPreviewedHatComesOffOnClosing()
 	{
 		string data = Directory.CreateTempSubdirectory().FullName;
-		TalkingDataGA.Events.Clear();
 		GameHost host = InPlay(data, () => UberManager.fv = true, seed: true);
 		MonsterController mc = GameObject.Find("__MonsterController").GetComponent<MonsterController>();
 		host.Click("ToggleAcsrMenu");
@@ -84,7 +83,7 @@ public class CustomTests
 		host.Click("Btn_Yes");
 		Assert.Equal(7, Gems);
 		Assert.Equal(1000, Coins);
-		Assert.Contains("OnPurchase Accessory_Boots 1 3", TalkingDataGA.Events);
+		Assert.Contains("TalkingData: OnPurchase Accessory_Boots 1 3", EngineLoop.Log);
 		Assert.True(mc.feetAcsrCarrier.activeSelf);
 
 		host.Click("Btn_AcsrHead");

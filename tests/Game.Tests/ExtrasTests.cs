@@ -1,4 +1,5 @@
-// Jobs 12-15: rating, the age gate, cross-promotion and more games, the photoshoot.
+// Jobs 12-15: rating, the age gate, cross-promotion and more games, the photoshoot (with job 18's
+// touch control of its picture).
 using System;
 using System.IO;
 using System.Linq;
@@ -14,17 +15,16 @@ public class ExtrasTests : IDisposable
 {
 	readonly string data = Directory.CreateTempSubdirectory().FullName;
 
-	public ExtrasTests() { UniRate.PromptCount = UniRate.RemindCount = 0; }
-
 	public void Dispose()
 	{
-		UniRate.PromptCount = UniRate.RemindCount = 0;
-		WCOMActivity.Calls.Clear();
 		Directory.Delete(data, true);
 	}
 
 	static Containers Screen_ => (Containers)GameHost.Gui.currentContainerIndex;
 	static GameObject Container(Containers c) => GameHost.Gui.menuContainers[(int)c];
+	// The game's answers to the rating service's prompts, and the pages it opened.
+	static int Prompted => EngineLoop.Log.Count(l => l == "PROMPTING FOR RATING");
+	static string[] Opened => EngineLoop.Log.Where(l => l.StartsWith("Application.OpenURL ")).Select(l => l.Substring(20)).ToArray();
 
 	// Files and downloads load in the background, in real time: frames run until cond holds (10 s at most).
 	static void Until(GameHost host, Func<bool> cond)
@@ -50,7 +50,7 @@ public class ExtrasTests : IDisposable
 		Assert.Equal(Containers.Rate, Screen_);
 		host.Click("Btn_Later");
 		Assert.Equal(Containers.MainMenu, Screen_);
-		Assert.Equal(1, UniRate.RemindCount);
+		Assert.Contains("UniRate: remind later", EngineLoop.Log);
 
 		host.Click("RateButton");
 		Assert.Equal(Containers.Rate, Screen_);
@@ -61,14 +61,14 @@ public class ExtrasTests : IDisposable
 		try { host.Click("Btn_Yes"); } finally { EngineLoop.Logged -= seen; }
 		Assert.True(thanksWhenRated);
 		Assert.True(UniRate.Instance.ratedThisVersion);
-		Assert.Equal(UniRate.StoreUrl, EngineLoop.OpenedUrls.Single());
+		Assert.Equal(UniRate.StoreUrl, Opened.Single());
 		Assert.Equal(Containers.MainMenu, Screen_);
 
 		host.Click("Storage");
 		ClearedAgain();
 		host.Click("Back");
 		Assert.Equal(Containers.MainMenu, Screen_);
-		Assert.Equal(2, UniRate.PromptCount);
+		Assert.Equal(2, Prompted);
 	}
 
 	[Fact]
@@ -85,14 +85,14 @@ public class ExtrasTests : IDisposable
 		Vector2 wrong = ends[asked ^ 1];
 		host.Drag(640, 360, wrong.x, wrong.y);
 		Assert.Equal(Containers.MainMenu, Screen_);
-		Assert.Equal(0, UniRate.PromptCount);
+		Assert.Equal(0, Prompted);
 
 		host.Click("RateButton");
 		Assert.Equal(Containers.AgeProtection, Screen_);
 		Vector2 right = ends[Array.IndexOf(ways, gate.apLabel.GetComponent<GUI_Label>().label)];
 		host.Drag(640, 360, right.x, right.y);
 		Assert.Equal(Containers.Rate, Screen_);
-		Assert.Equal(1, UniRate.PromptCount);
+		Assert.Equal(1, Prompted);
 	}
 
 	// A PNG header is all the engine reads of an image: its size.
@@ -135,7 +135,7 @@ public class ExtrasTests : IDisposable
 			// A swipe to the left brings the second promotion to the centre.
 			host.Drag(740, 360, 540, 360);
 			host.Click("Promo_02");
-			Assert.Equal("http://promo.test/b", EngineLoop.OpenedUrls.Single());
+			Assert.Equal("http://promo.test/b", Opened.Single());
 			Assert.DoesNotContain(EngineLoop.Log, l => l.StartsWith("Exception"));
 			host.Click("Back");
 			// The cross-promotion shows each promotion once, in the list's order.
@@ -144,7 +144,7 @@ public class ExtrasTests : IDisposable
 				host.Click("Btn_CrossPromo");
 				Assert.Equal(Containers.CrossPromo, Screen_);
 				host.Click("Txtr_Promo");
-				Assert.Equal(link, EngineLoop.OpenedUrls.Last());
+				Assert.Equal(link, Opened.Last());
 				host.Click("Back");
 			}
 			host.Click("Btn_CrossPromo");
@@ -160,7 +160,7 @@ public class ExtrasTests : IDisposable
 	}
 
 	[Fact]
-	public void PhotoshootShowsThePictureSharesItToWeChatAndBackResumesPlay()
+	public void PhotoshootShowsThePictureAFingerMovesItItIsSharedToWeChatAndBackResumesPlay()
 	{
 		GameHost host = GameHost.Start(data, null, () => WCOMActivity.WeChatInstalled = true);
 		host.Click("Monsters");
@@ -174,11 +174,17 @@ public class ExtrasTests : IDisposable
 		UIWidget frame = shot.Find("PhotoshootBackground").GetComponent<UIWidget>();
 		Assert.Equal((int)(318f * Screen.width / Screen.height), frame.width);
 		Assert.Equal(318, frame.height);
+		// A finger moves the picture (GUI_ImageTouchControl), which stays on its panel.
+		Vector2 at = Scene.ScreenPos(shot.gameObject);
+		host.Drag(at.x, at.y, at.x + 120f, at.y - 60f);
+		host.Wait(0.5f);
+		Assert.True((at + new Vector2(120f, -60f) - Scene.ScreenPos(shot.gameObject)).magnitude < 0.01f);
+		Assert.Equal("Panel_PhotoshootResult", shot.parent.name);
 
 		host.Click("Btn_Share");
-		object[] sent = WCOMActivity.Calls.Single(c => (string)c[0] == "SendImage");
-		Assert.StartsWith(Application.persistentDataPath, (string)sent[1]);
-		Assert.True(File.Exists((string)sent[1]));
+		string sent = EngineLoop.Log.Single(l => l.StartsWith("WCOMActivity.SendImage(")), path = sent.Substring(23, sent.LastIndexOf(", ") - 23);
+		Assert.StartsWith(Application.persistentDataPath, path);
+		Assert.True(File.Exists(path));
 
 		host.Click("Btn_Back");
 		Assert.Equal(Containers.InGame, Screen_);
@@ -186,5 +192,6 @@ public class ExtrasTests : IDisposable
 		float played = Statics.secondsPlayed;
 		host.Wait(1f);
 		Assert.True(Statics.secondsPlayed > played);
+		Assert.DoesNotContain(EngineLoop.Log, l => l.StartsWith("Exception"));
 	}
 }

@@ -35,7 +35,7 @@ public class MenuTests
         host.Click("Back");
         Assert.Equal("InGame", Screen());
         Assert.Equal(1f, Time.timeScale);
-        Assert.False(EngineLoop.QuitRequested);
+        Assert.DoesNotContain("Application.Quit", EngineLoop.Log);
     }
 
     // Job 2: the stores from the main menu, the screens' second names, the held back key, and Yes on the quit question.
@@ -68,7 +68,7 @@ public class MenuTests
         host.Click("MainMenuCont");
         Assert.Equal("MainMenu", Screen());
         Assert.Equal(1f, Time.timeScale);
-        Assert.Equal(1, EngineLoop.LoadedLevel);
+        Assert.Null(GameObject.Find("__Gameplay"));
 
         Statics.GUI_Controllable--;
         EngineLoop.KeyDown(KeyCode.Escape);
@@ -78,7 +78,7 @@ public class MenuTests
         Assert.Equal(-1, GameHost.Gui.switchingToContainerIndex);
         host.Key("Escape");
         host.Click("Btn_Yes");
-        Assert.True(EngineLoop.QuitRequested);
+        Assert.Contains("Application.Quit", EngineLoop.Log);
     }
 
     // Job 3: music off stays off after a restart; the first round's check sets the quality, whose

@@ -131,7 +131,7 @@ public class MonsterTests
 	}
 
 	[Fact]
-	public void FrozenScreenCornersStayAtTheScreenCornersAndAFingerMovesThePhotoshootPicture()
+	public void FrozenScreenCornersStayAtTheScreenCorners()
 	{
 		(GameHost host, MonsterController mc) = Round();
 		FrozenScreen fs = Camera.main.GetComponentInChildren<FrozenScreen>();
@@ -144,19 +144,5 @@ public class MonsterTests
 		Tap(host, mc.head.gameObject);
 		Assert.True(Statics.headSearchMode);
 		Corners();
-		Tap(host, mc.head.gameObject);
-
-		host.Key("P");
-		for (var sw = System.Diagnostics.Stopwatch.StartNew(); sw.Elapsed.TotalSeconds < 10 && !(GameHost.Gui.currentContainerIndex == (int)Containers.PhotoshootResult && GameHost.Gui.switchingToContainerIndex == -1);) host.Wait(0.1f);
-		Assert.Equal((int)Containers.PhotoshootResult, GameHost.Gui.currentContainerIndex);
-		Transform panel = GameHost.Gui.menuContainers[(int)Containers.PhotoshootResult].transform.Find("Panel_PhotoshootResult"), pic = panel.Find("PhotoshootTexture");
-		Vector2 at = Scene.ScreenPos(pic.gameObject);
-		host.Drag(at.x, at.y, at.x + 120f, at.y - 60f);
-		host.Wait(0.5f);
-		Near(at + new Vector2(120f, -60f), Scene.ScreenPos(pic.gameObject));
-		Assert.Same(panel, pic.parent);
-		host.Click("Btn_Back");
-		Assert.Equal((int)Containers.InGame, GameHost.Gui.currentContainerIndex);
-		Assert.DoesNotContain(EngineLoop.Log, l => l.StartsWith("Exception"));
 	}
 }

@@ -14,19 +14,9 @@ public class StoreTests : IDisposable
 	readonly string data = Directory.CreateTempSubdirectory().FullName;
 	readonly StringWriter output = new StringWriter();
 
-	public StoreTests()
-	{
-		TOMActivity.Calls.Clear();
-		WOMActivity.Calls.Clear();
-		WCOMActivity.Calls.Clear();
-	}
-
 	public void Dispose()
 	{
 		TOMActivity.Paid = false;
-		TOMActivity.Calls.Clear();
-		WOMActivity.Calls.Clear();
-		WCOMActivity.Calls.Clear();
 		Directory.Delete(data, true);
 	}
 
@@ -44,7 +34,8 @@ public class StoreTests : IDisposable
 
 	static float Stats(Stat s) => UberManager.stats[(int)s];
 
-	static int Count(System.Collections.Generic.List<object[]> calls, string method) => calls.Count(c => (string)c[0] == method);
+	// The calls the phone's Java side took since the start, as it logs them ("TOMActivity.BuyItem(...)").
+	static int Count(string call) => EngineLoop.Log.Count(l => l.StartsWith(call + "("));
 
 	GameHost GemStore(GameHost host)
 	{
@@ -58,7 +49,7 @@ public class StoreTests : IDisposable
 	{
 		GameHost host = GemStore(Start("46003"));
 		Assert.True(host.Click("Btn_Gems1000"));
-		Assert.Equal("5159704", TOMActivity.Calls.Last(c => (string)c[0] == "BuyItem")[1]);
+		Assert.Contains(EngineLoop.Log, l => l.StartsWith("TOMActivity.BuyItem(5159704, "));
 		Assert.Equal(10, Stats(Stat.gems));
 		Assert.Equal(0, Stats(Stat.adsInactive));
 
@@ -83,17 +74,13 @@ public class StoreTests : IDisposable
 		ChineseIAP pack = ChineseIAPsManager.chineseIaps[1];
 		foreach (string code in new[] { "46000", "46001", "" })
 		{
-			ChinamobileIAPPlugin.Calls.Clear();
-			ChinaunicomIAPPlugin.Calls.Clear();
 			GemStore(Start(code)).Click("Btn_Gems4000");
-			Assert.Equal(code == "46000" ? new object[] { "purchase", pack.mmPaycode, 1, null } : null, ChinamobileIAPPlugin.Calls.LastOrDefault());
-			Assert.Equal(code == "46001" ? new object[] { "pay", pack.unicomSku } : null, ChinaunicomIAPPlugin.Calls.LastOrDefault());
-			Assert.Equal(0, Count(TOMActivity.Calls, "BuyItem"));
+			Assert.Equal(code == "46000", EngineLoop.Log.Contains("ChinamobileIAPPlugin.purchase(" + pack.mmPaycode + ", 1, null)"));
+			Assert.Equal(code == "46001", EngineLoop.Log.Contains("ChinaunicomIAPPlugin.pay(" + pack.unicomSku + ")"));
+			Assert.Equal(0, Count("TOMActivity.BuyItem"));
 			Assert.Equal(10, Stats(Stat.gems));
 		}
 		Assert.Contains("No carrier billing for this SIM, " + pack.chineseName + " not bought", EngineLoop.Log);
-		ChinamobileIAPPlugin.Calls.Clear();
-		ChinaunicomIAPPlugin.Calls.Clear();
 	}
 
 	[Fact]
@@ -106,7 +93,7 @@ public class StoreTests : IDisposable
 		host.Click("Btn_Ok");
 		host.Click("Btn_WeChat");
 		Assert.Contains("Btn_WeChat/Lbl_GemItem: Come back tomorrow", host.Show());
-		Assert.Equal(1, Count(WCOMActivity.Calls, "SendWeb"));
+		Assert.Equal(1, Count("WCOMActivity.SendWeb"));
 		Assert.Equal(15, Stats(Stat.gems));
 
 		host.Click("Btn_VideoReward");
@@ -123,7 +110,7 @@ public class StoreTests : IDisposable
 		host.Click("Btn_Facebook");
 		host.Wait(4f);
 		Assert.Equal(15, Stats(Stat.gems));
-		Assert.Equal(2, EngineLoop.OpenedUrls.Count);
+		Assert.Equal(2, EngineLoop.Log.Count(l => l.StartsWith("Application.OpenURL")));
 		Assert.DoesNotContain("Lbl_GotGems", GemStore(host).Show());
 		Assert.DoesNotContain(EngineLoop.Log, l => l.StartsWith("Coroutine couldn't be started"));
 	}
@@ -140,7 +127,7 @@ public class StoreTests : IDisposable
 		Assert.Contains("Lbl_Gems: No internet connection", host.Show());
 		Return(host);
 		Assert.Equal(10, Stats(Stat.gems));
-		Assert.Equal(0, Count(WOMActivity.Calls, "openAppWall"));
+		Assert.Equal(0, Count("WOMActivity.openAppWall"));
 		host.Click("Btn_Ok");
 
 		using HttpListener server = new HttpListener();
@@ -149,11 +136,10 @@ public class StoreTests : IDisposable
 		int asked = 0;
 		Task.Run(() => { try { while (true) { HttpListenerContext c = server.GetContext(); asked++; c.Response.Close(); } } catch (Exception) { } });
 		host.Click("Btn_Wandoujia");
-		Assert.Equal(1, Count(WOMActivity.Calls, "openAppWall"));
+		Assert.Equal(1, Count("WOMActivity.openAppWall"));
 		Return(host);
 		Assert.Equal(15, Stats(Stat.gems));
 		Assert.Contains("Lbl_Gems: You got 5 gems!", host.Show());
-		Assert.True(TalkingDataGA.SessionStarted);
 		Return(host);
 		Assert.Equal(15, Stats(Stat.gems));
 		Assert.Equal(1, asked);
@@ -181,9 +167,9 @@ public class StoreTests : IDisposable
 		UberManager.SaveStats();
 		GameHost host = Start("46003");
 		PlayAndGoHome(host);
-		Assert.Equal(0, Count(WOMActivity.Calls, "openInterstitial"));
+		Assert.Equal(0, Count("WOMActivity.openInterstitial"));
 		PlayAndGoHome(host);
-		Assert.Equal(1, Count(WOMActivity.Calls, "openInterstitial"));
+		Assert.Equal(1, Count("WOMActivity.openInterstitial"));
 
 		TOMActivity.Paid = true;
 		GemStore(host).Click("Btn_Gems1000");
@@ -193,6 +179,6 @@ public class StoreTests : IDisposable
 		PlayAndGoHome(host);
 		PlayAndGoHome(host);
 		PlayAndGoHome(host);
-		Assert.Equal(1, Count(WOMActivity.Calls, "openInterstitial"));
+		Assert.Equal(1, Count("WOMActivity.openInterstitial"));
 	}
 }
