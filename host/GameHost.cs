@@ -188,7 +188,7 @@ public class GameHost
 
 	public void Wait(float seconds) { EngineLoop.Run(seconds, Dt); }
 
-	// The app goes to the background (paused) or comes back, as the engine tells the scene.
+	// The app goes to the background (paused) or comes back, as the engine tells it.
 	public void Pause(bool paused)
 	{
 		EngineLoop.ApplicationPause(paused);

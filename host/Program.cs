@@ -1,5 +1,5 @@
-// Parses the start options (the data folder, and what the phone, the build and the scene would
-// hold) and pipes standard input, one command a line, to GameHost.Execute.
+// Parses the start options (data folder; what the phone, build and scene hold) and pipes
+// standard input, one command a line, to GameHost.Execute.
 using System;
 using System.Collections.Generic;
 using System.IO;

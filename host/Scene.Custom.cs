@@ -160,7 +160,7 @@ public static partial class Scene
 		GUI_ItemStoreContainer store = c.GetComponent<GUI_ItemStoreContainer>();
 		GameObject grid = Obj(panel, "ItemGrid");
 		grid.transform.localPosition = new Vector3(0f, 100f, 0f);
-		var defs = Find("__UberManager", typeof(UberManager)).transform.Find("ConsumableItemsManager").GetComponent<ConsumableItems>().consumableItems;
+		var defs = ConsumableDefs();
 		store.heldItems = new GUI_HeldItem_Store[defs.Count];
 		for (int i = 0; i < defs.Count; i++)
 		{

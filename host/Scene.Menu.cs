@@ -106,9 +106,8 @@ public static partial class Scene
 		return go;
 	}
 
-	// The coin header beside a menu, as the build's scene holds it: GUI_FvHeaderMod sets the one
-	// that fits UberManager.fv again at its Start, which comes after the first switch to the menu
-	// has read it.
+	// The coin header beside a menu, as the build's scene holds it (GUI_FvHeaderMod sets it again
+	// at its Start, after the first switch to the menu has read it).
 	static void Header(GameObject container)
 	{
 		Transform cam = container.transform.parent;

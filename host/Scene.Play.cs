@@ -39,6 +39,12 @@ public static partial class Scene
 		return go == null ? null : go.GetComponent(t);
 	}
 
+	// The item store's consumables.
+	static List<SpecialItemDef> ConsumableDefs()
+	{
+		return Find("__UberManager", typeof(UberManager)).transform.Find("ConsumableItemsManager").GetComponent<ConsumableItems>().consumableItems;
+	}
+
 	// The scene's data on "__UberManager": materials and the six monsters.
 	static void UberData(UberManager um)
 	{

@@ -12,7 +12,7 @@ public static partial class Scene
 		foreach (string res in new[] { "SpriteManager_HD", "SpriteManager_SD" })
 		{
 			MySpriteManager sm = C<MySpriteManager>((GameObject)Resources.Load(res));
-			sm.sprites = new Sprite[Find("__UberManager", typeof(UberManager)).transform.Find("ConsumableItemsManager").GetComponent<ConsumableItems>().consumableItems.Count];
+			sm.sprites = new Sprite[ConsumableDefs().Count];
 			for (int i = 0; i < sm.sprites.Length; i++) sm.sprites[i] = new Sprite { name = "item_" + i, texture = new Texture2D(2, 2) };
 		}
 		GameObject item = EngineLoop.Prefab("StorageItem");

@@ -36,6 +36,7 @@ public class StoreTests : IDisposable
 
 	// The calls the phone's Java side took since the start, as it logs them ("TOMActivity.BuyItem(...)").
 	static int Count(string call) => EngineLoop.Log.Count(l => l.StartsWith(call + "("));
+	static string Last(string plugin) => EngineLoop.Log.LastOrDefault(l => l.StartsWith(plugin + "."));
 
 	GameHost GemStore(GameHost host)
 	{
@@ -75,8 +76,8 @@ public class StoreTests : IDisposable
 		foreach (string code in new[] { "46000", "46001", "" })
 		{
 			GemStore(Start(code)).Click("Btn_Gems4000");
-			Assert.Equal(code == "46000", EngineLoop.Log.Contains("ChinamobileIAPPlugin.purchase(" + pack.mmPaycode + ", 1, null)"));
-			Assert.Equal(code == "46001", EngineLoop.Log.Contains("ChinaunicomIAPPlugin.pay(" + pack.unicomSku + ")"));
+			Assert.Equal(code == "46000" ? "ChinamobileIAPPlugin.purchase(" + pack.mmPaycode + ", 1, null)" : null, Last("ChinamobileIAPPlugin"));
+			Assert.Equal(code == "46001" ? "ChinaunicomIAPPlugin.pay(" + pack.unicomSku + ")" : null, Last("ChinaunicomIAPPlugin"));
 			Assert.Equal(0, Count("TOMActivity.BuyItem"));
 			Assert.Equal(10, Stats(Stat.gems));
 		}
