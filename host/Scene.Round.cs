@@ -72,7 +72,8 @@ public static partial class Scene
 		Tween<TweenColor>(store, 3).to = Color.red;
 		SetAll(gc, "finishButtons", Obj(panel, "Btn_Storage"), Obj(panel, "Btn_Home"), Btn(panel, "Btn_Restart", "Restart"));
 		Set(gc, "storageTutHand", panel, "Btn_Storage/-Sprt_StorageTutHand", typeof(UISprite));
-		SetAll(gc, "bugRejectersFinished", Obj(panel, "-Rejecter_1", typeof(Animation)), Obj(panel, "-Rejecter_2", typeof(Animation)));
+		SetAll(gc, "bugRejectersFinished", Obj(panel, "Rejecter_1", typeof(Animation)), Obj(panel, "Rejecter_2", typeof(Animation)));
+		foreach (GameObject r in gc.bugRejectersFinished) r.animation.clip = new AnimationClip { name = "Reject" };
 	}
 
 	static void FillStorage(GUI_Control gc, GameObject c, GameObject panel)

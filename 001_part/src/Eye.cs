@@ -282,8 +282,8 @@ public class Eye : MonoBehaviour
 		if (!@eyePoked)
 		{
 			SoundManager.PlaySFX(SoundManager.Load(RuntimeServices.op_Addition(Statics.monsterAudioDef, "_Oi")), 1f, pitch);
-			StartCoroutine_Auto(CloseEye(pokingSpeed));
 			@eyePoked = true;
+			StartCoroutine_Auto(CloseEye(pokingSpeed));
 			Statics.pokedEyes++;
 		}
 		else
@@ -310,7 +310,8 @@ public class Eye : MonoBehaviour
 		float startingRotDown = @eyelidDownEulerRot.z;
 		float startingSlopeUp = @eyelidUpEulerRot.x;
 		float startingSlopeDown = @eyelidDownEulerRot.x;
-		while (!(lerp >= 1) && !Statics.stopWhiles)
+		// An unpoke before the lids close stops the closing.
+		while (!(lerp >= 1) && @eyePoked && !Statics.stopWhiles)
 		{
 			lerp += Time.deltaTime * closeSpeed;
 			// The closed pose is fixed: upper lid at 180, lower lid at 0, both slopes at 0,
@@ -322,7 +323,7 @@ public class Eye : MonoBehaviour
 			yield return null;
 		}
 		@eyeClosing = false;
-		@eyeClosed = true;
+		@eyeClosed = @eyePoked;
 	}
 	
 	public  void  SetVars()

@@ -1101,10 +1101,10 @@ public class GUI_Carousel : MonoBehaviour
 			((GUI_MoreGamesBtn)promoBtnObj.GetComponent(typeof(GUI_MoreGamesBtn))).myAppUrl=GUI_CrossPromoReader.crossPromos[0].promoLink;
 			
 			// Clones are added only when there are more promotions than buttons. The loop then
-			// adds every promotion after the first.
+			// adds every promotion past the buttons already there.
 			if (GUI_CrossPromoReader.crossPromos.Count>orderedButtons.Count)
 			{
-				for( int i=1; i<GUI_CrossPromoReader.crossPromos.Count; i++)
+				for( int i=orderedButtons.Count; i<GUI_CrossPromoReader.crossPromos.Count; i++)
 				{
 					var newPromoBtnObj=NGUITools.AddChild(carrier.gameObject, orderedButtons[0] );
 

@@ -217,12 +217,11 @@ public virtual IEnumerator FinishPlay (List<BugSpecies> caughtInPlaythrough	)
 			timer-=RealTime.deltaTime;
 			yield return null;}
 		
-		if(!Statics.stopAwardBugsAnim)
-		{
-		// The scripted tutorial is marked as seen only when the bug animation was not stopped. If
-		// it was stopped, the next finish again counts as the first one.
+		// The scripted tutorial is marked as seen whether or not the bug animation was stopped.
 		if(UberManager.stats[(int)(Stat.everSeenScriptedTutorial)]==0)
 		UberManager.stats[(int)(Stat.everSeenScriptedTutorial)]=1;		
+		if(!Statics.stopAwardBugsAnim)
+		{
 		yield return StartCoroutine(AnimateAwardedBugs());
 		
 		//show the hand after one round
@@ -356,13 +355,12 @@ public virtual IEnumerator AnimateAwardedBugs ()
 	{
 		UberManager.bugsLookAt=guiBugsLookAt;
 		Statics.canControl--;
-		GameObject awardedBug =null;
 		
 		// Bugs with an index below caughtInPlaythroughNo fade in fully first. Later ones wait only
 		// 0.175s and may be rejected if storage fills up.
 		for(int bugNo=0; bugNo < UberManager.awardedBugsGos.Count; bugNo++)
 		{			
-			
+			GameObject awardedBug =null;
 			
 	    	//as long as this hasn't been interrupted
 			if(!Statics.stopAwardBugsAnim)
@@ -404,8 +402,7 @@ public virtual IEnumerator AnimateAwardedBugs ()
 				
 				}			
 				
-				// awardedBug keeps the last non-null entry, so a null slot in the list starts a
-				// move for the previous bug again.
+				// A null slot in the list starts no move.
 				if(awardedBug)
 				//move
 				StartCoroutine(MoveAwardedBug(awardedBug, bugNo));	
@@ -512,11 +509,13 @@ public virtual IEnumerator RejectAwardedBug(GameObject rejectedBug)
 	//find a bugrejecter that isn't played at the moment and play the animation
 	GameObject bugRejecterFinished =null;
 	
-	// The last idle rejecter in the list is chosen. If every rejecter is playing,
-	// bugRejecterFinished stays null.
+	// The last idle rejecter in the list is chosen. If every rejecter is playing, the first one
+	// is played again.
 	foreach(GameObject bugRejecter in bugRejectersFinished)
 		if(!bugRejecter.animation.isPlaying)
 			bugRejecterFinished = bugRejecter;
+	if(!bugRejecterFinished)
+		bugRejecterFinished = bugRejectersFinished[0];
 	
 	Animation bugRejecterAnim = (Animation)bugRejecterFinished.GetComponent(typeof(Animation));
 	bugRejecterAnim.Stop();

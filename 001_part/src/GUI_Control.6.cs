@@ -198,7 +198,7 @@ public partial class GUI_Control : MonoBehaviour
 		(bugScrollView.GetComponent(typeof(UIScrollView)) as UIScrollView).UpdateScrollbars(true);
 		
 		// 1234567 shows as "1 234 567". The gem label is formatted only when gems were gained.
-		clearanceCoinsLbl.text = coinsGainedForClearance.ToString("### ### ###");
+		clearanceCoinsLbl.text = coinsGainedForClearance.ToString("### ### ##0");
 		if (gemsGainedForClearance > 0) {
 			clearanceGemsLbl.text = gemsGainedForClearance.ToString("### ### ###");
 			clearanceGemsLbl.gameObject.SetActive(true);

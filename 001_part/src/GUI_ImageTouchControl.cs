@@ -106,7 +106,8 @@ public class GUI_ImageTouchControl : MonoBehaviour
 		Int32	mask = default(Int32);
 		mask = inputMask;
 		// The second touch reuses the shared hit field. The start distance and angle are measured
-		// in the XY plane only.
+		// in the XY plane only; the pivot's current turn and scale are the start, so a finger
+		// placed again goes on from them.
 		if(Physics.Raycast(r,out hit,100,mask))
 		{
 			secondTouchObj.position = hit.point;
@@ -114,7 +115,8 @@ public class GUI_ImageTouchControl : MonoBehaviour
 			Vector3	rel = secondTouchObj.position - firstTouchObj.position;
 			// 57.29578 converts radians to degrees. Atan2(x, y) measures from the +Y axis, so
 			// (1,1) gives 45.
-			t2InitialAngle = ((Mathf.Atan2(rel.x,rel.y)) * (57.29578f));
+			t2InitialAngle = ((Mathf.Atan2(rel.x,rel.y)) * (57.29578f)) + firstTouchObj.eulerAngles.z;
+			initialScale = firstTouchObj.localScale;
 		}
 	}
 	

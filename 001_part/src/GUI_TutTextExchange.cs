@@ -9,6 +9,8 @@ public class GUI_TutTextExchange : MonoBehaviour
 
     public virtual void OnEnable()
     {
+        // Deactivating the object stops a swap in progress, so the flag starts clear.
+        this.doingCoroutine = false;
         // Skipped while UberManager is still initialising, so the text swap does not run during
         // setup.
         if (UberManager.initialization)

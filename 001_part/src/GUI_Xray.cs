@@ -20,6 +20,7 @@ public class GUI_Xray : MonoBehaviour  {
 			xRayBugs[0].SetActive(true);
 			(xRayBugs[0].GetComponent(typeof(GUI_XrayBug)) as GUI_XrayBug).myBug = (usedHidingPlaces[0].GetComponent(typeof(HidingPlace)) as HidingPlace).myBug.transform;
 		}
+		else xRayBugs[0].SetActive(false);
 		
 		for(int i = 1; i < usedHidingPlaces.Count; i++) {
 			GameObject newXray = NGUITools.AddChild(gameObject, xRayBugs[0]);

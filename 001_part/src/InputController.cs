@@ -845,7 +845,8 @@ public class InputController : MonoBehaviour
 			int rotateSign = (int)Mathf.Sign(clickStartPos.x - releasedAt.x);
 			 
 			// A quick flick with no held frame in between still turns the camera, but only if the
-			// whole swipe is more than three times the drag threshold.
+			// whole swipe is more than three times the drag threshold; the momentum then starts
+			// once, below, as rotateCam is set.
 			if(!dragging || heldMagnitudeLastTime == 0)
 			{
 				Vector2 heldMagnitude = releasedAt - clickStartPos;
@@ -862,8 +863,6 @@ public class InputController : MonoBehaviour
 						Statics.rotateCam = true;
 						
 						if(Statics.CamInputHorizontal == 0) Statics.CamInputHorizontal -= rotateSign * 0.15f;
-						
-						StartCoroutine(DoTheCameraMomentum(rotateSign));
 					}
 				}
 			}
@@ -916,6 +915,7 @@ public class InputController : MonoBehaviour
 				limit_Eyes.collider.enabled = false;
 				limit_Eyes_Small.collider.enabled = false;
 				limit_Polyps.collider.enabled = false;
+				limit_Toes.collider.enabled = false;
 				
 				Statics.clickedNode = false;
 			}

@@ -180,6 +180,26 @@ public class ExtrasTests : IDisposable
 		host.Wait(0.5f);
 		Assert.True((at + new Vector2(120f, -60f) - Scene.ScreenPos(shot.gameObject)).magnitude < 0.01f);
 		Assert.Equal("Panel_PhotoshootResult", shot.parent.name);
+		// Two fingers turn it a quarter and scale it by 1.5; the second, lifted and placed again,
+		// goes on from there.
+		at = Scene.ScreenPos(shot.gameObject);
+		Quaternion turn0 = shot.rotation;
+		float scale0 = shot.lossyScale.x;
+		void Fingers(params (float x, float y, TouchPhase phase)[] ts)
+		{
+			EngineLoop.SetTouches(Array.ConvertAll(ts, t => new Touch { position = at + new Vector2(t.x, t.y), phase = t.phase }));
+			EngineLoop.Frame(GameHost.Dt);
+		}
+		Fingers((0f, 0f, TouchPhase.Began));
+		Fingers((0f, 0f, TouchPhase.Stationary), (60f, 0f, TouchPhase.Began));
+		Fingers((0f, 0f, TouchPhase.Stationary), (0f, 90f, TouchPhase.Moved));
+		Fingers((0f, 0f, TouchPhase.Stationary), (0f, 90f, TouchPhase.Ended));
+		Fingers((0f, 0f, TouchPhase.Stationary), (0f, 90f, TouchPhase.Began));
+		Fingers((0f, 0f, TouchPhase.Stationary), (0f, 99f, TouchPhase.Moved));
+		Assert.Equal(90f, Quaternion.Angle(turn0, shot.rotation), 1f);
+		Assert.Equal(1.65f, shot.lossyScale.x / scale0, 0.01f);
+		Fingers((0f, 0f, TouchPhase.Ended));
+		EngineLoop.SetTouches();
 
 		host.Click("Btn_Share");
 		string sent = EngineLoop.Log.Single(l => l.StartsWith("WCOMActivity.SendImage(")), path = sent.Substring(23, sent.LastIndexOf(", ") - 23);

@@ -75,6 +75,10 @@ public class MonsterTests
 		Near(foot.myCamStaticTarget.position, mc.camTarget.transform.position);
 		Assert.False(foot.collider.enabled);
 		Assert.True(foot.myHidingPlaces[0].collider.enabled);
+		// A toe pulled and let go: its limiter is off again.
+		Vector2 toe = Scene.ScreenPos(mc.toes.Find(t => t.parent == foot.transform).gameObject);
+		host.Drag(toe.x, toe.y, toe.x + 30f, toe.y + 30f);
+		Assert.False(GameHost.Gui.GetComponent<InputController>().limit_Toes.collider.enabled);
 		Tap(host, foot.gameObject, 200f);
 		Assert.False(Statics.feetSearchMode);
 		Near(mc.staticCamTargets[0].position, mc.camTarget.transform.position);

@@ -17,8 +17,9 @@ public class RoundTests
 		host.Wait(wait);
 	}
 
-	// Raises the arm over an armpit, or goes to a foot's or the head's view, touches the place and comes back.
-	static void Catch(GameHost host, GameObject place)
+	// Raises the arm over an armpit, or goes to a foot's or the head's view, touches the place and
+	// comes back (the round's last catch stays, with no wait).
+	static void Catch(GameHost host, GameObject place, bool last = false)
 	{
 		MonsterController mc = GameObject.Find("__MonsterController").GetComponent<MonsterController>();
 		AnimatedNode arm = mc.monster.GetComponentsInChildren<AnimatedNode>().FirstOrDefault(a => a.myHidingPlaces.Contains(place));
@@ -27,7 +28,8 @@ public class RoundTests
 		if (arm) Tap(host, arm.gameObject, 1.3f);
 		if (foot) Tap(host, foot.gameObject, 2f);
 		if (polyp) Tap(host, mc.head.gameObject, 2f);
-		Tap(host, place, 2f);
+		Tap(host, place, last ? 0f : 2f);
+		if (last) return;
 		if (foot) Tap(host, mc.feetReturner.gameObject, 2f);
 		if (polyp) Tap(host, mc.headSwipers[0].gameObject, 2f);
 		if (arm) host.Wait(4f);
@@ -72,6 +74,26 @@ public class RoundTests
 		Assert.DoesNotContain(EngineLoop.Log, l => l.StartsWith("Exception"));
 	}
 
+	// A full storage: each awarded bug is rejected, several at once while both rejecters still play.
+	[Fact]
+	public void AFullStorageRejectsTheAwardedBugs()
+	{
+		string data = Directory.CreateTempSubdirectory().FullName;
+		GameHost.Start(data);
+		UberManager.stats[(int)Stat.everSeenScriptedTutorial] = 1;
+		StorageTests.Stored(Enumerable.Range(0, 5).Select(c => Enumerable.Repeat(1, Statics.storageLimit / 5).ToArray()).ToArray());
+		UberManager.SaveStats();
+		GameHost host = PlayMonster1(data);
+		foreach (GameObject place in Round.usedHidingPlaces.Take(4).ToArray()) Catch(host, place);
+		host.Wait(Statics.redLimit - Statics.secondsPlayed + 20f);
+		Assert.Contains("screen: Finished", host.Show());
+		Assert.Equal(Statics.storageLimit, UberManager.caughtSpecies.Count);
+		host.Click("Btn_Home");
+		Assert.Contains("screen: MainMenu", host.Show());
+		Assert.Equal(0, Statics.canControl);
+		Assert.DoesNotContain(EngineLoop.Log, l => l.StartsWith("Exception"));
+	}
+
 	// AwardStarsBugs: caught count against the green/orange/red time limits; the first round gets five.
 	[Fact]
 	public void StarsFollowTheCaughtCountAndTheTimeLimits()
@@ -95,7 +117,14 @@ public class RoundTests
 	public void TheFirstRoundRunsTheScriptedTutorialOnce()
 	{
 		string data = Directory.CreateTempSubdirectory().FullName;
-		GameHost host = PlayMonster1(data);
+		GameHost host = GameHost.Start(data);
+		host.Click("Monsters");
+		host.Click("Btn_Monster1");
+		// The hint's text, cut off by a pause, still turns from Swipe to Hold.
+		host.Click("Pause");
+		host.Click("Btn_Resume");
+		host.Wait(1.5f);
+		Assert.Equal(GUI_LabelReader.labels[(int)LabelText.Hold], GameHost.Gui.tutorialLbl.GetComponent<UILabel>().text);
 		GUI_AllTutorials tuts = GameHost.Gui.tutorialSwitch;
 		Assert.True(tuts.tutScriptedArm.activeInHierarchy);
 		TutorialManager tm = Round.GetComponent<TutorialManager>();
@@ -125,5 +154,21 @@ public class RoundTests
 		Assert.False(tuts.tutScriptedHead.activeSelf);
 		Assert.Equal(1, UberManager.stats[(int)Stat.everSeenTutorial]);
 		Assert.DoesNotContain(EngineLoop.Log, l => l.StartsWith("Exception"));
+	}
+
+	// A restart from the first finish before its bugs fly still marks the scripted tutorial seen.
+	[Fact]
+	public void ARestartFromTheFirstFinishStillEndsTheScriptedTutorial()
+	{
+		GameHost host = PlayMonster1(Directory.CreateTempSubdirectory().FullName);
+		GameObject[] places = Round.usedHidingPlaces.ToArray();
+		foreach (GameObject place in places) Catch(host, place, place == places[^1]);
+		while (GameHost.Gui.currentContainerIndex != (int)Containers.Finished || Statics.GUI_Controllable != 0) host.Wait(GameHost.Dt);
+		Assert.Equal(0, UberManager.stats[(int)Stat.everSeenScriptedTutorial]);
+		host.Click("Restart");
+		host.Wait(3f);
+		Assert.Equal(1, UberManager.stats[(int)Stat.everSeenScriptedTutorial]);
+		Assert.False(Statics.scriptedTutorialActive);
+		Assert.False(GameHost.Gui.tutorialSwitch.tutScriptedArm.activeInHierarchy);
 	}
 }

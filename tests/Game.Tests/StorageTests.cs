@@ -8,7 +8,7 @@ using Xunit;
 public class StorageTests
 {
     // The caught bugs, column by column (row 0 first), as a saved storage holds them.
-    static void Stored(params int[][] columns)
+    internal static void Stored(params int[][] columns)
     {
         for (int c = 0; c < columns.Length; c++)
             foreach (int type in columns[c])
