@@ -1,9 +1,5 @@
 using UnityEngine;
 using System;
-//common用の名前空間
-
-using payment.purchaseapi;
-using payment.util;
 
 public class SIM_Manager : MonoBehaviour {
 	public static string iapChannel;
