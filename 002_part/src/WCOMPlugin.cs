@@ -49,8 +49,6 @@ public class WCOMPlugin : MonoBehaviour
                 {
                     WCOMActivity = customPlayer.CallStatic<AndroidJavaObject>("instance");
                     WCOMActivity.Call("setContext", UnityActivityContext);
-                    object[] parameters = new object[1];
-                    parameters[0] = APP_ID;
                     // Unlike the send methods, Initialize runs on the calling thread, not the UI
                     // thread.
                     WCOMActivity.Call("Initialize", APP_ID);
