@@ -387,7 +387,7 @@ public class InputController : MonoBehaviour
 		
 		// Tapping this layer during the laugh animation only stops the animation and ends the
 		// gesture, so it is not grabbed.
-		if(Statics.playingLaughAnimation && clickedObj != null && clickedObj.layer == 13)
+		if(Statics.playingLaughAnimation && clickedObj != null && clickedObj.layer == (int)Layers.AnimNode)
 		{
 			Statics.stopFullAnimation = true;
 			clickedObj = null;
@@ -405,11 +405,11 @@ public class InputController : MonoBehaviour
 			
 			if(Statics.playingLaughAnimation && clickedObj != null)
 			{
-				if(clickedObj.layer == 10)
+				if(clickedObj.layer == (int)Layers.Eyes)
 				Statics.stopFullAnimation = true;
-				else if(clickedObj.layer == 8)
+				else if(clickedObj.layer == (int)Layers.Mouth)
 					Statics.stopFullAnimation = true;
-				else if(clickedObj.layer == 18 || clickedObj.layer == 14)
+				else if(clickedObj.layer == (int)Layers.FootSearch || clickedObj.layer == (int)Layers.Head)
 					Statics.stopFullAnimation = true;
 			}
 			
@@ -425,7 +425,7 @@ public class InputController : MonoBehaviour
 					gameplayObj.transform.position = tempVecInput;
 				}
 				
-				if(clickedObj.layer == 8)
+				if(clickedObj.layer == (int)Layers.Mouth)
 				{
 					clickedObjInitPos = clickedObj.transform.position;
 					limiter = limit_Mouth;
@@ -458,7 +458,7 @@ public class InputController : MonoBehaviour
 					clickedIndex = monsterController.lipsNodes.IndexOf(clickedObj.transform);
 					originalNodePos = clickedObj.transform.position;
 				}
-				else if(clickedObj.layer == 10)
+				else if(clickedObj.layer == (int)Layers.Eyes)
 				{
 					
 					if(gameplayObj.collider.enabled)
@@ -499,15 +499,15 @@ public class InputController : MonoBehaviour
 					clickedIndex = monsterController.eyeScripts.IndexOf( clickedObj.GetComponent(typeof(Eye)) as Eye );
 					originalNodePos = clickedObj.transform.position;
 				}
-				else if(clickedObj.layer == 15 || clickedObj.layer == 19) //polyps and toes
+				else if(clickedObj.layer == (int)Layers.Polyps || clickedObj.layer == (int)Layers.Toes) //polyps and toes
 				{
 					localInputPlane.transform.position = clickedObj.transform.position;
 					
 					clickedObjInitPos = clickedObj.transform.position;
 					
-					if(clickedObj.layer == 15)
+					if(clickedObj.layer == (int)Layers.Polyps)
 						limiter = limit_Polyps;
-					else if(clickedObj.layer == 19)
+					else if(clickedObj.layer == (int)Layers.Toes)
 						limiter = limit_Toes;
 					
 					limiter.collider.enabled = true;
@@ -529,7 +529,7 @@ public class InputController : MonoBehaviour
 					
 					limiter.transform.rotation = localInputPlane.transform.rotation;
 					
-					if(clickedObj.layer == 15)
+					if(clickedObj.layer == (int)Layers.Polyps)
 					{
 						// Polyps turn their limiter about its own axis to line up with the polyp's
 						// facing projected onto the input plane; the cross product sign picks
@@ -552,25 +552,25 @@ public class InputController : MonoBehaviour
 					
 					Statics.clickedNode = true;
 					
-					if(clickedObj.layer == 15)
+					if(clickedObj.layer == (int)Layers.Polyps)
 						clickedIndex = monsterController.polyps.IndexOf(clickedObj.transform);
-					else if(clickedObj.layer == 19)
+					else if(clickedObj.layer == (int)Layers.Toes)
 						clickedIndex = monsterController.toes.IndexOf(clickedObj.transform);
 						
 					originalNodePos = clickedObj.transform.position;
 				}
-				else if(clickedObj.layer == 21)
+				else if(clickedObj.layer == (int)Layers.Bugs)
 				{
 					(gameplayObj.GetComponent(typeof(HideAndSeek)) as HideAndSeek).BugTapped(clickedObj);
 					
 					// Hide-and-seek bugs act on tap only and are never dragged.
 					clickedObj = null;
 				}
-				else if(clickedObj.layer == 12 || clickedObj.layer == 25)
+				else if(clickedObj.layer == (int)Layers.Podest || clickedObj.layer == (int)Layers.FeetReturner)
 				{
 					Statics.rotateCam = true;
 				}
-				else if(clickedObj.layer == 13)
+				else if(clickedObj.layer == (int)Layers.AnimNode)
 				{
 					Statics.animatingNode = true;
 				}
@@ -633,7 +633,7 @@ public class InputController : MonoBehaviour
 					// hit point back toward the limiter so the node stops at the limiter's edge.
 					if(hit.collider.gameObject.tag == "Limit")
 					{
-						if(clickedObj.layer == 8)// mouth left/right
+						if(clickedObj.layer == (int)Layers.Mouth)// mouth left/right
 						{
 							// Dragging the mouth pulls the plane and limiter toward the camera by
 							// the drag distance, so the lips move forward as they stretch.
@@ -653,7 +653,7 @@ public class InputController : MonoBehaviour
 							tempVecInput4.z = tempZ4;
 							hit.point = tempVecInput4;
 						}
-						else if(clickedObj.layer == 10)// eyes up/down
+						else if(clickedObj.layer == (int)Layers.Eyes)// eyes up/down
 						{
 							float tempZ3 = gameplayObj.transform.position.z;
 							Vector3 tempVecInput3 = limiter.transform.position;
@@ -680,7 +680,7 @@ public class InputController : MonoBehaviour
 							
 							ourMagnitude = (initialClickedObjPos - new Vector2(hit.point.x, hit.point.y)).magnitude;
 						
-							if(clickedObj.layer == 8)// mouth left/right
+							if(clickedObj.layer == (int)Layers.Mouth)// mouth left/right
 							{
 								float tempZ4 = originalNodePos.z - ourMagnitude;
 								Vector3 tempVecInput4 = gameplayObj.transform.position;
@@ -692,7 +692,7 @@ public class InputController : MonoBehaviour
 								tempVecInput5.z = tempZ5;
 								limiter.transform.position = tempVecInput5;
 							}
-							else if(clickedObj.layer == 10)// eyes up/down
+							else if(clickedObj.layer == (int)Layers.Eyes)// eyes up/down
 							{
 								float tempZ4 = gameplayObj.transform.position.z;
 								Vector3 tempVecInput4 = limiter.transform.position;
@@ -765,9 +765,9 @@ public class InputController : MonoBehaviour
 					monsterController.AnimateNode( clickedObj.GetComponent(typeof(AnimatedNode)) as AnimatedNode, ((1f/Screen.width) * 1) * magnitude.y );
 				}
 			}
-			else if(clickedObj != null && dragging && clickedObj.layer == 22)
+			else if(clickedObj != null && dragging && clickedObj.layer == (int)Layers.MouthCloser)
 				DragClosestLipsNode(hit.point);
-			else if(clickedObj != null && dragging && clickedObj.layer == 26 && !Statics.playingLaughAnimation)
+			else if(clickedObj != null && dragging && clickedObj.layer == (int)Layers.Belly && !Statics.playingLaughAnimation)
 			{
 				monsterController.DoLaugh();
 			}
@@ -826,7 +826,7 @@ public class InputController : MonoBehaviour
 				gameplayObj.transform.position = tempVecInput;
 			}
 			
-			if(clickedObj.layer == 26 && !Statics.playingLaughAnimation)
+			if(clickedObj.layer == (int)Layers.Belly && !Statics.playingLaughAnimation)
 				monsterController.DoLaugh();
 		}
 	}
@@ -925,33 +925,33 @@ public class InputController : MonoBehaviour
 				monsterController.ReleaseNode(clickedObj, dragging, dragMagnitude);
 			}
 			
-			if(clickedObj != null && clickedObj.layer == 14) // head search
+			if(clickedObj != null && clickedObj.layer == (int)Layers.Head) // head search
 			{
 				StartCoroutine(monsterController.GoToHeadSearch() );
 			}
-			else if(clickedObj != null && !dragging && clickedObj.layer == 12 && Statics.headSearchMode == true) //mouth search
+			else if(clickedObj != null && !dragging && clickedObj.layer == (int)Layers.Podest && Statics.headSearchMode == true) //mouth search
 			{
 				if(Statics.canExitPolyps == 0)
 					StartCoroutine(monsterController.GoToDefaultSearch(true));
 			}
-			else if(clickedObj != null && !dragging && clickedObj.layer == 25 && Statics.feetSearchMode == true)
+			else if(clickedObj != null && !dragging && clickedObj.layer == (int)Layers.FeetReturner && Statics.feetSearchMode == true)
 			{
 				StartCoroutine(monsterController.GoToDefaultSearch(true) );
 			}
-			else if(clickedObj != null && clickedObj.layer == 18) // feet search
+			else if(clickedObj != null && clickedObj.layer == (int)Layers.FootSearch) // feet search
 			{
 				if(!Statics.feetSearchMode)
 					StartCoroutine( monsterController.GoToFootSearch( clickedObj.GetComponent(typeof(FootInfo)) as FootInfo ) );
 				else
 					StartCoroutine(monsterController.GoToDefaultSearch(true) );
 			}
-			else if(clickedObj != null && clickedObj.layer == 22) // lipstouch
+			else if(clickedObj != null && clickedObj.layer == (int)Layers.MouthCloser) // lipstouch
 			{
 				
 				monsterController.ReleaseNode(clickedObj, dragging, dragMagnitude);
 
 			}
-			else if(clickedObj != null && !dragging && clickedObj.layer == 26 && !Statics.playingLaughAnimation)
+			else if(clickedObj != null && !dragging && clickedObj.layer == (int)Layers.Belly && !Statics.playingLaughAnimation)
 			{
 				monsterController.DoLaugh();
 			}
@@ -1032,7 +1032,7 @@ public class InputController : MonoBehaviour
 		if(clickedObj != null)
 		{
 			
-			if(clickedObj.layer == 24 && connectedBugs.Count == 0)
+			if(clickedObj.layer == (int)Layers.GuiBugs && connectedBugs.Count == 0)
 			{
 				Statics.draggingBug = true;
 				
@@ -1245,7 +1245,7 @@ public class InputController : MonoBehaviour
 			return;
 		
 		if(clickedObj)
-			if(clickedObj.layer == 15 || clickedObj.layer == 19)
+			if(clickedObj.layer == (int)Layers.Polyps || clickedObj.layer == (int)Layers.Toes)
 				return;
 		
 		// Counts as a horizontal swipe when vertical travel is under horizSwipePercent of
