@@ -419,9 +419,8 @@ public class InputController : MonoBehaviour
 			{
 				if(gameplayObj.collider.enabled)
 				{
-					float tempZ = clickedObj.transform.position.z;
 					Vector3 tempVecInput = gameplayObj.transform.position;
-					tempVecInput.z = tempZ;
+					tempVecInput.z = clickedObj.transform.position.z;
 					gameplayObj.transform.position = tempVecInput;
 				}
 				
@@ -431,20 +430,17 @@ public class InputController : MonoBehaviour
 					limiter = limit_Mouth;
 					limit_Mouth.collider.enabled = true;
 					
-					float tempX = clickedObj.transform.position.x;
 					Vector3 tempVecInput = limit_Mouth.transform.position;
-					tempVecInput.x= tempX;
+					tempVecInput.x= clickedObj.transform.position.x;
 					limit_Mouth.transform.position = tempVecInput;
 	
-					float tempY = clickedObj.transform.position.y;
 					Vector3 tempVecInput2 = limit_Mouth.transform.position;
-					tempVecInput2.y= tempY;
+					tempVecInput2.y= clickedObj.transform.position.y;
 					limit_Mouth.transform.position = tempVecInput2;
 					
 					
-					float tempZ = gameplayObj.transform.position.z;
 					Vector3 tempVecInput3 = limit_Mouth.transform.position;
-					tempVecInput3.z= tempZ;
+					tempVecInput3.z= gameplayObj.transform.position.z;
 					limit_Mouth.transform.position = tempVecInput3;
 					
 					coolVect = (clickedObj.transform.position - gameplayObj.transform.position);
@@ -464,9 +460,8 @@ public class InputController : MonoBehaviour
 					if(gameplayObj.collider.enabled)
 					{
 						// Eyes use a fixed plane depth rather than the eye's own depth.
-						float tempZGameplay = -1.68f;
 						Vector3 tempVecGameplay = gameplayObj.transform.position;
-						tempVecGameplay.z = tempZGameplay;
+						tempVecGameplay.z = -1.68f;
 						gameplayObj.transform.position = tempVecGameplay;
 					}
 					
@@ -475,21 +470,18 @@ public class InputController : MonoBehaviour
 					
 					limiter = limit_Eyes;
 					limit_Eyes.collider.enabled = true;
-					float tempX = clickedObj.transform.position.x;
 					Vector3 tempVecInput = limit_Eyes.transform.position;
-					tempVecInput.x = tempX;
+					tempVecInput.x = clickedObj.transform.position.x;
 					limit_Eyes.transform.position = tempVecInput;
 					
 					// Eye limiter sits 1.5 units above the eye, so it allows travel upward from
 					// the eye.
-					float tempY = clickedObj.transform.position.y+1.5f;
 					Vector3 tempVecInput2 = limit_Eyes.transform.position;
-					tempVecInput2.y = tempY;
+					tempVecInput2.y = clickedObj.transform.position.y+1.5f;
 					limit_Eyes.transform.position = tempVecInput2;
 					
-					float tempZ = gameplayObj.transform.position.z;
 					Vector3 tempVecInput3 = limit_Eyes.transform.position;
-					tempVecInput3.z = tempZ;
+					tempVecInput3.z = gameplayObj.transform.position.z;
 					limit_Eyes.transform.position = tempVecInput3;
 					
 					limit_Eyes.transform.right = gameplayObj.transform.up;
@@ -512,19 +504,16 @@ public class InputController : MonoBehaviour
 					
 					limiter.collider.enabled = true;
 					
-					float tempX = clickedObj.transform.position.x;
 					Vector3 tempVecInput = limiter.transform.position;
-					tempVecInput.x = tempX;
+					tempVecInput.x = clickedObj.transform.position.x;
 					limiter.transform.position = tempVecInput;
 					
-					float tempY = clickedObj.transform.position.y;
 					Vector3 tempVecInput2 = limiter.transform.position;
-					tempVecInput2.y = tempY;
+					tempVecInput2.y = clickedObj.transform.position.y;
 					limiter.transform.position = tempVecInput2;
 					
-					float tempZ = clickedObj.transform.position.z;
 					Vector3 tempVecInput3 = limiter.transform.position;
-					tempVecInput3.z = tempZ;
+					tempVecInput3.z = clickedObj.transform.position.z;
 					limiter.transform.position = tempVecInput3;
 					
 					limiter.transform.rotation = localInputPlane.transform.rotation;
@@ -624,9 +613,8 @@ public class InputController : MonoBehaviour
 					
 					float ourMagnitude = (initialClickedObjPos - new Vector2(hit.point.x, hit.point.y)).magnitude;
 					
-					float tempZ = gameplayObj.transform.position.z;
 					Vector3 tempVecInput = hit.point;
-					tempVecInput.z = tempZ;
+					tempVecInput.z = gameplayObj.transform.position.z;
 					hit.point = tempVecInput;
 					
 					// Hitting a limiter applies the drag there; otherwise a ray is cast from the
@@ -637,27 +625,23 @@ public class InputController : MonoBehaviour
 						{
 							// Dragging the mouth pulls the plane and limiter toward the camera by
 							// the drag distance, so the lips move forward as they stretch.
-							float tempZ2 = originalNodePos.z - ourMagnitude;
 							Vector3 tempVecInput2 = gameplayObj.transform.position;
-							tempVecInput2.z = tempZ2;
+							tempVecInput2.z = originalNodePos.z - ourMagnitude;
 							gameplayObj.transform.position = tempVecInput2;
 							
 							
-							float tempZ3 = originalNodePos.z - ourMagnitude;
 							Vector3 tempVecInput3 = limiter.transform.position;
-							tempVecInput3.z = tempZ3;
+							tempVecInput3.z = originalNodePos.z - ourMagnitude;
 							limiter.transform.position = tempVecInput3;
 							
-							float tempZ4 = gameplayObj.transform.position.z;
 							Vector3 tempVecInput4 = hit.point;
-							tempVecInput4.z = tempZ4;
+							tempVecInput4.z = gameplayObj.transform.position.z;
 							hit.point = tempVecInput4;
 						}
 						else if(clickedObj.layer == (int)Layers.Eyes)// eyes up/down
 						{
-							float tempZ3 = gameplayObj.transform.position.z;
 							Vector3 tempVecInput3 = limiter.transform.position;
-							tempVecInput3.z = tempZ3;
+							tempVecInput3.z = gameplayObj.transform.position.z;
 							limiter.transform.position = tempVecInput3;
 							
 							originalNodePos = limiter.transform.position;
@@ -673,30 +657,26 @@ public class InputController : MonoBehaviour
 						
 						if (Physics.Raycast(rayMagic, out hit, 100, inputMask))
 						{
-							float tempZ3 = gameplayObj.transform.position.z;
 							Vector3 tempVecInput3 = hit.point;
-							tempVecInput3.z = tempZ3;
+							tempVecInput3.z = gameplayObj.transform.position.z;
 							hit.point = tempVecInput3;
 							
 							ourMagnitude = (initialClickedObjPos - new Vector2(hit.point.x, hit.point.y)).magnitude;
 						
 							if(clickedObj.layer == (int)Layers.Mouth)// mouth left/right
 							{
-								float tempZ4 = originalNodePos.z - ourMagnitude;
 								Vector3 tempVecInput4 = gameplayObj.transform.position;
-								tempVecInput4.z = tempZ4;
+								tempVecInput4.z = originalNodePos.z - ourMagnitude;
 								gameplayObj.transform.position = tempVecInput4;
 								
-								float tempZ5 = originalNodePos.z - ourMagnitude;
 								Vector3 tempVecInput5 = limiter.transform.position;
-								tempVecInput5.z = tempZ5;
+								tempVecInput5.z = originalNodePos.z - ourMagnitude;
 								limiter.transform.position = tempVecInput5;
 							}
 							else if(clickedObj.layer == (int)Layers.Eyes)// eyes up/down
 							{
-								float tempZ4 = gameplayObj.transform.position.z;
 								Vector3 tempVecInput4 = limiter.transform.position;
-								tempVecInput4.z = tempZ4;
+								tempVecInput4.z = gameplayObj.transform.position.z;
 								limiter.transform.position = tempVecInput4;
 								
 								originalNodePos = limiter.transform.position;
@@ -820,9 +800,8 @@ public class InputController : MonoBehaviour
 		{
 			if(gameplayObj.collider.enabled)
 			{
-				float tempZ = clickedObj.transform.position.z;
 				Vector3 tempVecInput = gameplayObj.transform.position;
-				tempVecInput.z = tempZ;
+				tempVecInput.z = clickedObj.transform.position.z;
 				gameplayObj.transform.position = tempVecInput;
 			}
 			
@@ -957,11 +936,8 @@ public class InputController : MonoBehaviour
 			}
 			
 			// After each gesture the gameplay plane goes back to depth zero.
-			int zero = 0;
-			
-			float tempZ = zero;
 			Vector3 tempVecInput = gameplayObj.transform.position;
-			tempVecInput.z = tempZ;
+			tempVecInput.z = 0;
 			gameplayObj.transform.position = tempVecInput;
 			
 			dragging = false;
