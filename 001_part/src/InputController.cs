@@ -348,8 +348,8 @@ public class InputController : MonoBehaviour
 		clickStartPos = clickedAt;
 		Statics.dragTriggered = false;
 		
-		Vector3 coolVect = new Vector3();
-		Vector3 coolVectAfter = new Vector3();
+		Vector3 nodeOffset = new Vector3();
+		Vector3 nodeOffsetXY = new Vector3();
 		
 		
 		Ray ray = Camera.main.ScreenPointToRay(clickedAt);
@@ -443,11 +443,11 @@ public class InputController : MonoBehaviour
 					tempVecInput3.z= gameplayObj.transform.position.z;
 					limit_Mouth.transform.position = tempVecInput3;
 					
-					coolVect = (clickedObj.transform.position - gameplayObj.transform.position);
-					coolVectAfter = new Vector3(coolVect.x, coolVect.y, 0);
+					nodeOffset = (clickedObj.transform.position - gameplayObj.transform.position);
+					nodeOffsetXY = new Vector3(nodeOffset.x, nodeOffset.y, 0);
 					// The mouth limiter faces away from the gameplay centre, so its allowed range
 					// lies along the line from the centre to the node.
-					limit_Mouth.transform.right = -coolVectAfter.normalized;
+					limit_Mouth.transform.right = -nodeOffsetXY.normalized;
 						
 					Statics.clickedNode = true;
 					
@@ -585,18 +585,18 @@ public class InputController : MonoBehaviour
 		if(clickSequenceInProgress)
 		{
 			moveRegistered = true;
-			Vector2 magnitude = (holdAt-screenHeldLastTimeAt);
+			Vector2 frameMovement = (holdAt-screenHeldLastTimeAt);
 			
 			screenHeldLastTimeAt = holdAt;
 			
 			Vector2 heldMagnitude = holdAt - clickStartPos;
 			
-			float heldMagnitudeVec1 = heldMagnitude.magnitude;
-			heldMagnitudeLastTime = heldMagnitudeVec1;
+			float heldDistance = heldMagnitude.magnitude;
+			heldMagnitudeLastTime = heldDistance;
 			
 			// The press counts as a drag only once it has moved past swipeScreenLimit from where
 			// it started; it stays a drag until release.
-			if(heldMagnitudeVec1 > swipeScreenLimit && !dragging)
+			if(heldDistance > swipeScreenLimit && !dragging)
 			{
 				dragging = true;
 				
@@ -650,12 +650,12 @@ public class InputController : MonoBehaviour
 					}
 					else
 					{
-						Vector3 whatWeHit = new Vector3(limiter.transform.position.x, limiter.transform.position.y, gameplayObj.transform.position.z);
-						Vector3 vectorMagic = hit.point - whatWeHit;
+						Vector3 limiterPoint = new Vector3(limiter.transform.position.x, limiter.transform.position.y, gameplayObj.transform.position.z);
+						Vector3 fromLimiter = hit.point - limiterPoint;
 						
-						Ray rayMagic = new Ray(hit.point - new Vector3(0,0,0), -vectorMagic);
+						Ray rayToLimiter = new Ray(hit.point - new Vector3(0,0,0), -fromLimiter);
 						
-						if (Physics.Raycast(rayMagic, out hit, 100, inputMask))
+						if (Physics.Raycast(rayToLimiter, out hit, 100, inputMask))
 						{
 							Vector3 tempVecInput3 = hit.point;
 							tempVecInput3.z = gameplayObj.transform.position.z;
@@ -707,12 +707,12 @@ public class InputController : MonoBehaviour
 						
 						
 						
-						Vector3 whatWeHit = new Vector3(limiter.transform.position.x, limiter.transform.position.y, limiter.transform.position.z);
-						Vector3 vectorMagic = hit.point - whatWeHit;
+						Vector3 limiterPoint = new Vector3(limiter.transform.position.x, limiter.transform.position.y, limiter.transform.position.z);
+						Vector3 fromLimiter = hit.point - limiterPoint;
 						
-						Ray rayMagic = new Ray(hit.point, -vectorMagic);
+						Ray rayToLimiter = new Ray(hit.point, -fromLimiter);
 						
-						if (Physics.Raycast(rayMagic, out hit, 100, inputMask))
+						if (Physics.Raycast(rayToLimiter, out hit, 100, inputMask))
 						{
 							ourMagnitude = (initialClickedObjPos - new Vector2(hit.point.x, hit.point.y)).magnitude;
 							
@@ -738,11 +738,11 @@ public class InputController : MonoBehaviour
 						
 					}
 					else
-						monsterController.AnimateNode( clickedObj.GetComponent(typeof(AnimatedNode)) as AnimatedNode, ((1f/Screen.width) * 1) * magnitude.y );
+						monsterController.AnimateNode( clickedObj.GetComponent(typeof(AnimatedNode)) as AnimatedNode, ((1f/Screen.width) * 1) * frameMovement.y );
 				}
 				else
 				{
-					monsterController.AnimateNode( clickedObj.GetComponent(typeof(AnimatedNode)) as AnimatedNode, ((1f/Screen.width) * 1) * magnitude.y );
+					monsterController.AnimateNode( clickedObj.GetComponent(typeof(AnimatedNode)) as AnimatedNode, ((1f/Screen.width) * 1) * frameMovement.y );
 				}
 			}
 			else if(clickedObj != null && dragging && clickedObj.layer == (int)Layers.MouthCloser)
@@ -755,7 +755,7 @@ public class InputController : MonoBehaviour
 			{
 				// Camera speed is the frame's horizontal movement as a share of screen width; over
 				// 0.1 it is raised by half, then held to maximumSwipeSpeed.
-				float inputHor = ((1f/Screen.width) * 1) * magnitude.x;
+				float inputHor = ((1f/Screen.width) * 1) * frameMovement.x;
 				
 				if(Mathf.Abs(inputHor) > 0.1f)
 					inputHor = inputHor + inputHor * 0.5f;
@@ -830,11 +830,11 @@ public class InputController : MonoBehaviour
 			{
 				Vector2 heldMagnitude = releasedAt - clickStartPos;
 				
-				float heldMagnitudeVec1 = heldMagnitude.magnitude;
+				float heldDistance = heldMagnitude.magnitude;
 				
-				touchDebug += "\n" + "screenDragDistance " + heldMagnitudeVec1;
+				touchDebug += "\n" + "screenDragDistance " + heldDistance;
 				
-				if(heldMagnitudeVec1 > swipeScreenLimit*3)
+				if(heldDistance > swipeScreenLimit*3)
 				{
 					CheckHorizontalSwipe(Mathf.Abs(heldMagnitude.x), Mathf.Abs(heldMagnitude.y));
 					if(Statics.rotateCam == false && horiSwipeIsTooLarge)
@@ -1022,9 +1022,9 @@ public class InputController : MonoBehaviour
 				
 				connectedBugs.Add(clickedObj);
 				
-				Vector3 botPos = nguiCam.ScreenToWorldPoint(new Vector3(clickedAt.x, clickedAt.y, nguiCam.nearClipPlane));
+				Vector3 fingerWorldPos = nguiCam.ScreenToWorldPoint(new Vector3(clickedAt.x, clickedAt.y, nguiCam.nearClipPlane));
 				
-				fingerParticles.transform.position = new Vector3(botPos.x, botPos.y, fingerParticles.transform.position.z);
+				fingerParticles.transform.position = new Vector3(fingerWorldPos.x, fingerWorldPos.y, fingerParticles.transform.position.z);
 			}
 			
 			if(clickedObj && Physics.Raycast(ray, out hit, 100, effectiveMask) && !Statics.rotateCam)
@@ -1047,9 +1047,9 @@ public class InputController : MonoBehaviour
 			if(!fingerParticles.enableEmission)
 				fingerParticles.enableEmission = true;
 				
-			Vector3 botPos = nguiCam.ScreenToWorldPoint(new Vector3(heldAt.x, heldAt.y, nguiCam.nearClipPlane));
+			Vector3 fingerWorldPos = nguiCam.ScreenToWorldPoint(new Vector3(heldAt.x, heldAt.y, nguiCam.nearClipPlane));
 			
-			fingerParticles.transform.position = new Vector3(botPos.x, botPos.y, fingerParticles.transform.position.z);
+			fingerParticles.transform.position = new Vector3(fingerWorldPos.x, fingerWorldPos.y, fingerParticles.transform.position.z);
 			
 			Ray ray = nguiCam.ScreenPointToRay(heldAt);
 			
@@ -1270,11 +1270,11 @@ public class InputController : MonoBehaviour
 		}
 		
 		// closestNode is null if lipsNodes is empty.
-		Vector3 v = Camera.main.WorldToScreenPoint(closestNode.position);
+		Vector3 nodeScreenPos = Camera.main.WorldToScreenPoint(closestNode.position);
 		
 		// Starts a new press at the node's screen position, which resets the gesture to grab that
 		// lip node.
-		OnClickDown(new Vector2(v.x, v.y));
+		OnClickDown(new Vector2(nodeScreenPos.x, nodeScreenPos.y));
 	}
 	
 	/// <summary>
