@@ -210,10 +210,10 @@ public partial class GUI_Control : MonoBehaviour
     {
         DontDestroyOnLoad(this.gameObject);
         Statics.finishedGuiSetup = false;
-        currentContainerIndex = 1;
+        currentContainerIndex = (int)Containers.MainMenu;
         // Index 1 is the main menu, so the history starts at the same container that
         // currentContainerIndex points to.
-        menuIndexSequence.Add(1);
+        menuIndexSequence.Add((int)Containers.MainMenu);
         SetAtlas();
 
         WOMPlugin.IntializeAdsSDK("YOUR_APP_ID", "YOUR_APP_KEY", "YOUR_APP_SECRET");
@@ -255,9 +255,9 @@ public partial class GUI_Control : MonoBehaviour
         UberManager.SetMusicAndSfx();
 
         if (UberManager.buildInfo.rate)
-            menuContainers[1].transform.Find("Panel_MainMenu/Btn_Rate").gameObject.SetActive(true);
+            menuContainers[(int)Containers.MainMenu].transform.Find("Panel_MainMenu/Btn_Rate").gameObject.SetActive(true);
         else
-            menuContainers[1].transform.Find("Panel_MainMenu/Btn_Rate").gameObject.SetActive(false);
+            menuContainers[(int)Containers.MainMenu].transform.Find("Panel_MainMenu/Btn_Rate").gameObject.SetActive(false);
         
         menuContainers[currentContainerIndex].SetActive(true);
         var firstTweener = (UIPlayTween)menuContainers[currentContainerIndex].GetComponent(typeof(UIPlayTween));
@@ -460,9 +460,9 @@ public partial class GUI_Control : MonoBehaviour
         hideAndSeek.storageIcon = storageIcon;
 
         if (Camera.main)
-            ((Camera)Camera.main).enabled = true;
+            Camera.main.enabled = true;
 
-        UberManager.bugsLookAt = ((Camera)Camera.main).transform;
+        UberManager.bugsLookAt = Camera.main.transform;
         UberManager.caughtInPlaythroughNo = 0;
 
         if (!testingUI)
@@ -632,7 +632,7 @@ public partial class GUI_Control : MonoBehaviour
 
         // The gameplay camera is turned off while storage shows. MonsterReady turns it back on.
         if (Camera.main)
-            ((Camera)Camera.main).enabled = false;
+            Camera.main.enabled = false;
 
         ((InputController)gameObject.GetComponent(typeof(InputController))).scrollCollider.enabled = false;
         ((InputController)gameObject.GetComponent(typeof(InputController))).scrollCollider.enabled = true;
