@@ -154,90 +154,90 @@ public partial class GUI_Control : MonoBehaviour
 
 	public virtual void SetGuiCoins()
 	{
-		int num = 0;
-		int num2 = 0;
+		int rowIndex = 0;
+		int columnIndex = 0;
 		// Cell size is the playground width minus an offset on each side, split into guiBugsInRow.
 		// Width 10, offset 0.1, 5 per row gives 10 - 2 = 8 and cells of 1.6.
-		float num3 = guiPlaygroundSize.x * guiBugRowOffset;
-		float num4 = guiPlaygroundSize.x - num3 * 2f;
-		float num5 = num4 / (float)guiBugsInRow;
+		float rowOffset = guiPlaygroundSize.x * guiBugRowOffset;
+		float rowWidth = guiPlaygroundSize.x - rowOffset * 2f;
+		float cellSize = rowWidth / guiBugsInRow;
 		// The first x step adds a whole cell, which puts the first centre half a cell in from the
 		// left. The first y step puts row 0 at 1.5 cells below the top.
-		Vector3 vector = new Vector3(pgTopLeft.x - num5 / 2f, pgTopLeft.y - num5 * 1.5f + num5, 0f);
-		GameObject gameObject = null;
-		Vector3 position = default(Vector3);
-		for (num = 0; num < Statics.storageLimit / guiBugsInRow; num++)
+		Vector3 cellPos = new Vector3(pgTopLeft.x - cellSize / 2f, pgTopLeft.y - cellSize * 1.5f + cellSize, 0f);
+		GameObject newBugCoin = null;
+		Vector3 spawnPos = default(Vector3);
+		for (rowIndex = 0; rowIndex < Statics.storageLimit / guiBugsInRow; rowIndex++)
 		{
-			vector.x = pgTopLeft.x - num5 / 2f;
-			vector.y -= num5;
-			num2 = 0;
-			coinRows.Add(new CoinRow(num, new List<GameObject>()));
+			cellPos.x = pgTopLeft.x - cellSize / 2f;
+			cellPos.y -= cellSize;
+			columnIndex = 0;
+			coinRows.Add(new CoinRow(rowIndex, new List<GameObject>()));
 			for (int i = 1; i <= guiBugsInRow; i++)
 			{
-				bool item = false;
-				bool flag = false;
-				vector.x += num5;
-				position = vector;
+				bool isItem = false;
+				bool isGem = false;
+				cellPos.x += cellSize;
+				spawnPos = cellPos;
 				// The cell is shifted by how far the holder has scrolled from its original y, so
 				// it lines up inside the scrolled holder.
-				position.y = vector.y + (guiBugsHolder.position.y - bugsHolderOriginalPos);
+				spawnPos.y = cellPos.y + (guiBugsHolder.position.y - bugsHolderOriginalPos);
 				// Flat slot index is row * 5 + i with i starting at 1, so row 2, i = 3 gives 13
 				// and reads slot 12. SetGuiBugs uses the same row * 5 + column scheme for
 				// bugCoinsActives.
-				int num6 = num * 5 + i;
-				gameObject = (GameObject)Object.Instantiate(bugCoin, position, Quaternion.identity);
-				GUI_BugCoin gUI_BugCoin = (GUI_BugCoin)gameObject.GetComponent(typeof(GUI_BugCoin));
+				int slotNumber = rowIndex * 5 + i;
+				newBugCoin = (GameObject)Object.Instantiate(bugCoin, spawnPos, Quaternion.identity);
+				GUI_BugCoin coinScript = (GUI_BugCoin)newBugCoin.GetComponent(typeof(GUI_BugCoin));
 				// A negative x means the slot holds no item, and -2 marks a gem. Any x of 0 or
 				// more is an item.
-				if (!(UberManager.storageItems[num6 - 1].x < 0f))
+				if (!(UberManager.storageItems[slotNumber - 1].x < 0f))
 				{
-					gUI_BugCoin.SetItem(UberManager.storageItems[num6 - 1]);
-					item = true;
+					coinScript.SetItem(UberManager.storageItems[slotNumber - 1]);
+					isItem = true;
 				}
-				else if (UberManager.storageItems[num6 - 1].x == -2f)
+				else if (UberManager.storageItems[slotNumber - 1].x == -2f)
 				{
-					flag = true;
-					gUI_BugCoin.SetGem();
+					isGem = true;
+					coinScript.SetGem();
 				}
-				gameObject.name = gameObject.name + num.ToString() + ", " + num2;
-				coinRows[num].bugCoins.Add(gameObject);
-				gameObject.transform.parent = guiBugsHolder;
-				guiBugCoins.Add(gameObject);
-				if (UberManager.bugCoinsActives.Count > num * 5 + i - 1)
+				newBugCoin.name = newBugCoin.name + rowIndex.ToString() + ", " + columnIndex;
+				coinRows[rowIndex].bugCoins.Add(newBugCoin);
+				newBugCoin.transform.parent = guiBugsHolder;
+				guiBugCoins.Add(newBugCoin);
+				if (UberManager.bugCoinsActives.Count > rowIndex * 5 + i - 1)
 				{
-					if (UberManager.bugCoinsActives[num * 5 + i - 1] == 1)
+					if (UberManager.bugCoinsActives[rowIndex * 5 + i - 1] == 1)
 					{
-						if (item)
+						if (isItem)
 						{
-							gUI_BugCoin.SetSpriteAlpha(0.7f);
+							coinScript.SetSpriteAlpha(0.7f);
 						}
-						else if (flag)
+						else if (isGem)
 						{
-							gUI_BugCoin.ChangeMtl(bugGemActiveMtl);
+							coinScript.ChangeMtl(bugGemActiveMtl);
 						}
 						else
 						{
-							gUI_BugCoin.ChangeMtl(bugCoinActiveMtl);
+							coinScript.ChangeMtl(bugCoinActiveMtl);
 						}
-						gUI_BugCoin.activated = true;
-						gUI_BugCoin.CheckGlow();
+						coinScript.activated = true;
+						coinScript.CheckGlow();
 					}
 					else
 					{
-						if (item)
+						if (isItem)
 						{
-							gUI_BugCoin.SetSpriteAlpha(0.4f);
+							coinScript.SetSpriteAlpha(0.4f);
 						}
-						else if (flag)
+						else if (isGem)
 						{
-							gUI_BugCoin.ChangeMtl(bugGemMtl);
+							coinScript.ChangeMtl(bugGemMtl);
 						}
 						else
 						{
-							gUI_BugCoin.ChangeMtl(bugCoinMtl);
+							coinScript.ChangeMtl(bugCoinMtl);
 						}
-						gUI_BugCoin.activated = false;
-						gUI_BugCoin.CheckGlow();
+						coinScript.activated = false;
+						coinScript.CheckGlow();
 					}
 				}
 				else
@@ -245,50 +245,49 @@ public partial class GUI_Control : MonoBehaviour
 					// This assumes bugCoinsActives is filled in slot order, so an append lands
 					// exactly at this slot's index; new slots start inactive.
 					UberManager.bugCoinsActives.Add(0);
-					if (item)
+					if (isItem)
 					{
-						gUI_BugCoin.SetSpriteAlpha(0.4f);
+						coinScript.SetSpriteAlpha(0.4f);
 					}
-					else if (flag)
+					else if (isGem)
 					{
-						gUI_BugCoin.ChangeMtl(bugGemMtl);
+						coinScript.ChangeMtl(bugGemMtl);
 					}
 					else
 					{
-						gUI_BugCoin.ChangeMtl(bugCoinMtl);
+						coinScript.ChangeMtl(bugCoinMtl);
 					}
-					gUI_BugCoin.activated = false;
-					gUI_BugCoin.CheckGlow();
+					coinScript.activated = false;
+					coinScript.CheckGlow();
 				}
 				// bugsLimitBottom is pushed down to the lowest cell, so the scroll bounds cover
 				// the whole grid.
-				if (!(bugsLimitBottom.position.y <= position.y))
+				if (!(bugsLimitBottom.position.y <= spawnPos.y))
 				{
-					float num7 = position.y;
-					Vector3 vector2 = bugsLimitBottom.position;
-					vector2.y = num7;
-					bugsLimitBottom.position = vector2;
+					Vector3 limitPos = bugsLimitBottom.position;
+					limitPos.y = spawnPos.y;
+					bugsLimitBottom.position = limitPos;
 				}
-				gUI_BugCoin.myPlaceInGrid = new Vector2((float)num, (float)num2);
-				gUI_BugCoin.visibilator.CheckVisibility();
-				num2++;
+				coinScript.myPlaceInGrid = new Vector2(rowIndex, columnIndex);
+				coinScript.visibilator.CheckVisibility();
+				columnIndex++;
 			}
 		}
 		((UIScrollView)bugScrollView.GetComponent(typeof(UIScrollView))).UpdateScrollbars(true);
 		// These materials are shared by every coin using them, so the alpha applies to all
 		// inactive (0.25) and active (0.6) coins at once.
-		Color color = bugCoinMtl.color;
-		color.a = 0.25f;
-		bugCoinMtl.color = color;
-		Color color2 = bugGemMtl.color;
-		color2.a = 0.25f;
-		bugGemMtl.color = color2;
-		Color color3 = bugCoinActiveMtl.color;
-		color3.a = 0.6f;
-		bugCoinActiveMtl.color = color3;
-		Color color4 = bugGemActiveMtl.color;
-		color4.a = 0.6f;
-		bugGemActiveMtl.color = color4;
+		Color coinMtlColor = bugCoinMtl.color;
+		coinMtlColor.a = 0.25f;
+		bugCoinMtl.color = coinMtlColor;
+		Color gemMtlColor = bugGemMtl.color;
+		gemMtlColor.a = 0.25f;
+		bugGemMtl.color = gemMtlColor;
+		Color activeCoinMtlColor = bugCoinActiveMtl.color;
+		activeCoinMtlColor.a = 0.6f;
+		bugCoinActiveMtl.color = activeCoinMtlColor;
+		Color activeGemMtlColor = bugGemActiveMtl.color;
+		activeGemMtlColor.a = 0.6f;
+		bugGemActiveMtl.color = activeGemMtlColor;
 	}
 
 	public virtual IEnumerator SetGuiBugs()
