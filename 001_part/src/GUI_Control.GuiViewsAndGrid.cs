@@ -68,7 +68,7 @@ public partial class GUI_Control : MonoBehaviour
 		if (Statics.foundArmpitTutBug && !Statics.foundHeadTutBug && Statics.scriptedTutorialActive)
 		{
 			SwitchGuiViewToScriptedHead();
-			StartCoroutine(((TutorialManager)UnityEngine.GameObject.Find("__Gameplay").GetComponent(typeof(TutorialManager))).HeadBugJumps());
+			StartCoroutine(((TutorialManager)GameObject.Find("__Gameplay").GetComponent(typeof(TutorialManager))).HeadBugJumps());
 		}
 	}
 
@@ -123,11 +123,11 @@ public partial class GUI_Control : MonoBehaviour
 	{
 		// previousTut is saved before the switch and restored after it, so ReturnToPreviousTut can
 		// still go back to the hint shown before the bug hint.
-		GameObject obj = null;
-		obj = tutorialSwitch.previousTut;
+		GameObject savedPreviousTut = null;
+		savedPreviousTut = tutorialSwitch.previousTut;
 		bugTutHand.myParent = null;
 		tutorialSwitch.SwitchTut((GameObject)null);
-		tutorialSwitch.previousTut = obj;
+		tutorialSwitch.previousTut = savedPreviousTut;
 	}
 
 	public virtual void ReturnToPreviousTut()
@@ -308,7 +308,7 @@ public partial class GUI_Control : MonoBehaviour
 		int columnIndex = 0;
 		float rowOffset = guiPlaygroundSize.x * guiBugRowOffset;
 		float guiBugRowWidth = guiPlaygroundSize.x - rowOffset * 2f;
-		float quadSizeWorld = guiBugRowWidth / (float)guiBugsInRow;
+		float quadSizeWorld = guiBugRowWidth / guiBugsInRow;
 		Vector3 bugPosition = new Vector3(pgTopLeft.x - quadSizeWorld / 2f, pgTopLeft.y - quadSizeWorld * 1.5f + quadSizeWorld, 0f);
 		GameObject thisBugCell = null;
 		GameObject thisBugCoin = null;
@@ -358,7 +358,7 @@ public partial class GUI_Control : MonoBehaviour
 				columns[columnIndex].bugCells.Add(thisBugCell);
 				guiBugCells.Add(thisBugCell);
 				thisBugCell.name = thisBugCell.name + rowIndex.ToString() + ", " + columnIndex;
-				((GUI_BugCell)thisBugCell.GetComponent(typeof(GUI_BugCell))).myCoords = new Vector2((float)rowIndex, (float)columnIndex);
+				((GUI_BugCell)thisBugCell.GetComponent(typeof(GUI_BugCell))).myCoords = new Vector2(rowIndex, columnIndex);
 				((GUI_BugCell)thisBugCell.GetComponent(typeof(GUI_BugCell))).myCoin = thisBugCoin;
 				GameObject newGuiBug = null;
 				if (caughtColumn.Count > rowIndex)
@@ -376,10 +376,9 @@ public partial class GUI_Control : MonoBehaviour
 				}
 				if (!(bugsLimitBottom.position.y <= bugRelativePosition.y))
 				{
-					float num = bugRelativePosition.y;
-					Vector3 vector = bugsLimitBottom.position;
-					vector.y = num;
-					bugsLimitBottom.position = vector;
+					Vector3 limitPos = bugsLimitBottom.position;
+					limitPos.y = bugRelativePosition.y;
+					bugsLimitBottom.position = limitPos;
 				}
 				if ((bool)newGuiBug)
 				{
@@ -392,7 +391,7 @@ public partial class GUI_Control : MonoBehaviour
 					newGuiBug.transform.parent = thisBugTransformer.transform;
 					((GUI_BugCell)thisBugCell.GetComponent(typeof(GUI_BugCell))).myBug = newGuiBug;
 					guiBugClass = (Bug)newGuiBug.GetComponent(typeof(Bug));
-					guiBugClass.myPlaceInGrid = new Vector2((float)rowIndex, (float)columnIndex);
+					guiBugClass.myPlaceInGrid = new Vector2(rowIndex, columnIndex);
 					caughtColumn[rowIndex].row = rowIndex;
 					UnityRuntimeServices.Update(enumerator, caughtColumn);
 					caughtColumn[rowIndex].column = columnIndex;
@@ -424,7 +423,7 @@ public partial class GUI_Control : MonoBehaviour
 					else
 					{
 						thisCoinScript.SetSpriteAlpha(0.7f);
-						((GUI_BugCoin)((Component)thisCoinScript).GetComponent(typeof(GUI_BugCoin))).Free(false);
+						((GUI_BugCoin)thisCoinScript.GetComponent(typeof(GUI_BugCoin))).Free(false);
 					}
 					thisCoinScript.activated = true;
 					thisCoinScript.CheckGlow();
@@ -476,7 +475,7 @@ public partial class GUI_Control : MonoBehaviour
 	public virtual Vector3 SetItemInactiveTut()
 	{
 		// (1000, 1000) is the "none found" result; the caller tests x >= 1000.
-		Vector3 vector = new Vector3(1000f, 1000f);
+		Vector3 notFoundPos = new Vector3(1000f, 1000f);
 		for (int i = 0; i < coinRows.Count; i++)
 		{
 			CoinRow coinRow = coinRows[i];
@@ -485,12 +484,11 @@ public partial class GUI_Control : MonoBehaviour
 				// This finds the first item slot, in row order, whose coin is not active.
 				if (!((GUI_BugCoin)coinRow.bugCoins[j].GetComponent(typeof(GUI_BugCoin))).activated && ((GUI_BugCoin)coinRow.bugCoins[j].GetComponent(typeof(GUI_BugCoin))).itemTypeIndex >= 0)
 				{
-					Vector3 position = coinRow.bugCoins[j].transform.position;
-					return position;
+					return coinRow.bugCoins[j].transform.position;
 				}
 			}
 		}
-		return vector;
+		return notFoundPos;
 	}
 
 	public virtual IEnumerator SetHiddenGuiBugs()
@@ -502,7 +500,7 @@ public partial class GUI_Control : MonoBehaviour
 		float timerWas = timer;
 		float hdRowOffset = guiPlaygroundSize.x * hiddenBugRowOffset;
 		float hiddenBugRowWidth = guiPlaygroundSize.x - hdRowOffset * 2f;
-		float quadSizeWorld = hiddenBugRowWidth / (float)hiddenBugsInRow;
+		float quadSizeWorld = hiddenBugRowWidth / hiddenBugsInRow;
 		// Hints run right to left. After the first step, the first centre sits half a cell in from
 		// the right edge, less the offset.
 		Vector3 bugPosition = new Vector3(pgTopRight.x - hdRowOffset + quadSizeWorld / 2f, pgTopRight.y - hdRowOffset - quadSizeWorld / 2f, 0f);
@@ -514,13 +512,12 @@ public partial class GUI_Control : MonoBehaviour
 			timer = Mathf.Clamp(timer, 0f, 10f);
 			timerWas = timer;
 			bugPosition.x -= quadSizeWorld;
-			Vector3 vector = bugPosition;
-			GameObject thisBugCell = (GameObject)Object.Instantiate(bugCell, vector, UnityEngine.Quaternion.identity);
+			GameObject thisBugCell = (GameObject)Object.Instantiate(bugCell, bugPosition, Quaternion.identity);
 			hiddenBugCells.Add(thisBugCell);
 			thisBugCell.name = thisBugCell.name + "0, " + bugIndex;
-			((GUI_BugCell)thisBugCell.GetComponent(typeof(GUI_BugCell))).myCoords = new Vector2(0f, (float)bugIndex);
+			((GUI_BugCell)thisBugCell.GetComponent(typeof(GUI_BugCell))).myCoords = new Vector2(0f, bugIndex);
 			GameObject hiddenBug = null;
-			GameObject thisBugTransformer = (GameObject)Object.Instantiate(bugTransformer, thisBugCell.transform.position, UnityEngine.Quaternion.identity);
+			GameObject thisBugTransformer = (GameObject)Object.Instantiate(bugTransformer, thisBugCell.transform.position, Quaternion.identity);
 			hiddenBug = BugsManager.CreateBug(thisBugCell.transform.position, UberManager.hiddenSpecies[bugIndex], true);
 			if ((bool)hiddenBug)
 			{
@@ -530,7 +527,7 @@ public partial class GUI_Control : MonoBehaviour
 			{
 				UberManager.hiddenGuiBugs.Add(hiddenBug);
 				UberManager.SetLayerRecursively(hiddenBug, Layers.GuiBugs.GetHashCode());
-				((Collider)(SphereCollider)hiddenBug.GetComponent(typeof(SphereCollider))).enabled = false;
+				((SphereCollider)hiddenBug.GetComponent(typeof(SphereCollider))).enabled = false;
 				thisBugCell.transform.parent = hiddenBugsHolder;
 				thisBugTransformer.transform.parent = thisBugCell.transform;
 				hiddenBug.transform.parent = thisBugTransformer.transform;
@@ -557,7 +554,7 @@ public partial class GUI_Control : MonoBehaviour
 		// The scripted tutorial begins only while its stat is still 0.
 		if (UberManager.stats[Stat.everSeenScriptedTutorial.GetHashCode()] == 0f)
 		{
-			StartCoroutine(((TutorialManager)UnityEngine.GameObject.Find("__Gameplay").GetComponent(typeof(TutorialManager))).BeginScriptedTutorial());
+			StartCoroutine(((TutorialManager)GameObject.Find("__Gameplay").GetComponent(typeof(TutorialManager))).BeginScriptedTutorial());
 			tutorialLbl.SetActive(true);
 		}
 	}
@@ -566,13 +563,13 @@ public partial class GUI_Control : MonoBehaviour
 	{
 		// A bug's parent is its transformer, whose parent is the cell, so this clones the whole
 		// cell.
-		GameObject gameObject = bugToClone.transform.parent.parent.gameObject;
+		GameObject sourceCell = bugToClone.transform.parent.parent.gameObject;
 		// AddChild resets the local transform, so scale and position are copied back from the
 		// source.
-		GameObject gameObject2 = NGUITools.AddChild(hiddenBugsHolder.gameObject, gameObject);
-		gameObject2.transform.localScale = gameObject.transform.localScale;
-		gameObject2.transform.localPosition = gameObject.transform.localPosition;
-		return gameObject2;
+		GameObject clonedCell = NGUITools.AddChild(hiddenBugsHolder.gameObject, sourceCell);
+		clonedCell.transform.localScale = sourceCell.transform.localScale;
+		clonedCell.transform.localPosition = sourceCell.transform.localPosition;
+		return clonedCell;
 	}
 
 	public virtual void DeleteHiddenGuiBugs()
@@ -580,12 +577,12 @@ public partial class GUI_Control : MonoBehaviour
 		int count = hiddenBugCells.Count;
 		for (int i = 0; i < count; i++)
 		{
-			GameObject gameObject = hiddenBugCells[i];
-			if ((bool)gameObject)
+			GameObject hiddenBugCell = hiddenBugCells[i];
+			if ((bool)hiddenBugCell)
 			{
 				// Destroying a cell also removes the transformer and bug parented under it. The
 				// bool check skips cells that are already destroyed.
-				Object.Destroy(gameObject);
+				Object.Destroy(hiddenBugCell);
 			}
 		}
 		UberManager.hiddenGuiBugs.Clear();
@@ -594,7 +591,7 @@ public partial class GUI_Control : MonoBehaviour
 
 	public virtual void SimulateClearStorage()
 	{
-		var list = new List<Vector2>();
+		var placesInGrid = new List<Vector2>();
 		if (guiBugs.Count > 0)
 		{
 			IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(guiBugs);
@@ -602,11 +599,11 @@ public partial class GUI_Control : MonoBehaviour
 			while (enumerator.MoveNext())
 			{
 				object current = enumerator.Current;
-				var gameObject = current as GameObject ?? (GameObject)RuntimeServices.Coerce(current, typeof(GameObject));
-				list.Add(((Bug)gameObject.GetComponent(typeof(Bug))).myPlaceInGrid);
-				UnityRuntimeServices.Update(enumerator, gameObject);
+				var guiBug = current as GameObject ?? (GameObject)RuntimeServices.Coerce(current, typeof(GameObject));
+				placesInGrid.Add(((Bug)guiBug.GetComponent(typeof(Bug))).myPlaceInGrid);
+				UnityRuntimeServices.Update(enumerator, guiBug);
 			}
-			CollectBugs(list);
+			CollectBugs(placesInGrid);
 		}
 	}
 
@@ -617,7 +614,7 @@ public partial class GUI_Control : MonoBehaviour
 		{
 			scheduledBombs.Remove(bugBomb);
 		}
-		var list = new List<Vector2>();
+		var placesToCollect = new List<Vector2>();
 		List<GameObject> neighbours = GetNeighbours(((Bug)bugBomb.GetComponent(typeof(Bug))).myPlaceInGrid, radius);
 		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(neighbours);
 		while (enumerator.MoveNext())
@@ -630,7 +627,7 @@ public partial class GUI_Control : MonoBehaviour
 				// range are scheduled instead, so they blow up in turn rather than being swept up.
 				if ((neighbour.tag != "Bomb" && neighbour.tag != "BigBomb" && neighbour.tag != "LineBomb") || !(neighbour != bugBomb))
 				{
-					list.Add(((Bug)neighbour.GetComponent(typeof(Bug))).myPlaceInGrid);
+					placesToCollect.Add(((Bug)neighbour.GetComponent(typeof(Bug))).myPlaceInGrid);
 					UnityRuntimeServices.Update(enumerator, neighbour);
 				}
 				else if (!scheduledBombs.Contains(neighbour))
@@ -642,9 +639,9 @@ public partial class GUI_Control : MonoBehaviour
 				}
 			}
 		}
-		if (list.Count > 0)
+		if (placesToCollect.Count > 0)
 		{
-			CollectBugs(list);
+			CollectBugs(placesToCollect);
 		}
 		if (scheduledBombs.Count > 0)
 		{
