@@ -11,7 +11,7 @@ public partial class GUI_Control : MonoBehaviour
     /// Runs one wave of a bomb chain. Coordinates follow myPlaceInGrid: x is the row and y the
     /// column.
     /// </summary>
-    public virtual System.Collections.IEnumerator StorageBombsExplode()
+    public virtual IEnumerator StorageBombsExplode()
     {
         yield return new WaitForSeconds(0.5f);
         List<Vector2> collectedBugsCoords = new List<Vector2>();
@@ -71,7 +71,7 @@ public partial class GUI_Control : MonoBehaviour
             {
                 float atRow = ((Bug) scheduledBomb.GetComponent(typeof(Bug))).myPlaceInGrid.x;
                 UnityRuntimeServices.Update(iterator2, scheduledBomb);
-                for (int columnNo = (int) 0; columnNo < columns.Count; columnNo++)
+                for (int columnNo = 0; columnNo < columns.Count; columnNo++)
                 {
                     // Columns too short to reach this row are passed over.
                     if (columns[columnNo].bugs.Count <= atRow)
@@ -89,7 +89,7 @@ public partial class GUI_Control : MonoBehaviour
                                 }
                                 continue;
                             }
-                        collectedBugsCoords.Add(new Vector2((float) atRow, (float) columnNo));
+                        collectedBugsCoords.Add(new Vector2(atRow, columnNo));
                     }
                 }
             }
@@ -138,7 +138,7 @@ public partial class GUI_Control : MonoBehaviour
             scheduledBombs.Remove(lineBomb);
         float atRow = ((Bug) lineBomb.GetComponent(typeof(Bug))).myPlaceInGrid.x;
         List<Vector2> vector2List = new List<Vector2>();
-        for (int colNo = (int) 0; colNo < columns.Count; colNo++)
+        for (int colNo = 0; colNo < columns.Count; colNo++)
         {
             if (columns[colNo].bugs.Count <= atRow)
                 continue;
@@ -151,7 +151,7 @@ public partial class GUI_Control : MonoBehaviour
                     ((Bug) gameObject.GetComponent(typeof(Bug))).Scheduled();
                 }
                 else
-                    vector2List.Add(new Vector2(atRow, (float) colNo));
+                    vector2List.Add(new Vector2(atRow, colNo));
         }
         if (vector2List.Count > 0)
             CollectBugs(vector2List);
@@ -216,15 +216,15 @@ public partial class GUI_Control : MonoBehaviour
                 ++numberOfBugsCollected;
                 StartCoroutine_Auto(CollectBug(bugObj));
                 // Columns 0 to 4 each keep their own caught list.
-                if ((float) bugCoord.y == 0)
+                if (bugCoord.y == 0)
                     UberManager.caughtColumn_1.Remove(((Bug) bugObj.GetComponent(typeof(Bug))).mySpeciesDef);
-                else if ((float) bugCoord.y == 1)
+                else if (bugCoord.y == 1)
                     UberManager.caughtColumn_2.Remove(((Bug) bugObj.GetComponent(typeof(Bug))).mySpeciesDef);
-                else if ((float) bugCoord.y == 2)
+                else if (bugCoord.y == 2)
                     UberManager.caughtColumn_3.Remove(((Bug) bugObj.GetComponent(typeof(Bug))).mySpeciesDef);
-                else if ((float) bugCoord.y == 3)
+                else if (bugCoord.y == 3)
                     UberManager.caughtColumn_4.Remove(((Bug) bugObj.GetComponent(typeof(Bug))).mySpeciesDef);
-                else if ((float) bugCoord.y == 4)
+                else if (bugCoord.y == 4)
                     UberManager.caughtColumn_5.Remove(((Bug) bugObj.GetComponent(typeof(Bug))).mySpeciesDef);
                 ((Bug) bugObj.GetComponent(typeof(Bug))).collected = true;
                 UberManager.caughtSpecies[((Bug) bugObj.GetComponent(typeof(Bug))).mySpeciesDef.caughtIndex].collected = true;
@@ -248,7 +248,7 @@ public partial class GUI_Control : MonoBehaviour
         }
     }
 
-    public virtual System.Collections.IEnumerator CollectBug(GameObject collectedBug)
+    public virtual IEnumerator CollectBug(GameObject collectedBug)
     {
         // movingBugs stays raised until the fade ends, so MoveBugs waits for it before compacting
         // the grid.
@@ -268,7 +268,7 @@ public partial class GUI_Control : MonoBehaviour
         --Statics.movingBugs;
     }
 
-    public virtual System.Collections.IEnumerator MoveBugs()
+    public virtual IEnumerator MoveBugs()
     {
         IEnumerator iterator = UnityRuntimeServices.GetEnumerator(columns);
         while (iterator.MoveNext())
@@ -296,7 +296,7 @@ public partial class GUI_Control : MonoBehaviour
             }
         }
         // Waits for every fade and slide to finish, unless stopWhiles is set.
-        while (Statics.movingBugs != (int) 0 && Statics.stopWhiles == false)
+        while (Statics.movingBugs != 0 && Statics.stopWhiles == false)
             yield return null;
         yield return null;
         ClearUnusedCells(false);
@@ -315,7 +315,7 @@ public partial class GUI_Control : MonoBehaviour
         Statics.canControl++;
     }
 
-    public virtual System.Collections.IEnumerator MoveBug(GameObject bugMoved, GameObject moveFromCell, GameObject moveToCell)
+    public virtual IEnumerator MoveBug(GameObject bugMoved, GameObject moveFromCell, GameObject moveToCell)
     {
         // Each slide takes one step off both control counters and returns it at the end, so input
         // stays blocked while any bug is moving.
@@ -327,7 +327,7 @@ public partial class GUI_Control : MonoBehaviour
         Transform movedTransformer = ((Bug) bugMoved.GetComponent(typeof(Bug))).myTransformer;
         float initialPos = movedTransformer.position.y;
         float lerp = 0.0f;
-        while ((double) lerp <= 1.0 && Statics.stopWhiles == false)
+        while (lerp <= 1.0 && Statics.stopWhiles == false)
         {
             // At a speed of 3 per second a slide takes about a third of a second. RealTime is not
             // scaled by Time.timeScale.
@@ -420,7 +420,7 @@ public partial class GUI_Control : MonoBehaviour
         while (iterator.MoveNext())
         {
             Column checkedColumn = ((Column) RuntimeServices.Coerce(iterator.Current, typeof(Column)));
-            for (int checkedRow = (int) 0; checkedRow < checkedColumn.bugs.Count; checkedRow++)
+            for (int checkedRow = 0; checkedRow < checkedColumn.bugs.Count; checkedRow++)
             {
                 if (checkedColumn.bugs[checkedRow].tag == "Bomb" || checkedColumn.bugs[checkedRow].tag == "BigBomb" || checkedColumn.bugs[checkedRow].tag == "LineBomb" || checkedColumn.bugs[checkedRow].tag == "ColorBomb")
                     return true;
@@ -501,7 +501,7 @@ public partial class GUI_Control : MonoBehaviour
         for (int colNo = columns.Count - 1; colNo >= 0; colNo--)
             if (columns[colNo].bugs.Count == longestCol)
                 highestCol = colNo;
-        Vector2 highColCoords = new Vector2((float) columns[highestCol].bugs.Count, (float) highestCol);
+        Vector2 highColCoords = new Vector2(columns[highestCol].bugs.Count, highestCol);
         int tmpHigh = (int) highColCoords.x;
         int numShorter = 0;
         Column col2;
@@ -531,7 +531,7 @@ public partial class GUI_Control : MonoBehaviour
         TweenScale tw = null;
         tw = (TweenScale) noComboLbl.GetComponent(typeof(TweenScale));
         tw.from = new Vector3(0.1f, 0.1f, 0.1f);
-        tw.to = new Vector3((float) 1, (float) 1, (float) 1);
+        tw.to = new Vector3(1f, 1f, 1f);
         noComboLbl.SetActive(true);
         ((UIPlayTween) noComboLbl.GetComponent(typeof(UIPlayTween))).Play(true);
     }
@@ -541,7 +541,7 @@ public partial class GUI_Control : MonoBehaviour
         TweenScale tw = null;
         tw = (TweenScale) noCoinsSprt.GetComponent(typeof(TweenScale));
         tw.from = new Vector3(0.1f, 0.1f, 0.1f);
-        tw.to = new Vector3((float) 1, (float) 1, (float) 1);
+        tw.to = new Vector3(1f, 1f, 1f);
         noCoinsDimmer.SetActive(true);
         noCoinsSprt.SetActive(true);
         ((UIPlayTween) noCoinsSprt.GetComponent(typeof(UIPlayTween))).Play(true);
