@@ -19,29 +19,29 @@ public partial class GUI_Control : MonoBehaviour
         GameObject scheduledBomb = null;
         // Snapshot the pending bombs and clear the shared list, so bombs reached during this wave
         // are queued for the next wave instead of going off now.
-        IEnumerator iterator = UnityRuntimeServices.GetEnumerator(scheduledBombs);
-        while (iterator.MoveNext())
+        IEnumerator pendingIterator = UnityRuntimeServices.GetEnumerator(scheduledBombs);
+        while (pendingIterator.MoveNext())
         {
-            scheduledBomb = ((GameObject) RuntimeServices.Coerce(iterator.Current, typeof(GameObject)));
+            scheduledBomb = ((GameObject) RuntimeServices.Coerce(pendingIterator.Current, typeof(GameObject)));
             theseScheduledBombs.Add(scheduledBomb);
-            UnityRuntimeServices.Update(iterator, scheduledBomb);
+            UnityRuntimeServices.Update(pendingIterator, scheduledBomb);
         }
         scheduledBombs.Clear();
-        IEnumerator iterator2 = UnityRuntimeServices.GetEnumerator(theseScheduledBombs);
-        while (iterator2.MoveNext())
+        IEnumerator waveIterator = UnityRuntimeServices.GetEnumerator(theseScheduledBombs);
+        while (waveIterator.MoveNext())
         {
-            scheduledBomb = ((GameObject) RuntimeServices.Coerce(iterator2.Current, typeof(GameObject)));
+            scheduledBomb = ((GameObject) RuntimeServices.Coerce(waveIterator.Current, typeof(GameObject)));
             if (scheduledBomb != null && (scheduledBomb.tag == "Bomb" || scheduledBomb.tag == "BigBomb"))
             {
                 Bug scheduledBombScpt = ((Bug) scheduledBomb.GetComponent(typeof(Bug)));
-                UnityRuntimeServices.Update(iterator2, scheduledBomb);
+                UnityRuntimeServices.Update(waveIterator, scheduledBomb);
                 collectedBugsCoords.Add(scheduledBombScpt.myPlaceInGrid);
                 int radius = scheduledBombScpt.bombRadius;
                 List<GameObject> neighbours = GetNeighbours(scheduledBombScpt.myPlaceInGrid, radius);
-                IEnumerator iterator3 = UnityRuntimeServices.GetEnumerator(neighbours);
-                while (iterator3.MoveNext())
+                IEnumerator neighbourIterator = UnityRuntimeServices.GetEnumerator(neighbours);
+                while (neighbourIterator.MoveNext())
                 {
-                    GameObject neighbour = ((GameObject) RuntimeServices.Coerce(iterator3.Current, typeof(GameObject)));
+                    GameObject neighbour = ((GameObject) RuntimeServices.Coerce(neighbourIterator.Current, typeof(GameObject)));
                     if (!scheduledBombs.Contains(neighbour) && ((Bug) neighbour.GetComponent(typeof(Bug))).collected == false)
                     {
                         // Bombs caught in the blast are not collected here. They are queued,
@@ -53,9 +53,9 @@ public partial class GUI_Control : MonoBehaviour
                                 if (theseScheduledBombs.Contains(neighbour) == false)
                                 {
                                     scheduledBombs.Add(neighbour);
-                                    UnityRuntimeServices.Update(iterator3, neighbour);
+                                    UnityRuntimeServices.Update(neighbourIterator, neighbour);
                                     ((Bug) neighbour.GetComponent(typeof(Bug))).Scheduled();
-                                    UnityRuntimeServices.Update(iterator3, neighbour);
+                                    UnityRuntimeServices.Update(neighbourIterator, neighbour);
                                 }
                                 continue;
                             }
@@ -63,14 +63,14 @@ public partial class GUI_Control : MonoBehaviour
                         // its coordinate is added a second time. CollectBugs skips the repeat
                         // because the cell is already empty by then.
                         collectedBugsCoords.Add(((Bug) neighbour.GetComponent(typeof(Bug))).myPlaceInGrid);
-                        UnityRuntimeServices.Update(iterator3, neighbour);
+                        UnityRuntimeServices.Update(neighbourIterator, neighbour);
                     }
                 }
             }
             else if (scheduledBomb != null && scheduledBomb.tag == "LineBomb")
             {
                 float atRow = ((Bug) scheduledBomb.GetComponent(typeof(Bug))).myPlaceInGrid.x;
-                UnityRuntimeServices.Update(iterator2, scheduledBomb);
+                UnityRuntimeServices.Update(waveIterator, scheduledBomb);
                 for (int columnNo = 0; columnNo < columns.Count; columnNo++)
                 {
                     // Columns too short to reach this row are passed over.
@@ -103,29 +103,29 @@ public partial class GUI_Control : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns the active bugs in a square of side 2*generation+1 centred on the origin, clipped to
+    /// Returns the active bugs in a square of side 2*radius+1 centred on the origin, clipped to
     /// the grid and including the origin itself. Radius 1 at row 2, column 0 covers columns 0 to 1
     /// and rows 1 to 3, so at most six bugs.
     /// </summary>
-    public virtual List<GameObject> GetNeighbours(Vector2 originCoords, int generation)
+    public virtual List<GameObject> GetNeighbours(Vector2 originCoords, int radius)
     {
-        List<GameObject> gameObjectList = new List<GameObject>();
-        for (int colNo = (int) (originCoords.y - generation); colNo <= originCoords.y + generation; ++colNo)
+        List<GameObject> neighbours = new List<GameObject>();
+        for (int colNo = (int) (originCoords.y - radius); colNo <= originCoords.y + radius; ++colNo)
         {
             if (colNo >= 0 && colNo <= columns.Count - 1)
             {
-                for (int rowNo = (int) (originCoords.x - generation); rowNo <= originCoords.x + generation; ++rowNo)
+                for (int rowNo = (int) (originCoords.x - radius); rowNo <= originCoords.x + radius; ++rowNo)
                 {
                     if (rowNo >= 0 && rowNo <= columns[colNo].bugs.Count - 1)
                     {
-                        GameObject gameObject = columns[colNo].bugs[rowNo];
-                        if (gameObject != null && gameObject.activeSelf)
-                            gameObjectList.Add(gameObject);
+                        GameObject neighbour = columns[colNo].bugs[rowNo];
+                        if (neighbour != null && neighbour.activeSelf)
+                            neighbours.Add(neighbour);
                     }
                 }
             }
         }
-        return gameObjectList;
+        return neighbours;
     }
 
     /// <summary>
@@ -137,24 +137,24 @@ public partial class GUI_Control : MonoBehaviour
         if (scheduledBombs.Contains(lineBomb))
             scheduledBombs.Remove(lineBomb);
         float atRow = ((Bug) lineBomb.GetComponent(typeof(Bug))).myPlaceInGrid.x;
-        List<Vector2> vector2List = new List<Vector2>();
+        List<Vector2> collectedBugsCoords = new List<Vector2>();
         for (int colNo = 0; colNo < columns.Count; colNo++)
         {
             if (columns[colNo].bugs.Count <= atRow)
                 continue;
-            GameObject gameObject = columns[colNo].bugs[(int) atRow];
-            if (gameObject != null && ((Bug) gameObject.GetComponent(typeof(Bug))).collected == false)
-                if (gameObject.tag == "Bomb" || gameObject.tag == "BigBomb")
+            GameObject bugInRow = columns[colNo].bugs[(int) atRow];
+            if (bugInRow != null && ((Bug) bugInRow.GetComponent(typeof(Bug))).collected == false)
+                if (bugInRow.tag == "Bomb" || bugInRow.tag == "BigBomb")
                 {
-                    if (scheduledBombs.Contains(gameObject) == false)
-                        scheduledBombs.Add(gameObject);
-                    ((Bug) gameObject.GetComponent(typeof(Bug))).Scheduled();
+                    if (scheduledBombs.Contains(bugInRow) == false)
+                        scheduledBombs.Add(bugInRow);
+                    ((Bug) bugInRow.GetComponent(typeof(Bug))).Scheduled();
                 }
                 else
-                    vector2List.Add(new Vector2(atRow, colNo));
+                    collectedBugsCoords.Add(new Vector2(atRow, colNo));
         }
-        if (vector2List.Count > 0)
-            CollectBugs(vector2List);
+        if (collectedBugsCoords.Count > 0)
+            CollectBugs(collectedBugsCoords);
         if (scheduledBombs.Count > 0)
             StartCoroutine_Auto(StorageBombsExplode());
     }
@@ -165,9 +165,9 @@ public partial class GUI_Control : MonoBehaviour
     /// </summary>
     public virtual void ColorBombExplode(GameObject colorBomb)
     {
-        List<Vector2> vector2List = new List<Vector2>();
+        List<Vector2> collectedBugsCoords = new List<Vector2>();
         Bug colorBombScpt = (Bug) colorBomb.GetComponent(typeof(Bug));
-        vector2List.Add(colorBombScpt.myPlaceInGrid);
+        collectedBugsCoords.Add(colorBombScpt.myPlaceInGrid);
         int colorType = colorBombScpt.colorBombColor;
         IEnumerator iterator = UnityRuntimeServices.GetEnumerator(UberManager.visibleGuiBugs);
         while (iterator.MoveNext())
@@ -178,11 +178,11 @@ public partial class GUI_Control : MonoBehaviour
                 Bug bugScpt = ((Bug) bugObj.GetComponent(typeof(Bug)));
                 UnityRuntimeServices.Update(iterator, bugObj);
                 if (bugScpt.mySpeciesDef.specieType == colorType || bugScpt.mySpeciesDef.specieType == colorBombScpt.mySpeciesDef.specieType)
-                    vector2List.Add(bugScpt.myPlaceInGrid);
+                    collectedBugsCoords.Add(bugScpt.myPlaceInGrid);
             }
         }
-        if (vector2List.Count > 0)
-            CollectBugs(vector2List);
+        if (collectedBugsCoords.Count > 0)
+            CollectBugs(collectedBugsCoords);
     }
 
     public virtual void CollectBugs(List<Vector2> bugsCoords)
@@ -332,9 +332,9 @@ public partial class GUI_Control : MonoBehaviour
             // At a speed of 3 per second a slide takes about a third of a second. RealTime is not
             // scaled by Time.timeScale.
             lerp += RealTime.deltaTime * 3f;
-            Vector3 vector3 = movedTransformer.position;
-            vector3.y = Mathf.Lerp(initialPos, moveToCell.transform.position.y, Statics.smoothCurve.Evaluate(lerp));
-            movedTransformer.position = vector3;
+            Vector3 transformerPos = movedTransformer.position;
+            transformerPos.y = Mathf.Lerp(initialPos, moveToCell.transform.position.y, Statics.smoothCurve.Evaluate(lerp));
+            movedTransformer.position = transformerPos;
             yield return null;
         }
         movedTransformer.parent = moveToCell.transform;
@@ -424,10 +424,10 @@ public partial class GUI_Control : MonoBehaviour
             {
                 if (checkedColumn.bugs[checkedRow].tag == "Bomb" || checkedColumn.bugs[checkedRow].tag == "BigBomb" || checkedColumn.bugs[checkedRow].tag == "LineBomb" || checkedColumn.bugs[checkedRow].tag == "ColorBomb")
                     return true;
-                bool checker = CheckNeighbours(checkedColumn.bugs[checkedRow], checkedColumn.columnNo, checkedRow);
+                bool hasNeighbourMatch = CheckNeighbours(checkedColumn.bugs[checkedRow], checkedColumn.columnNo, checkedRow);
                 UnityRuntimeServices.Update(iterator, checkedColumn);
-                if (checker)
-                    return checker;
+                if (hasNeighbourMatch)
+                    return hasNeighbourMatch;
             }
         }
         return false;
@@ -473,75 +473,75 @@ public partial class GUI_Control : MonoBehaviour
     /// </summary>
     public virtual int CountBugsToItem(Vector2 itemCoords)
     {
-        int row = (int) Mathf.Round(itemCoords.y);
-        int cell = (int) Mathf.Round(itemCoords.x);
+        int itemCol = (int) Mathf.Round(itemCoords.y);
+        int itemHeight = (int) Mathf.Round(itemCoords.x);
         List<int> colHeights = new List<int>();
-        IEnumerator iterator = UnityRuntimeServices.GetEnumerator(columns);
-        while (iterator.MoveNext())
+        IEnumerator columnIterator = UnityRuntimeServices.GetEnumerator(columns);
+        while (columnIterator.MoveNext())
         {
-            Column col = ((Column) RuntimeServices.Coerce(iterator.Current, typeof(Column)));
+            Column col = ((Column) RuntimeServices.Coerce(columnIterator.Current, typeof(Column)));
             int colHeight = col.bugs.Count;
-            UnityRuntimeServices.Update(iterator, col);
+            UnityRuntimeServices.Update(columnIterator, col);
             colHeights.Add(colHeight);
         }
         // This ends up holding the smallest column height.
-        int longestCol = 10000;
-        IEnumerator iterator2 = UnityRuntimeServices.GetEnumerator(colHeights);
-        while (iterator2.MoveNext())
+        int shortestHeight = 10000;
+        IEnumerator heightIterator = UnityRuntimeServices.GetEnumerator(colHeights);
+        while (heightIterator.MoveNext())
         {
-            int colLength = RuntimeServices.UnboxInt32(iterator2.Current);
-            if (colLength < longestCol)
+            int colLength = RuntimeServices.UnboxInt32(heightIterator.Current);
+            if (colLength < shortestHeight)
             {
-                longestCol = colLength;
-                UnityRuntimeServices.Update(iterator2, colLength);
+                shortestHeight = colLength;
+                UnityRuntimeServices.Update(heightIterator, colLength);
             }
         }
-        int highestCol = 10000;
-        // Counting down leaves highestCol at the lowest-numbered column of that height.
+        int shortestColNo = 10000;
+        // Counting down leaves shortestColNo at the lowest-numbered column of that height.
         for (int colNo = columns.Count - 1; colNo >= 0; colNo--)
-            if (columns[colNo].bugs.Count == longestCol)
-                highestCol = colNo;
-        Vector2 highColCoords = new Vector2(columns[highestCol].bugs.Count, highestCol);
-        int tmpHigh = (int) highColCoords.x;
-        int numShorter = 0;
-        Column col2;
-        for (IEnumerator iterator3 = UnityRuntimeServices.GetEnumerator(columns); iterator3.MoveNext(); )
+            if (columns[colNo].bugs.Count == shortestHeight)
+                shortestColNo = colNo;
+        Vector2 shortestColCoords = new Vector2(columns[shortestColNo].bugs.Count, shortestColNo);
+        int startHeight = (int) shortestColCoords.x;
+        int slotCount = 0;
+        Column countedCol;
+        for (IEnumerator shorterIterator = UnityRuntimeServices.GetEnumerator(columns); shorterIterator.MoveNext(); )
         {
-            col2 = ((Column) RuntimeServices.Coerce(iterator3.Current, typeof(Column)));
-            if (col2.bugs.Count < tmpHigh)
-                ++numShorter;
+            countedCol = ((Column) RuntimeServices.Coerce(shorterIterator.Current, typeof(Column)));
+            if (countedCol.bugs.Count < startHeight)
+                ++slotCount;
         }
-        for (int highCell = tmpHigh; highCell <= cell; highCell++)
+        for (int height = startHeight; height <= itemHeight; height++)
         {
-            for (int highRow = 0; highRow < columns.Count; highRow++)
+            for (int colIdx = 0; colIdx < columns.Count; colIdx++)
             {
-                if (highRow > row && highCell == cell || highRow == row && highCell > cell)
-                    return numShorter;
-                if (columns[highRow].bugs.Count <= highCell)
-                    ++numShorter;
+                if (colIdx > itemCol && height == itemHeight || colIdx == itemCol && height > itemHeight)
+                    return slotCount;
+                if (columns[colIdx].bugs.Count <= height)
+                    ++slotCount;
             }
         }
-        return numShorter;
+        return slotCount;
     }
 
     public virtual void ShowNoCombo()
     {
         // Paired with HideNoCombo, which gives the step back only while the label is shown.
         --Statics.canControl;
-        TweenScale tw = null;
-        tw = (TweenScale) noComboLbl.GetComponent(typeof(TweenScale));
-        tw.from = new Vector3(0.1f, 0.1f, 0.1f);
-        tw.to = new Vector3(1f, 1f, 1f);
+        TweenScale scaleTween = null;
+        scaleTween = (TweenScale) noComboLbl.GetComponent(typeof(TweenScale));
+        scaleTween.from = new Vector3(0.1f, 0.1f, 0.1f);
+        scaleTween.to = new Vector3(1f, 1f, 1f);
         noComboLbl.SetActive(true);
         ((UIPlayTween) noComboLbl.GetComponent(typeof(UIPlayTween))).Play(true);
     }
 
     public virtual void ShowNoCoins()
     {
-        TweenScale tw = null;
-        tw = (TweenScale) noCoinsSprt.GetComponent(typeof(TweenScale));
-        tw.from = new Vector3(0.1f, 0.1f, 0.1f);
-        tw.to = new Vector3(1f, 1f, 1f);
+        TweenScale scaleTween = null;
+        scaleTween = (TweenScale) noCoinsSprt.GetComponent(typeof(TweenScale));
+        scaleTween.from = new Vector3(0.1f, 0.1f, 0.1f);
+        scaleTween.to = new Vector3(1f, 1f, 1f);
         noCoinsDimmer.SetActive(true);
         noCoinsSprt.SetActive(true);
         ((UIPlayTween) noCoinsSprt.GetComponent(typeof(UIPlayTween))).Play(true);
