@@ -36,41 +36,39 @@ public class GUI_DiscoItemsSpawner : MonoBehaviour
 	
 	public virtual void ShowGainedItems()
 	{
-		int a = UberManager.gainedItems.Count;
+		int itemCount = UberManager.gainedItems.Count;
 		
 		// Centres the row. Three items with the defaults span 1.0 and sit at -0.5, 0 and 0.5. With
 		// no items nothing spawns.
-		float fromX = ((a - 1) * itemSize) + ((a - 1) * offset);
-		float to = (0 - fromX) / 2f;
-		float _startX = to;
+		float rowWidth = ((itemCount - 1) * itemSize) + ((itemCount - 1) * offset);
+		float itemX = (0 - rowWidth) / 2f;
 		
-		foreach (Vector2 v in UberManager.gainedItems) {
-			GameObject go = (GameObject)Instantiate(guiItemPrefab, spawner.position, Quaternion.identity);
-			GUI_BugCoin bugCoin = go.GetComponent(typeof(GUI_BugCoin)) as GUI_BugCoin;
+		foreach (Vector2 item in UberManager.gainedItems) {
+			GameObject itemGo = (GameObject)Instantiate(guiItemPrefab, spawner.position, Quaternion.identity);
+			GUI_BugCoin bugCoin = itemGo.GetComponent(typeof(GUI_BugCoin)) as GUI_BugCoin;
 			
-			bugCoin.SetItem(v);
+			bugCoin.SetItem(item);
 			bugCoin.Free(false);
 			
-			go.transform.parent = spawner;
-			float ccs = _startX;
-			Vector3 cs = go.transform.localPosition;
-			cs.x = ccs;
-			go.transform.localPosition = cs;
-			go.transform.localScale = Vector3.one * 0.02477f;
+			itemGo.transform.parent = spawner;
+			Vector3 localPos = itemGo.transform.localPosition;
+			localPos.x = itemX;
+			itemGo.transform.localPosition = localPos;
+			itemGo.transform.localScale = Vector3.one * 0.02477f;
 			
-			_startX += offset + itemSize;
+			itemX += offset + itemSize;
 			
-			(go.GetComponent(typeof(TweenScale)) as TweenScale).enabled = true;
-			gainedItemGos.Add(go);
+			(itemGo.GetComponent(typeof(TweenScale)) as TweenScale).enabled = true;
+			gainedItemGos.Add(itemGo);
 		}
 	}
 	
 	public virtual void DeleteGainedItems()
 	{
 		for (var i = 0; i < gainedItemGos.Count; i++) {
-			var go = gainedItemGos[i];
+			var itemGo = gainedItemGos[i];
 			gainedItemGos[i] = null;
-			Destroy(go);
+			Destroy(itemGo);
 		}
 	}
 	
