@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 
-[System.Serializable]
+[Serializable]
 public class GUI_ImageTouchControl : MonoBehaviour
 {
 	public Transform	 image;
@@ -24,17 +24,15 @@ public class GUI_ImageTouchControl : MonoBehaviour
 	{
 		// Layer 28 is the only layer the drag raycasts hit. Update forces this object onto it so
 		// its collider can be the drag surface.
-		int	num = 1 << 28; 
-		Int32	mask = (Int32) num;
-					inputMask = mask;
+		inputMask = 1 << (int)Layers.InputPln;
 		initialImageParent = image.parent;
 	}
 	
 	public void Update()
 	{
-		if((gameObject.layer) != (28))
+		if((gameObject.layer) != ((int)Layers.InputPln))
 		{
-			gameObject.layer = 28;
+			gameObject.layer = (int)Layers.InputPln;
 		}
 		if((Statics.GUI_Controllable) == (0))
 		{
@@ -54,13 +52,11 @@ public class GUI_ImageTouchControl : MonoBehaviour
 		ignoreInputHoldAndRelease = false;
 		clickSequenceInProgress  = true;
 		screenHeldLastTimeAt = clickedAt;
-		Ray	r = GUI_Control.nGuiCam.ScreenPointToRay(((Vector3)(clickedAt)));
-		Int32	mask = default(Int32);
-		mask = inputMask;
+		Ray	ray = GUI_Control.nGuiCam.ScreenPointToRay(((Vector3)(clickedAt)));
 		// The image is detached, the pivot is moved to the touch point and reset, and then the
 		// image is reattached. Rotating and scaling the pivot then turns the image around the
 		// finger without a jump.
-		if(Physics.Raycast(r,out hit,100,mask))
+		if(Physics.Raycast(ray,out hit,100,inputMask))
 		{
 			image.parent = initialImageParent;
 			firstTouchObj.position = hit.point;
@@ -75,10 +71,8 @@ public class GUI_ImageTouchControl : MonoBehaviour
 	{
 		if(clickSequenceInProgress)
 		{
-			Ray	r = GUI_Control.nGuiCam.ScreenPointToRay(((Vector3)(holdAt)));
-			Int32	mask = default(Int32);
-			mask = inputMask;
-			if(Physics.Raycast(r,out hit,100,mask))
+			Ray	ray = GUI_Control.nGuiCam.ScreenPointToRay(((Vector3)(holdAt)));
+			if(Physics.Raycast(ray,out hit,100,inputMask))
 			{
 				firstTouchObj.position = hit.point;
 			}
@@ -102,13 +96,11 @@ public class GUI_ImageTouchControl : MonoBehaviour
 		ignoreInputHoldAndRelease = false;
 		t2clickSequenceInProgress  = true;
 		t2screenHeldLastTimeAt = clickedAt;
-		Ray	r = GUI_Control.nGuiCam.ScreenPointToRay(((Vector3)(clickedAt)));
-		Int32	mask = default(Int32);
-		mask = inputMask;
+		Ray	ray = GUI_Control.nGuiCam.ScreenPointToRay(((Vector3)(clickedAt)));
 		// The second touch reuses the shared hit field. The start distance and angle are measured
 		// in the XY plane only; the pivot's current turn and scale are the start, so a finger
 		// placed again goes on from them.
-		if(Physics.Raycast(r,out hit,100,mask))
+		if(Physics.Raycast(ray,out hit,100,inputMask))
 		{
 			secondTouchObj.position = hit.point;
 			t2InitialDistance = (new Vector2(secondTouchObj.position.x,secondTouchObj.position.y) - new Vector2(firstTouchObj.position.x,firstTouchObj.position.y)).magnitude;
@@ -124,10 +116,8 @@ public class GUI_ImageTouchControl : MonoBehaviour
 	{
 		if(t2clickSequenceInProgress)
 		{
-			Ray	r = GUI_Control.nGuiCam.ScreenPointToRay(((Vector3)(holdAt)));
-			Int32	mask = default(Int32);
-			mask = inputMask;
-			if(Physics.Raycast(r,out hit,100,mask))
+			Ray	ray = GUI_Control.nGuiCam.ScreenPointToRay(((Vector3)(holdAt)));
+			if(Physics.Raycast(ray,out hit,100,inputMask))
 			{
 				secondTouchObj.position = hit.point;
 				float	distance = (new Vector2(secondTouchObj.position.x,secondTouchObj.position.y) - new Vector2(firstTouchObj.position.x,firstTouchObj.position.y)).magnitude;
@@ -184,33 +174,32 @@ public class GUI_ImageTouchControl : MonoBehaviour
 	{
 		if((Input.touchCount) > (0))
 		{
-			Touch	t = Input.GetTouch(0);
-			TouchPhase	type = t.phase;
-			TouchPhase	phase = type;
+			Touch	touch = Input.GetTouch(0);
+			TouchPhase	phase = touch.phase;
 			if(phase == TouchPhase.Began)
 			{
-				OnClickDown(t.position);
+				OnClickDown(touch.position);
 			}
 			else
 			{
 				if(phase == TouchPhase.Moved)
 				{
 					if(! ignoreInputHoldAndRelease)
-						OnClickHeld(t.position);
+						OnClickHeld(touch.position);
 				}
 				else
 				{
 					if(phase == TouchPhase.Stationary)
 					{
 						if(! ignoreInputHoldAndRelease)
-							OnClickHeld(t.position);
+							OnClickHeld(touch.position);
 					}
 					else
 					{
 						if(phase == TouchPhase.Ended)
 						{
 							if(! ignoreInputHoldAndRelease)
-								OnClickRelease(t.position);
+								OnClickRelease(touch.position);
 						}
 						else
 						{
@@ -222,33 +211,32 @@ public class GUI_ImageTouchControl : MonoBehaviour
 			// already moved before rotation and scale are applied.
 			if((Input.touchCount) > (1))
 			{
-				Touch	t2 = Input.GetTouch(1);
-				TouchPhase	type2 = t2.phase;
-				TouchPhase	phase2 = type2;
-				if(phase2 == TouchPhase.Began)
+				Touch	secondTouch = Input.GetTouch(1);
+				TouchPhase	secondPhase = secondTouch.phase;
+				if(secondPhase == TouchPhase.Began)
 				{
-					OnClickDownSecond(t2.position);
+					OnClickDownSecond(secondTouch.position);
 				}
 				else
 				{
-					if(phase2 == TouchPhase.Moved)
+					if(secondPhase == TouchPhase.Moved)
 					{
 						if(! ignoreInputHoldAndRelease)
-							OnClickHeldSecond(t2.position);
+							OnClickHeldSecond(secondTouch.position);
 					}
 					else
 					{
-						if(phase2 == TouchPhase.Stationary)
+						if(secondPhase == TouchPhase.Stationary)
 						{
 							if(! ignoreInputHoldAndRelease)
-								OnClickHeldSecond(t2.position);
+								OnClickHeldSecond(secondTouch.position);
 						}
 						else
 						{
-							if(phase2 == TouchPhase.Ended)
+							if(secondPhase == TouchPhase.Ended)
 							{
 								if(! ignoreInputHoldAndRelease)
-									OnClickReleaseSecond(t2.position);
+									OnClickReleaseSecond(secondTouch.position);
 							}
 							else
 							{
