@@ -52,8 +52,7 @@ public class GUI_GemStore : MonoBehaviour
 		((GUI_Label) gotGemsLabel.GetComponent(typeof(GUI_Label))).SetText();
 		// With the "### ###" format, 1500 is shown as "1 500" and zero as an empty string.
 		StartCoroutine(((GUI_Label) gotGemsLabel.GetComponent(typeof(GUI_Label))).Replace("#",gemsAmt.ToString("### ###"),true));
-		TweenScale tweener  = null;
-		tweener = (TweenScale) gotGemsSprite.GetComponent(typeof(TweenScale));
+		TweenScale tweener = (TweenScale) gotGemsSprite.GetComponent(typeof(TweenScale));
 		// The tween is reset to grow from 10% to full size each time, so the pop-in replays the
 		// same way.
 		tweener.from = new Vector3(0.1f,0.1f,0.1f);
@@ -83,7 +82,7 @@ public class GUI_GemStore : MonoBehaviour
 	{
 		for(int i = 2; (i) < (15); i++)
 		{
-			GameObject item = ((GameObject)Object.Instantiate(((Object)(itemPrefab)), Vector3.zero, Quaternion.identity));
+			GameObject item = ((GameObject)Object.Instantiate(itemPrefab, Vector3.zero, Quaternion.identity));
 			item.transform.parent = itemsGrid;
 			item.transform.localScale = Vector3.one;
 		}
@@ -100,8 +99,7 @@ public class GUI_GemStore : MonoBehaviour
 		((GUI_Label) winGemsLabel.GetComponent(typeof(GUI_Label))).label = LabelText.WinGems;
 		((GUI_Label) winGemsLabel.GetComponent(typeof(GUI_Label))).SetText();
 		StartCoroutine(((GUI_Label) winGemsLabel.GetComponent(typeof(GUI_Label))).Replace("#",gemsAwarded.ToString(),false));
-		TweenScale tweener  = null;
-		tweener = (TweenScale) kcShareDialog.GetComponent(typeof(TweenScale));
+		TweenScale tweener = (TweenScale) kcShareDialog.GetComponent(typeof(TweenScale));
 		tweener.from = new Vector3(0.1f,0.1f,0.1f);
 		tweener.to = new Vector3(1,1,1);
 		dimmer.SetActive(true);
