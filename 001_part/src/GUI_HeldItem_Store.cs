@@ -33,9 +33,9 @@ public class GUI_HeldItem_Store : MonoBehaviour
 		int itemAmt = 0;
 		for(int k = 0; (k) < (UberManager.ownedItems.Count); k++)
 		{
-			if((Mathf.RoundToInt(((Vector2)(UberManager.ownedItems[k])).x)) == (itemIndex))
+			if((Mathf.RoundToInt(UberManager.ownedItems[k].x)) == (itemIndex))
 			{
-				itemAmt  = Mathf.RoundToInt(((Vector2)(UberManager.ownedItems[k])).y);
+				itemAmt  = Mathf.RoundToInt(UberManager.ownedItems[k].y);
 			}
 		}
 		myHeldLbl.text = itemAmt.ToString();
@@ -47,9 +47,9 @@ public class GUI_HeldItem_Store : MonoBehaviour
 		int itemAmt = 0;
 		for(int k = 0; (k) < (UberManager.ownedItems.Count); k++)
 		{
-			if((Mathf.RoundToInt(((Vector2)(UberManager.ownedItems[k])).x)) == (itemIndex))
+			if((Mathf.RoundToInt(UberManager.ownedItems[k].x)) == (itemIndex))
 			{
-				itemAmt  = Mathf.RoundToInt(((Vector2)(UberManager.ownedItems[k])).y);
+				itemAmt  = Mathf.RoundToInt(UberManager.ownedItems[k].y);
 			}
 		}
 		myHeldLbl.text = itemAmt.ToString();
