@@ -32,11 +32,11 @@ public class GUI_Label : MonoBehaviour
     public virtual void OnEnable()
     {
         UILabel labelUI;
-        UberManager _UberManager_0;
+        UberManager uberManager;
         if (!this.fontSet)
         {
             labelUI = (UILabel)this.gameObject.GetComponent(typeof(UILabel));
-            _UberManager_0 = (UberManager)GameObject.Find("__UberManager").GetComponent(typeof(UberManager));
+            uberManager = (UberManager)GameObject.Find("__UberManager").GetComponent(typeof(UberManager));
             // Only a positive size overrides the font size, while the spacing adjustments below
             // apply for any nonzero value, including negative ones.
             if (UberManager.language == "Chinese" && this.chineseSizeAdjustment > 0)
@@ -57,13 +57,13 @@ public class GUI_Label : MonoBehaviour
             {
                 if (this.isExclusivelyNumber)
                 {
-                    labelUI.ambigiousFont = _UberManager_0.usedFontNumbers_;
+                    labelUI.ambigiousFont = uberManager.usedFontNumbers_;
                 }
                 else
                 {
                     if (this.useLargeFont)
                     {
-                        labelUI.ambigiousFont = _UberManager_0.usedFontLarge_;
+                        labelUI.ambigiousFont = uberManager.usedFontLarge_;
                     }
                     else
                     {
@@ -76,20 +76,20 @@ public class GUI_Label : MonoBehaviour
                 labelUI.keepCrispWhenShrunk = UILabel.Crispness.Always;
             }
         }
-        UILabel cubeLabelUI = (UILabel)this.gameObject.GetComponent(typeof(UILabel));
+        UILabel gradientLabelUI = (UILabel)this.gameObject.GetComponent(typeof(UILabel));
         // The count check only guarantees one entry, yet indices 0 and 1 are read; the light
         // gradient list is not checked at all.
-        if (cubeLabelUI.applyGradient && Statics.gradientText.Count > 0 && !this.dontChangeGradient)
+        if (gradientLabelUI.applyGradient && Statics.gradientText.Count > 0 && !this.dontChangeGradient)
         {
             if (!this.useLightGradient)
             {
-                cubeLabelUI.gradientTop = (Color)Statics.gradientText[0];
-                cubeLabelUI.gradientBottom = (Color)Statics.gradientText[1];
+                gradientLabelUI.gradientTop = Statics.gradientText[0];
+                gradientLabelUI.gradientBottom = Statics.gradientText[1];
             }
             else
             {
-                cubeLabelUI.gradientTop = (Color)Statics.lightGradientText[0];
-                cubeLabelUI.gradientBottom = (Color)Statics.lightGradientText[1];
+                gradientLabelUI.gradientTop = Statics.lightGradientText[0];
+                gradientLabelUI.gradientBottom = Statics.lightGradientText[1];
             }
         }
     }
@@ -120,13 +120,13 @@ public class GUI_Label : MonoBehaviour
         {
             if (!this.useLightGradient)
             {
-                labelUI.gradientTop = (Color)Statics.gradientText[0];
-                labelUI.gradientBottom = (Color)Statics.gradientText[1];
+                labelUI.gradientTop = Statics.gradientText[0];
+                labelUI.gradientBottom = Statics.gradientText[1];
             }
             else
             {
-                labelUI.gradientTop = (Color)Statics.lightGradientText[0];
-                labelUI.gradientBottom = (Color)Statics.lightGradientText[1];
+                labelUI.gradientTop = Statics.lightGradientText[0];
+                labelUI.gradientBottom = Statics.lightGradientText[1];
             }
         }
     }
