@@ -26,18 +26,16 @@ public class GUI_LinePointer : MonoBehaviour
         this.myWidget = (UIWidget)this.gameObject.GetComponent(typeof(UIWidget));
         this.mySprite = (UISprite)this.gameObject.GetComponent(typeof(UISprite));
         Bounds bounds = NGUIMath.CalculateAbsoluteWidgetBounds(((Component)this).transform);
-        Vector3 boundsSize = bounds.size;
         // This makes the widget's starting height count as 100 units; a 50-high widget gives a
         // ratio of 2. A zero height divides by zero.
-        this.scaleRatio = 100f / boundsSize.y;
+        this.scaleRatio = 100f / bounds.size.y;
     }
 
     public virtual void Update()
     {
         Vector3 targetDir = this.pointTo.position - ((Component)this).transform.position;
         // The sprite's local up axis is turned to face the target.
-        Quaternion targetRot = Quaternion.FromToRotation(Vector3.up, targetDir);
-        ((Component)this).transform.rotation = targetRot;
+        ((Component)this).transform.rotation = Quaternion.FromToRotation(Vector3.up, targetDir);
         float distance = (this.pointTo.position - ((Component)this).transform.position).magnitude;
         if (this.debugDistance)
         {
