@@ -39,14 +39,14 @@ public class FrozenScreen : MonoBehaviour
 		float height = Screen.height;
 		// The z value of 4 is the distance from the camera, so the corners sit on a plane 4 units
 		// away. (0,0) is the bottom-left pixel.
-		Vector3 bottomLeft = Camera.main.ScreenToWorldPoint(new Vector3(0, 0, 4.0f));
-		Vector3 bottomRight = Camera.main.ScreenToWorldPoint(new Vector3(width, 0, 4.0f));
-		Vector3 topLeft = Camera.main.ScreenToWorldPoint(new Vector3(0, height, 4.0f));
-		Vector3 topRight = Camera.main.ScreenToWorldPoint(new Vector3(width, height, 4.0f));
-		this.@topLeft.transform.position = topLeft;
-		this.@bottomLeft.transform.position = bottomLeft;
-		this.@topRight.transform.position = topRight;
-		this.@bottomRight.transform.position = bottomRight;
+		Vector3 bottomLeftPoint = Camera.main.ScreenToWorldPoint(new Vector3(0, 0, 4.0f));
+		Vector3 bottomRightPoint = Camera.main.ScreenToWorldPoint(new Vector3(width, 0, 4.0f));
+		Vector3 topLeftPoint = Camera.main.ScreenToWorldPoint(new Vector3(0, height, 4.0f));
+		Vector3 topRightPoint = Camera.main.ScreenToWorldPoint(new Vector3(width, height, 4.0f));
+		this.@topLeft.transform.position = topLeftPoint;
+		this.@bottomLeft.transform.position = bottomLeftPoint;
+		this.@topRight.transform.position = topRightPoint;
+		this.@bottomRight.transform.position = bottomRightPoint;
 		this.@topLeft.transform.localScale = @localScale;
 		this.@bottomLeft.transform.localScale = @localScale;
 		this.@topRight.transform.localScale = @localScale;
