@@ -14,7 +14,7 @@ public class GUI_EyeTargetFollow : MonoBehaviour
 	public virtual void OnEnable()
 	{
 		// Looked up on every enable. If the object is missing, Update does nothing.
-		var targetGo = GameObject.Find("GUI_EyeTarget") as GameObject;
+		var targetGo = GameObject.Find("GUI_EyeTarget");
 		if (targetGo) {
 			targetToFollow = targetGo.transform;
 		}
