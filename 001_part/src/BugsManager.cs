@@ -31,7 +31,7 @@ public class BugsManager
 				bug.body.material.color = colors[type];
 		}
 		bug.bombRadius = bugObj.tag == "BigBomb" ? 2 : 1;
-		bug.colorBombColor = UnityEngine.Random.Range(1, 6);
+		bug.colorBombColor = Random.Range(1, 6);
 		bug.isVisible = guiBug;
 		bug.ConnectActivate(false);
 		if (!guiBug)

@@ -12,7 +12,7 @@ public class GUI_AgeProtection : MonoBehaviour
 	{
 		// The upper bound is exclusive, so the values are 1 to 4. The same number goes to the
 		// swipe detector, so it must match the label chosen below.
-		int randomDirection = UnityEngine.Random.Range(1, 5);
+		int randomDirection = Random.Range(1, 5);
 		if (randomDirection == 1)
 		{
 			((GUI_Label)@apLabel.GetComponent(typeof(GUI_Label))).label = LabelText.SwipeLeft;

@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 
-[System.Serializable]
+[Serializable]
 public class GUI_GemsLabel : MonoBehaviour
 {
 	public void OnEnable()
