@@ -27,16 +27,16 @@ public class GUI_MonsterPrice : MonoBehaviour
             {
                 if (!UberManager.fv)
                 {
-                    ((UILabel)this.gameObject.GetComponent(typeof(UILabel))).text = ((int)UberManager.monsterPrices[this.monsterNo]).ToString("### ###");
+                    ((UILabel)this.gameObject.GetComponent(typeof(UILabel))).text = UberManager.monsterPrices[this.monsterNo].ToString("### ###");
                 }
                 else
                 {
-                    ((UILabel)this.gameObject.GetComponent(typeof(UILabel))).text = ((int)UberManager.monsterFreePrices[this.monsterNo]).ToString("### ###");
+                    ((UILabel)this.gameObject.GetComponent(typeof(UILabel))).text = UberManager.monsterFreePrices[this.monsterNo].ToString("### ###");
                 }
             }
             else
             {
-                ((UILabel)this.gameObject.GetComponent(typeof(UILabel))).text = ((int)UberManager.monsterGemPrices[this.monsterNo]).ToString("### ###");
+                ((UILabel)this.gameObject.GetComponent(typeof(UILabel))).text = UberManager.monsterGemPrices[this.monsterNo].ToString("### ###");
             }
         }
     }
