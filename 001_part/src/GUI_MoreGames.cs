@@ -19,7 +19,7 @@ public class GUI_MoreGames : MonoBehaviour
     public virtual void SetMoreGames()
     {
         this.myCarousel.SetMoreGames();
-        ((Component)this.myCarousel).gameObject.SetActive(true);
+        this.myCarousel.gameObject.SetActive(true);
     }
 
     public virtual void Main()
