@@ -29,11 +29,11 @@ public class GUI_QualitySwitch : MonoBehaviour
     {
         if (GUI_Control.quality == "High")
         {
-            ((UILabel)this.gameObject.GetComponent(typeof(UILabel))).text = GUI_LabelReader.labels[((Enum)LabelText.High).GetHashCode()];
+            ((UILabel)this.gameObject.GetComponent(typeof(UILabel))).text = GUI_LabelReader.labels[LabelText.High.GetHashCode()];
         }
         else if (GUI_Control.quality == "Low")
         {
-            ((UILabel)this.gameObject.GetComponent(typeof(UILabel))).text = GUI_LabelReader.labels[((Enum)LabelText.Low).GetHashCode()];
+            ((UILabel)this.gameObject.GetComponent(typeof(UILabel))).text = GUI_LabelReader.labels[LabelText.Low.GetHashCode()];
         }
     }
 

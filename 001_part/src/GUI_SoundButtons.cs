@@ -32,10 +32,10 @@ public class GUI_SoundButtons : MonoBehaviour
         {
             // The color changes only when the stat differs from the cached value, so stat writes
             // between frames are picked up without setting the color every frame.
-            if (this.sfxStateWas != (int)UberManager.stats[((Enum)Stat.sfxOn).GetHashCode()])
+            if (this.sfxStateWas != (int)UberManager.stats[Stat.sfxOn.GetHashCode()])
             {
                 // A stat of -1 means off and gives half alpha; any other value is full opacity.
-                if (UberManager.stats[((Enum)Stat.sfxOn).GetHashCode()] == -1)
+                if (UberManager.stats[Stat.sfxOn.GetHashCode()] == -1)
                 {
                     this.SetColor(new Color(1, 1, 1, 0.5f));
                 }
@@ -44,13 +44,13 @@ public class GUI_SoundButtons : MonoBehaviour
                     this.SetColor(new Color(1, 1, 1, 1));
                 }
             }
-            this.sfxStateWas = (int)UberManager.stats[((Enum)Stat.sfxOn).GetHashCode()];
+            this.sfxStateWas = (int)UberManager.stats[Stat.sfxOn.GetHashCode()];
         }
         else if (this.music)
         {
-            if (this.musicStateWas != (int)UberManager.stats[((Enum)Stat.musicOn).GetHashCode()])
+            if (this.musicStateWas != (int)UberManager.stats[Stat.musicOn.GetHashCode()])
             {
-                if (UberManager.stats[((Enum)Stat.musicOn).GetHashCode()] == -1)
+                if (UberManager.stats[Stat.musicOn.GetHashCode()] == -1)
                 {
                     this.SetColor(new Color(1, 1, 1, 0.5f));
                 }
@@ -59,7 +59,7 @@ public class GUI_SoundButtons : MonoBehaviour
                     this.SetColor(new Color(1, 1, 1, 1));
                 }
             }
-            this.musicStateWas = (int)UberManager.stats[((Enum)Stat.musicOn).GetHashCode()];
+            this.musicStateWas = (int)UberManager.stats[Stat.musicOn.GetHashCode()];
         }
     }
 
@@ -86,11 +86,11 @@ public class GUI_SoundButtons : MonoBehaviour
         yield return null;
         yield return null;
         // Both caches are refreshed so Update sees no change and does not apply the color again.
-        this.sfxStateWas = (int)UberManager.stats[((Enum)Stat.sfxOn).GetHashCode()];
-        this.musicStateWas = (int)UberManager.stats[((Enum)Stat.musicOn).GetHashCode()];
+        this.sfxStateWas = (int)UberManager.stats[Stat.sfxOn.GetHashCode()];
+        this.musicStateWas = (int)UberManager.stats[Stat.musicOn.GetHashCode()];
         if (this.sfx)
         {
-            if (UberManager.stats[((Enum)Stat.sfxOn).GetHashCode()] == -1)
+            if (UberManager.stats[Stat.sfxOn.GetHashCode()] == -1)
             {
                 this.SetColor(new Color(1, 1, 1, 0.5f));
             }
@@ -98,11 +98,11 @@ public class GUI_SoundButtons : MonoBehaviour
             {
                 this.SetColor(new Color(1, 1, 1, 1));
             }
-            this.sfxStateWas = (int)UberManager.stats[((Enum)Stat.sfxOn).GetHashCode()];
+            this.sfxStateWas = (int)UberManager.stats[Stat.sfxOn.GetHashCode()];
         }
         else if (this.music)
         {
-            if (UberManager.stats[((Enum)Stat.musicOn).GetHashCode()] == -1)
+            if (UberManager.stats[Stat.musicOn.GetHashCode()] == -1)
             {
                 this.SetColor(new Color(1, 1, 1, 0.5f));
             }
@@ -110,7 +110,7 @@ public class GUI_SoundButtons : MonoBehaviour
             {
                 this.SetColor(new Color(1, 1, 1, 1));
             }
-            this.musicStateWas = (int)UberManager.stats[((Enum)Stat.musicOn).GetHashCode()];
+            this.musicStateWas = (int)UberManager.stats[Stat.musicOn.GetHashCode()];
         }
         yield break;
     }
