@@ -41,10 +41,10 @@ public class GUI_Star : MonoBehaviour
         {
             this.DefineVars();
             ((UIWidget) this.myStar.GetComponent(typeof (UIWidget))).color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
-            ((Behaviour) (TweenScale) this.myStar.GetComponent(typeof (TweenScale))).enabled = false;
-            ((Behaviour) (TweenAlpha) this.myStar.GetComponent(typeof (TweenAlpha))).enabled = false;
+            ((TweenScale) this.myStar.GetComponent(typeof (TweenScale))).enabled = false;
+            ((TweenAlpha) this.myStar.GetComponent(typeof (TweenAlpha))).enabled = false;
             this.myStar.transform.localScale = Vector3.one;
-            ((Behaviour) this.myStarTween).enabled = false;
+            this.myStarTween.enabled = false;
             this.myParticle.gameObject.SetActive(false);
             this.myGlow.SetActive(false);
         }
@@ -69,22 +69,21 @@ public class GUI_Star : MonoBehaviour
     public virtual void StarGained()
     {
         ((UIWidget) this.myStar.GetComponent(typeof (UIWidget))).color = new Color(1f, 1f, 1f, 0.5f);
-        ((Behaviour) this.myStarTween).enabled = true;
+        this.myStarTween.enabled = true;
         this.myStarTween.Play(true);
         this.myGlow.SetActive(true);
         // Stopping before reactivating and playing restarts the burst from the beginning.
         this.myParticle.Stop();
         this.myParticle.gameObject.SetActive(true);
         this.myParticle.Play();
-        IEnumerator enumerator = UnityRuntimeServices.GetEnumerator((object) this.myAwardedBugs);
+        IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(this.myAwardedBugs);
         while (enumerator.MoveNext())
         {
-            object current = enumerator.Current;
-            GameObject myBug = (GameObject) current;
+            GameObject myBug = (GameObject) enumerator.Current;
             ((Bug) myBug.GetComponent(typeof (Bug))).Transparent(1f);
             // Writes the element back through the runtime helper that matches the enumerator used
             // above.
-            UnityRuntimeServices.Update(enumerator, (object) myBug);
+            UnityRuntimeServices.Update(enumerator, myBug);
         }
     }
 
@@ -99,7 +98,7 @@ public class GUI_Star : MonoBehaviour
         Bug myBug = null;
         int row = 1;
         float horzOffset = -this.bugsOffset;
-        List<BugSpecies> bugsToSpawn = (List<BugSpecies>) null;
+        List<BugSpecies> bugsToSpawn = null;
         // Any starNo outside 1 to 5 leaves bugsToSpawn null, and the Count read below then throws.
         if (this.starNo == 1)
             bugsToSpawn = Statics.bugsStar_1;
@@ -252,9 +251,9 @@ public class GUI_Star : MonoBehaviour
     {
         for (int index = 0; index < this.myAwardedBugs.Count; ++index)
         {
-            UnityEngine.Object current = (UnityEngine.Object) this.myAwardedBugs[index];
-            this.myAwardedBugs[index] = (GameObject) null;
-            UnityEngine.Object.Destroy(current);
+            UnityEngine.Object awardedBug = this.myAwardedBugs[index];
+            this.myAwardedBugs[index] = null;
+            UnityEngine.Object.Destroy(awardedBug);
         }
         this.myAwardedBugs.Clear();
     }
