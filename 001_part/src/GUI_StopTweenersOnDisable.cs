@@ -14,7 +14,7 @@ public class GUI_StopTweenersOnDisable : MonoBehaviour
     /// </summary>
     public virtual void OnDisable()
     {
-        UITweener[] tweeners = (UITweener[]) null;
+        UITweener[] tweeners = null;
         tweeners = this.gameObject.GetComponents<UITweener>();
         for (int index = 0; index < tweeners.Length; ++index)
         {

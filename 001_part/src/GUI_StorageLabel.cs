@@ -39,8 +39,8 @@ public class GUI_StorageLabel : MonoBehaviour
         {
             if (UberManager.caughtSpecies.Count < Statics.storageLimit)
                 return;
-            ((Behaviour) (TweenScale) this.gameObject.GetComponent(typeof (TweenScale))).enabled = true;
-            ((Behaviour) (TweenColor) this.gameObject.GetComponent(typeof (TweenColor))).enabled = true;
+            ((TweenScale) this.gameObject.GetComponent(typeof (TweenScale))).enabled = true;
+            ((TweenColor) this.gameObject.GetComponent(typeof (TweenColor))).enabled = true;
         }
     }
 
