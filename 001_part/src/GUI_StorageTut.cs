@@ -11,20 +11,20 @@ public class GUI_StorageTut : MonoBehaviour
     {
         // Points the hand tween between slots in the guiBugs grid, converted into the parent's
         // local space so the tween coordinates match.
-        GUI_Control gui_Control = (GUI_Control) GameObject.Find("UI Root").GetComponent(typeof (GUI_Control));
-        if ((bool) this.verticalHand)
+        GUI_Control guiControl = (GUI_Control) GameObject.Find("UI Root").GetComponent(typeof (GUI_Control));
+        if (this.verticalHand)
         {
-            Vector3 fromPos = this.transform.parent.InverseTransformPoint(gui_Control.guiBugs[0].transform.position);
-            Vector3 toPos = this.transform.parent.InverseTransformPoint(gui_Control.guiBugs[4].transform.position);
+            Vector3 fromPos = this.transform.parent.InverseTransformPoint(guiControl.guiBugs[0].transform.position);
+            Vector3 toPos = this.transform.parent.InverseTransformPoint(guiControl.guiBugs[4].transform.position);
             ((TweenPosition) this.gameObject.GetComponent(typeof (TweenPosition))).from.x = fromPos.x;
             ((TweenPosition) this.gameObject.GetComponent(typeof (TweenPosition))).from.y = fromPos.y;
             ((TweenPosition) this.gameObject.GetComponent(typeof (TweenPosition))).to.x = toPos.x;
             ((TweenPosition) this.gameObject.GetComponent(typeof (TweenPosition))).to.y = fromPos.y;
         }
-        if ((bool) this.horizontalHand)
+        if (this.horizontalHand)
         {
-            Vector3 fromPos = this.transform.parent.InverseTransformPoint(gui_Control.guiBugs[4].transform.position);
-            Vector3 toPos = this.transform.parent.InverseTransformPoint(gui_Control.guiBugs[14].transform.position);
+            Vector3 fromPos = this.transform.parent.InverseTransformPoint(guiControl.guiBugs[4].transform.position);
+            Vector3 toPos = this.transform.parent.InverseTransformPoint(guiControl.guiBugs[14].transform.position);
             ((TweenPosition) this.gameObject.GetComponent(typeof (TweenPosition))).from.x = fromPos.x;
             ((TweenPosition) this.gameObject.GetComponent(typeof (TweenPosition))).from.y = fromPos.y;
             ((TweenPosition) this.gameObject.GetComponent(typeof (TweenPosition))).to.x = fromPos.x;
@@ -37,18 +37,18 @@ public class GUI_StorageTut : MonoBehaviour
     /// </summary>
     public virtual void SwitchHands()
     {
-        if ((bool) this.verticalHand)
+        if (this.verticalHand)
         {
             this.verticalHand.SetActive(true);
-            ((UITweener) (TweenPosition) this.verticalHand.GetComponent(typeof (TweenPosition))).ResetToBeginning();
-            ((UITweener) (TweenPosition) this.verticalHand.GetComponent(typeof (TweenPosition))).Play(true);
+            ((TweenPosition) this.verticalHand.GetComponent(typeof (TweenPosition))).ResetToBeginning();
+            ((TweenPosition) this.verticalHand.GetComponent(typeof (TweenPosition))).Play(true);
             this.gameObject.SetActive(false);
         }
-        if (!(bool) this.horizontalHand)
+        if (!this.horizontalHand)
             return;
         this.horizontalHand.SetActive(true);
-        ((UITweener) (TweenPosition) this.horizontalHand.GetComponent(typeof (TweenPosition))).ResetToBeginning();
-        ((UITweener) (TweenPosition) this.horizontalHand.GetComponent(typeof (TweenPosition))).Play(true);
+        ((TweenPosition) this.horizontalHand.GetComponent(typeof (TweenPosition))).ResetToBeginning();
+        ((TweenPosition) this.horizontalHand.GetComponent(typeof (TweenPosition))).Play(true);
         this.gameObject.SetActive(false);
     }
 }
