@@ -31,8 +31,8 @@ public class GUI_SwipeDetect : MonoBehaviour
             return;
         // Drag deltas are scaled to fractions of the screen so the thresholds do not depend on
         // resolution.
-        float deltaX = UICamera.currentTouch.totalDelta.x / ((float) Screen.width * 1f);
-        float deltaY = UICamera.currentTouch.totalDelta.y / ((float) Screen.height * 1f);
+        float deltaX = UICamera.currentTouch.totalDelta.x / (Screen.width * 1f);
+        float deltaY = UICamera.currentTouch.totalDelta.y / (Screen.height * 1f);
         // A drag counts as a swipe only after moving 16% of the screen on at least one axis.
         if (Mathf.Abs(deltaX) < 0.16f && Mathf.Abs(deltaY) < 0.16f)
             return;
@@ -50,10 +50,10 @@ public class GUI_SwipeDetect : MonoBehaviour
         this.collider.enabled = false;
         if (this.registerSwipe && !this.cancelDrag)
         {
-            float deltaX = UICamera.currentTouch.totalDelta.x / ((float) Screen.width * 1f);
-            float deltaY = UICamera.currentTouch.totalDelta.y / ((float) Screen.height * 1f);
+            float deltaX = UICamera.currentTouch.totalDelta.x / (Screen.width * 1f);
+            float deltaY = UICamera.currentTouch.totalDelta.y / (Screen.height * 1f);
             Vector2 delta = new Vector2(deltaX, deltaY);
-            Debug.Log((object) ("Delta: " + delta + ", swipeDir: " + this.swipeDirection));
+            Debug.Log("Delta: " + delta + ", swipeDir: " + this.swipeDirection);
             if (Mathf.Sign(deltaX) > 0f && Mathf.Abs(deltaX) > Mathf.Abs(deltaY) && this.swipeDirection == 2)
                 this.Execute();
             else if (Mathf.Sign(deltaX) < 0f && Mathf.Abs(deltaX) > Mathf.Abs(deltaY) && this.swipeDirection == 1)
