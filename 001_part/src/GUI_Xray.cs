@@ -34,9 +34,9 @@ public class GUI_Xray : MonoBehaviour  {
 		int xrayCount = xRayBugs.Count;
 		// Stops at 1 so the template survives for the next ShowXrayBugs.
 		for(int i = xrayCount-1; i >= 1; i--) {
-			GameObject g = xRayBugs[i];
+			GameObject xrayClone = xRayBugs[i];
 			xRayBugs.RemoveAt(i);
-			Destroy(g);
+			Destroy(xrayClone);
 		}
 		gameObject.SetActive(false);
 	}
