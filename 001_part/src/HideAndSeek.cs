@@ -64,7 +64,7 @@ public class HideAndSeek : MonoBehaviour
 		{
 			GameObject place = null;
 			if (scripted && i < 2)
-				place = places.Find(p => i == 0 ? armPlaces.Contains(p) : !eyePlaces.Contains(p) && !animPlaces.Contains(p) && Under(p.transform, monsterController.head));
+				place = places.Find(candidate => i == 0 ? armPlaces.Contains(candidate) : !eyePlaces.Contains(candidate) && !animPlaces.Contains(candidate) && Under(candidate.transform, monsterController.head));
 			if (!place)
 				place = places[UnityEngine.Random.Range(0, places.Count)];
 			GameObject bug = BugsManager.CreateBug(place.transform.position, UberManager.hiddenSpecies[i], false);
@@ -95,8 +95,8 @@ public class HideAndSeek : MonoBehaviour
 
 	private static bool Under(Transform child, Transform root)
 	{
-		for (Transform t = child; t; t = t.parent)
-			if (t == root)
+		for (Transform ancestor = child; ancestor; ancestor = ancestor.parent)
+			if (ancestor == root)
 				return true;
 		return false;
 	}
@@ -144,7 +144,7 @@ public class HideAndSeek : MonoBehaviour
 			Statics.canExitPolyps = 0;
 		}
 		StartCoroutine(FlyToStorage(bugObj, armTutBug));
-		if (!hiddenBugs.Exists(b => b != null))
+		if (!hiddenBugs.Exists(hiddenBug => hiddenBug != null))
 			StartCoroutine(EndRound());
 	}
 
