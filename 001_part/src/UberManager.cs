@@ -435,8 +435,8 @@ public class UberManager : MonoBehaviour
 	/// </summary>
 	public virtual void SetLoadedMonster()
 	{
-		int m = loadedMonster - 1;
-		monster = monsters[m];
+		int monsterIndex = loadedMonster - 1;
+		monster = monsters[monsterIndex];
 		Statics.monsterAudioDef = monster.name;
 		if (monster.timeLimit.z > 0)
 		{
@@ -444,10 +444,10 @@ public class UberManager : MonoBehaviour
 			Statics.orangeLimit = monster.timeLimit.y;
 			Statics.redLimit = monster.timeLimit.z;
 		}
-		currentColor_1 = CustomizationColors.customColors[customSavedColors_1_Ints[m]].color;
-		currentColor_2 = CustomizationColors.customColors_2[customSavedColors_2_Ints[m]].color;
-		currentColor_3 = CustomizationColors.customColors_3[customSavedColors_3_Ints[m]].color;
-		currentEyeClr = CustomizationColors.customColors_Eye[customSavedColors_Eyes_Ints[m]].color;
+		currentColor_1 = CustomizationColors.customColors[customSavedColors_1_Ints[monsterIndex]].color;
+		currentColor_2 = CustomizationColors.customColors_2[customSavedColors_2_Ints[monsterIndex]].color;
+		currentColor_3 = CustomizationColors.customColors_3[customSavedColors_3_Ints[monsterIndex]].color;
+		currentEyeClr = CustomizationColors.customColors_Eye[customSavedColors_Eyes_Ints[monsterIndex]].color;
 
 		GameObject monsterControllerGo = GameObject.Find("__MonsterController");
 		if (!monsterControllerGo)
