@@ -45,21 +45,21 @@ public partial class GUI_Control : MonoBehaviour
 			yield return null;
 		}
 
-		foreach (GameObject go in guiBugActiveCoins) {
-			if (go) {
-				GUI_BugCoin activeBug = go.GetComponent(typeof(GUI_BugCoin)) as GUI_BugCoin;
+		foreach (GameObject coinObj in guiBugActiveCoins) {
+			if (coinObj) {
+				GUI_BugCoin coinScript = coinObj.GetComponent(typeof(GUI_BugCoin)) as GUI_BugCoin;
 				// itemTypeIndex values: 0 or more is an item, -2 is a gem, -1 is a coin.
-				if (activeBug.itemTypeIndex >= 0) {
+				if (coinScript.itemTypeIndex >= 0) {
 					//item - set alpha to 1
-					activeBug.SetSpriteAlpha(1f);
+					coinScript.SetSpriteAlpha(1f);
 				}
-				else if (activeBug.itemTypeIndex == -2) {
+				else if (coinScript.itemTypeIndex == -2) {
 					//gem
-					(go.GetComponent(typeof(GUI_BugCoin)) as GUI_BugCoin).ChangeMtl(realGemMtl);
+					(coinObj.GetComponent(typeof(GUI_BugCoin)) as GUI_BugCoin).ChangeMtl(realGemMtl);
 				}
 				else {
 					//coin
-					(go.GetComponent(typeof(GUI_BugCoin)) as GUI_BugCoin).ChangeMtl(realCoinMtl);
+					(coinObj.GetComponent(typeof(GUI_BugCoin)) as GUI_BugCoin).ChangeMtl(realCoinMtl);
 				}
 			}
 		}
@@ -73,29 +73,29 @@ public partial class GUI_Control : MonoBehaviour
 		}
 
 
-		float bugsSmoothValue = bugScrollBar.value;
-		float bugSmoothSpeed = 0.15f;
+		float scrollValue = bugScrollBar.value;
+		float scrollSpeed = 0.15f;
 
-		float scrollViewLimit = (bugsLimitTop.transform.localPosition.y - bugsLimitBottom.transform.parent.InverseTransformPoint(guiBugActiveCoins[guiBugActiveCoins.Count - 1].transform.position).y);
-		float bugsSizeCoef = 1f / scrollViewLimit;
+		float contentHeight = (bugsLimitTop.transform.localPosition.y - bugsLimitBottom.transform.parent.InverseTransformPoint(guiBugActiveCoins[guiBugActiveCoins.Count - 1].transform.position).y);
+		float scrollStep = 1f / contentHeight;
 
 
 		//limit clearing speed
-		bugsSizeCoef = 0.0003f;
+		scrollStep = 0.0003f;
 
 		// Only lists taller than 600 units scroll down first. The target is the filled share of
 		// storage rows. For example, 20 of 40 rows gives 0.5, and being within the last 5 rows
 		// scrolls all the way to 1.
-		if (scrollViewLimit > 600) {
-			float minSuceededLimit = ((activeCoinRows.Count * 1f) / (Statics.storageLimit / guiBugsInRow));
+		if (contentHeight > 600) {
+			float scrollTarget = ((activeCoinRows.Count * 1f) / (Statics.storageLimit / guiBugsInRow));
 			if (activeCoinRows.Count > Statics.storageLimit / guiBugsInRow - 5) {
-				minSuceededLimit = 1;
+				scrollTarget = 1;
 			}
-			while (bugsSmoothValue < minSuceededLimit) {
-				bugsSmoothValue += RealTime.deltaTime * bugSmoothSpeed;
+			while (scrollValue < scrollTarget) {
+				scrollValue += RealTime.deltaTime * scrollSpeed;
 				// Grows every frame, so long scrolls speed up.
-				bugSmoothSpeed += 0.01f;
-				bugScrollBar.value = bugsSmoothValue;
+				scrollSpeed += 0.01f;
+				bugScrollBar.value = scrollValue;
 				yield return null;
 			}
 		}
@@ -105,68 +105,68 @@ public partial class GUI_Control : MonoBehaviour
 		float pitch = 0.8f;
 		// Pitch climbs by 0.8/rows for each cleared row, so it goes from 0.8 to about 1.6 across
 		// the whole list.
-		float step = 0.8f / activeCoinRows.Count;
-		List<CoinRow> cns = new List<CoinRow>();
-		foreach (CoinRow go0 in activeCoinRows) {
+		float pitchStep = 0.8f / activeCoinRows.Count;
+		List<CoinRow> upperRows = new List<CoinRow>();
+		foreach (CoinRow row in activeCoinRows) {
 			// The rows from the camera centre upward are cleared first, walking the list
 			// backwards.
-			if (go0.bugCoins[0].transform.position.y >= nGuiCam_.transform.position.y) {
-				cns.Add(go0);
+			if (row.bugCoins[0].transform.position.y >= nGuiCam_.transform.position.y) {
+				upperRows.Add(row);
 			}
 		}
-		GUI_BugCoin gui_Bug = null;
-		int cnt0 = cns.Count;
-		for (int i0 = cnt0 - 1; i0 >= 0; i0--) {
-			CoinRow rm = cns[i0];
-			activeCoinRows.Remove(rm);
+		GUI_BugCoin bugCoinScript = null;
+		int upperRowCount = upperRows.Count;
+		for (int upperRowNo = upperRowCount - 1; upperRowNo >= 0; upperRowNo--) {
+			CoinRow upperRow = upperRows[upperRowNo];
+			activeCoinRows.Remove(upperRow);
 			SoundManager.PlaySFX(SoundManager.Load("Score Count 4"), 0.63f, pitch);
-			pitch += step;
-			foreach (GameObject go1 in rm.bugCoins) {
-				gui_Bug = go1.GetComponent(typeof(GUI_BugCoin)) as GUI_BugCoin;
-				StartCoroutine(gui_Bug.Zwinng());
+			pitch += pitchStep;
+			foreach (GameObject coinObj in upperRow.bugCoins) {
+				bugCoinScript = coinObj.GetComponent(typeof(GUI_BugCoin)) as GUI_BugCoin;
+				StartCoroutine(bugCoinScript.Zwinng());
 				UberManager.bugsClearedLastTime++;
 				// Coins are paid per coin right away. Gems and items are only tallied and are paid
 				// after all rows are cleared.
-				if (gui_Bug.itemTypeIndex == -1) {
+				if (bugCoinScript.itemTypeIndex == -1) {
 					clearCoins += bugCoinValue;
 					AwardCoins(bugCoinValue);
 				}
-				else if (gui_Bug.itemTypeIndex == -2) {
+				else if (bugCoinScript.itemTypeIndex == -2) {
 					clearGems += 1;
 				}
 				else {
-					itemTypeAmt.Add(new Vector2(gui_Bug.itemTypeIndex, gui_Bug.itemAmt));
+					itemTypeAmt.Add(new Vector2(bugCoinScript.itemTypeIndex, bugCoinScript.itemAmt));
 				}
 			}
 			// No pause after the last row of this batch.
-			if (i0 > 0) {
+			if (upperRowNo > 0) {
 				yield return new WaitForSeconds(0.15f);
 			}
 		}
 
 		//continue clearing
-		if (scrollViewLimit > 600) {
+		if (contentHeight > 600) {
 			// Scrolls back toward 0 and clears the last row each time its first coin passes above
 			// the camera centre.
-			while (bugsSmoothValue > 0) {
-				bugsSmoothValue -= RealTime.deltaTime * (storageClearingSpeed * bugsSizeCoef);
-				bugScrollBar.value = bugsSmoothValue;
+			while (scrollValue > 0) {
+				scrollValue -= RealTime.deltaTime * (storageClearingSpeed * scrollStep);
+				bugScrollBar.value = scrollValue;
 				if (activeCoinRows[activeCoinRows.Count - 1].bugCoins[0].transform.position.y >= nGuiCam_.transform.position.y) {
 					SoundManager.PlaySFX(SoundManager.Load("Score Count 4"), 0.63f, pitch);
-					pitch += step;
-					foreach (GameObject go in activeCoinRows[activeCoinRows.Count - 1].bugCoins) {
-						gui_Bug = go.GetComponent(typeof(GUI_BugCoin)) as GUI_BugCoin;
-						StartCoroutine(gui_Bug.Zwinng());
+					pitch += pitchStep;
+					foreach (GameObject coinObj in activeCoinRows[activeCoinRows.Count - 1].bugCoins) {
+						bugCoinScript = coinObj.GetComponent(typeof(GUI_BugCoin)) as GUI_BugCoin;
+						StartCoroutine(bugCoinScript.Zwinng());
 						UberManager.bugsClearedLastTime++;
-						if (gui_Bug.itemTypeIndex == -1) {
+						if (bugCoinScript.itemTypeIndex == -1) {
 							clearCoins += bugCoinValue;
 							AwardCoins(bugCoinValue);
 						}
-						else if (gui_Bug.itemTypeIndex == -2) {
+						else if (bugCoinScript.itemTypeIndex == -2) {
 							clearGems += 1;
 						}
 						else {
-							itemTypeAmt.Add(new Vector2(gui_Bug.itemTypeIndex, gui_Bug.itemAmt));
+							itemTypeAmt.Add(new Vector2(bugCoinScript.itemTypeIndex, bugCoinScript.itemAmt));
 						}
 					}
 					activeCoinRows.RemoveAt(activeCoinRows.Count - 1);
@@ -175,33 +175,33 @@ public partial class GUI_Control : MonoBehaviour
 			}
 		}
 		//not visible
-		List<CoinRow> cn = new List<CoinRow>();
-		foreach (CoinRow go2 in activeCoinRows) {
+		List<CoinRow> lowerRows = new List<CoinRow>();
+		foreach (CoinRow row in activeCoinRows) {
 			// Whatever rows remain at or below the camera centre are cleared last. Each one waits
 			// 0.15 s, including the final row.
-			if (go2.bugCoins[0].transform.position.y <= nGuiCam_.transform.position.y) {
-				cn.Add(go2);
+			if (row.bugCoins[0].transform.position.y <= nGuiCam_.transform.position.y) {
+				lowerRows.Add(row);
 			}
 		}
-		int cnt1 = cn.Count;
-		for (int i1 = cnt1 - 1; i1 >= 0; i1--) {
-			CoinRow rm2 = cn[i1];
-			activeCoinRows.Remove(rm2);
+		int lowerRowCount = lowerRows.Count;
+		for (int lowerRowNo = lowerRowCount - 1; lowerRowNo >= 0; lowerRowNo--) {
+			CoinRow lowerRow = lowerRows[lowerRowNo];
+			activeCoinRows.Remove(lowerRow);
 			SoundManager.PlaySFX(SoundManager.Load("Score Count 4"), 0.63f, pitch);
-			pitch += step;
-			foreach (GameObject go3 in rm2.bugCoins) {
-				gui_Bug = go3.GetComponent(typeof(GUI_BugCoin)) as GUI_BugCoin;
-				StartCoroutine(gui_Bug.Zwinng());
+			pitch += pitchStep;
+			foreach (GameObject coinObj in lowerRow.bugCoins) {
+				bugCoinScript = coinObj.GetComponent(typeof(GUI_BugCoin)) as GUI_BugCoin;
+				StartCoroutine(bugCoinScript.Zwinng());
 				UberManager.bugsClearedLastTime++;
-				if (gui_Bug.itemTypeIndex == -1) {
+				if (bugCoinScript.itemTypeIndex == -1) {
 					clearCoins += bugCoinValue;
 					AwardCoins(bugCoinValue);
 				}
-				else if (gui_Bug.itemTypeIndex == -2) {
+				else if (bugCoinScript.itemTypeIndex == -2) {
 					clearGems += 1;
 				}
 				else {
-					itemTypeAmt.Add(new Vector2(gui_Bug.itemTypeIndex, gui_Bug.itemAmt));
+					itemTypeAmt.Add(new Vector2(bugCoinScript.itemTypeIndex, bugCoinScript.itemAmt));
 				}
 			}
 			yield return new WaitForSeconds(0.15f);
@@ -236,19 +236,19 @@ public partial class GUI_Control : MonoBehaviour
 
 		// Merges amounts by item type. For example, (3,2) and (3,5) become (3,7). Each pair is
 		// still added to owned items on its own.
-		foreach (Vector2 re in itemTypeAmt) {
+		foreach (Vector2 gainedItem in itemTypeAmt) {
 			bool added = false;
 			for (int i = 0; i < UberManager.gainedItems.Count; i++) {
-				if (UberManager.gainedItems[i].x == re.x) {
-					Vector2 spare = new Vector2(re.x, re.y + UberManager.gainedItems[i].y);
-					UberManager.gainedItems[i] = spare;
+				if (UberManager.gainedItems[i].x == gainedItem.x) {
+					Vector2 mergedItem = new Vector2(gainedItem.x, gainedItem.y + UberManager.gainedItems[i].y);
+					UberManager.gainedItems[i] = mergedItem;
 					added = true;
 				}
 			}
 			if (!added) {
-				UberManager.gainedItems.Add(re);
+				UberManager.gainedItems.Add(gainedItem);
 			}
-			UberManager.AddToOwnedItems(re);
+			UberManager.AddToOwnedItems(gainedItem);
 		}
 		if (clearGems > 0) {
 			// The gem reward is logged to TalkingData before it is awarded.
@@ -269,30 +269,30 @@ public partial class GUI_Control : MonoBehaviour
 	{
 		// Runs until the player leaves the bugs menu or no bugs are visible.
 		while (Statics.atBugsMenu && UberManager.visibleGuiBugs.Count > 0) {
-			int rdmInd1 = Random.Range(0, UberManager.visibleGuiBugs.Count);
+			int bugIndex = Random.Range(0, UberManager.visibleGuiBugs.Count);
 			// NGUITools.RandomRange includes 4, and 4 starts no animation, so about one pick in
 			// five stays idle.
-			int rdmAnim = NGUITools.RandomRange(0, 4);
+			int animIndex = NGUITools.RandomRange(0, 4);
 			// A null entry skips the animation but still waits.
-			if (UberManager.visibleGuiBugs[rdmInd1] != null) {
-				if (rdmAnim == 0) {
-					StartCoroutine((UberManager.visibleGuiBugs[rdmInd1].GetComponent(typeof(Bug)) as Bug).Blink());
+			if (UberManager.visibleGuiBugs[bugIndex] != null) {
+				if (animIndex == 0) {
+					StartCoroutine((UberManager.visibleGuiBugs[bugIndex].GetComponent(typeof(Bug)) as Bug).Blink());
 				}
-				else if (rdmAnim == 1) {
-					StartCoroutine((UberManager.visibleGuiBugs[rdmInd1].GetComponent(typeof(Bug)) as Bug).LookLeft());
+				else if (animIndex == 1) {
+					StartCoroutine((UberManager.visibleGuiBugs[bugIndex].GetComponent(typeof(Bug)) as Bug).LookLeft());
 				}
-				else if (rdmAnim == 2) {
-					StartCoroutine((UberManager.visibleGuiBugs[rdmInd1].GetComponent(typeof(Bug)) as Bug).LookRight());
+				else if (animIndex == 2) {
+					StartCoroutine((UberManager.visibleGuiBugs[bugIndex].GetComponent(typeof(Bug)) as Bug).LookRight());
 				}
-				else if (rdmAnim == 3) {
-					StartCoroutine((UberManager.visibleGuiBugs[rdmInd1].GetComponent(typeof(Bug)) as Bug).LookLeftRight());
+				else if (animIndex == 3) {
+					StartCoroutine((UberManager.visibleGuiBugs[bugIndex].GetComponent(typeof(Bug)) as Bug).LookLeftRight());
 				}
 			}
 			// The wait shrinks as bugs increase: (60 - n) / 72 s. With 12 bugs it is about 0.67 s.
 			// Above 60 bugs the value goes negative and only one frame passes.
-			float waitForIt = (60f - UberManager.visibleGuiBugs.Count) / (24f + 48f);
-			while (waitForIt > 0) {
-				waitForIt -= RealTime.deltaTime;
+			float waitTime = (60f - UberManager.visibleGuiBugs.Count) / (24f + 48f);
+			while (waitTime > 0) {
+				waitTime -= RealTime.deltaTime;
 				yield return null;
 			}
 			yield return null;
