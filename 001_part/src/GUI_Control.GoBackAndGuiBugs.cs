@@ -3,15 +3,15 @@ using System.Collections;
 using System.Collections.Generic;
 
 
-public partial class GUI_Control : UnityEngine.MonoBehaviour {
+public partial class GUI_Control : MonoBehaviour {
 	
-	public IEnumerator FlyAwardedBugToStorage(UnityEngine.GameObject awardedBug, System.Int32 awardedIndex) {
-		UnityEngine.Vector3 startPos = default(UnityEngine.Vector3);
-		UnityEngine.Vector3 startScale = default(UnityEngine.Vector3);
-		UnityEngine.Vector3 targetPos = default(UnityEngine.Vector3);
-		UnityEngine.Vector3 targetScale = default(UnityEngine.Vector3);
-		System.Single progress = 0;
-		System.Single pitch = 0;
+	public IEnumerator FlyAwardedBugToStorage(GameObject awardedBug, int awardedIndex) {
+		Vector3 startPos = default(Vector3);
+		Vector3 startScale = default(Vector3);
+		Vector3 targetPos = default(Vector3);
+		Vector3 targetScale = default(Vector3);
+		float progress = 0;
+		float pitch = 0;
 		
 		// Every path reaches the matching increment below, so canControl stays balanced unless the
 		// coroutine itself is stopped.
@@ -19,16 +19,16 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour {
 		if (!Statics.stopAwardBugsAnim) {
 			startPos = awardedBug.transform.position;
 			startScale = awardedBug.transform.localScale;
-			targetPos = new UnityEngine.Vector3(storageAtFinished.position.x, storageAtFinished.position.y, awardedBug.transform.position.z);
-			targetScale = UnityEngine.Vector3.one * 72f;
+			targetPos = new Vector3(storageAtFinished.position.x, storageAtFinished.position.y, awardedBug.transform.position.z);
+			targetScale = Vector3.one * 72f;
 			progress = 0;
 			// Progress grows by 2.3 per second of RealTime, so the flight takes about 0.43 s. The
 			// loop ends once progress passes 1; Vector3.Slerp clamps t, so the last frame lands on
 			// the target.
 			while (progress <= 1 && !Statics.stopWhiles && !Statics.stopAwardBugsAnim) {
 				progress += RealTime.deltaTime * 2.3f;
-				awardedBug.transform.position = UnityEngine.Vector3.Slerp(startPos, targetPos, progress);
-				awardedBug.transform.localScale = UnityEngine.Vector3.Slerp(startScale, targetScale, progress);
+				awardedBug.transform.position = Vector3.Slerp(startPos, targetPos, progress);
+				awardedBug.transform.localScale = Vector3.Slerp(startScale, targetScale, progress);
 				yield return null;
 			}
 		}
@@ -88,11 +88,11 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour {
 			}
 			if (menuIndexSequence[menuIndexSequence.Count - 2] != Containers.InGame.GetHashCode()) {
 				// The screen may sleep again unless we are going back into the game.
-				UnityEngine.Screen.sleepTimeout = UnityEngine.SleepTimeout.SystemSetting;
+				Screen.sleepTimeout = SleepTimeout.SystemSetting;
 			}
 			if (menuIndexSequence[menuIndexSequence.Count - 2] == Containers.Finished.GetHashCode()) {
 				finishedScoreParent.SetActive(false);
-				for (System.Int32 i = 0; i < finishButtons.Length; i++) {
+				for (int i = 0; i < finishButtons.Length; i++) {
 					finishButtons[i].SetActive(false);
 				}
 				yield return StartCoroutine_Auto(SwitchContainers(menuIndexSequence[menuIndexSequence.Count - 2], - 1));
@@ -122,7 +122,7 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour {
 			// example, 1.4 rounds to 1 and does not qualify.
 			if (menuIndexSequence[menuIndexSequence.Count - 1] == Containers.MainMenu.GetHashCode()
 				&& justCleared
-				&& UnityEngine.Mathf.Round(UberManager.stats[Stat.totalClearedTimes.GetHashCode()]) > 1
+				&& Mathf.Round(UberManager.stats[Stat.totalClearedTimes.GetHashCode()]) > 1
 				&& !UniRate.Instance.ratedThisVersion
 				&& UberManager.buildInfo.rate
 				&& !UberManager.buildInfo.ageProtection) {
@@ -148,8 +148,8 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour {
 		}
 		else if (currentContainerIndex == Containers.Pause.GetHashCode()) {
 			// Gameplay resumes, so the screen is kept awake and time runs at normal speed again.
-			UnityEngine.Screen.sleepTimeout = UnityEngine.SleepTimeout.NeverSleep;
-			UnityEngine.Time.timeScale = 1;
+			Screen.sleepTimeout = SleepTimeout.NeverSleep;
+			Time.timeScale = 1;
 			yield return StartCoroutine_Auto(SwitchContainers(menuIndexSequence[menuIndexSequence.Count - 2], - 1));
 			SoundManager.UnPause();
 			Statics.canControl++;
@@ -157,14 +157,14 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour {
 			UnpauseNeekoDiscoDance();
 		}
 		else if (currentContainerIndex == Containers.PhotoshootResult.GetHashCode()) {
-			UnityEngine.Screen.sleepTimeout = UnityEngine.SleepTimeout.NeverSleep;
-			UnityEngine.Time.timeScale = 1;
+			Screen.sleepTimeout = SleepTimeout.NeverSleep;
+			Time.timeScale = 1;
 			yield return StartCoroutine_Auto(SwitchContainers(menuIndexSequence[menuIndexSequence.Count - 2], - 1));
 			SoundManager.UnPause();
 			Statics.canControl++;
 			ResumeKamcord();
 			UnpauseNeekoDiscoDance();
-			( (Photoshooter)UnityEngine.GameObject.Find("Photoshooter").GetComponent(typeof(Photoshooter)) )
+			( (Photoshooter)GameObject.Find("Photoshooter").GetComponent(typeof(Photoshooter)) )
 				.ExitPhotoshooter();
 		}
 		else if (currentContainerIndex == Containers.Finished.GetHashCode()) {
@@ -189,8 +189,8 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour {
 				HideGotGems();
 				StartCoroutine_Auto(SwitchContainers(menuIndexSequence[menuIndexSequence.Count - 2], - 1));
 				HideNoCoins();
-				if (UnityEngine.GameObject.Find("AdManager")) {
-					UnityEngine.GameObject.Find("AdManager").SendMessage("CheckAvailability");
+				if (GameObject.Find("AdManager")) {
+					GameObject.Find("AdManager").SendMessage("CheckAvailability");
 				}
 			}
 			else if (currentContainerIndex == Containers.CoinStore.GetHashCode()) {
@@ -212,7 +212,7 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour {
 	public IEnumerator StartTutorial() {
 		Statics.canControl--;
 		// Input stays locked during the half-second wait before the tutorial panel shows.
-		yield return new UnityEngine.WaitForSeconds(0.5f);
+		yield return new WaitForSeconds(0.5f);
 		( (GUI_Container)menuContainers[Containers.InGame.GetHashCode()].GetComponent(typeof(GUI_Container)) ).myPanels[1]
 			.SetActive(true);
 		// The tutorial is marked as seen as soon as it is shown.
@@ -224,24 +224,24 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour {
 	
 	
 	public IEnumerator PlaceGuiBugs() {
-		System.Single placeDelay = 0;
-		System.Single nextPlaceDelay = 0;
-		System.Int32 largestColumnSize = 0;
-		System.Int32 row = 0;
-		System.Int32 column = 0;
-		System.Single rowOffset = 0;
-		System.Single rowWidth = 0;
-		System.Single cellSize = 0;
-		UnityEngine.Vector3 cellPos = default(UnityEngine.Vector3);
-		UnityEngine.GameObject cell = null;
-		UnityEngine.GameObject coin = null;
-		UnityEngine.GameObject transformer = null;
-		UnityEngine.Vector3 spawnPos = default(UnityEngine.Vector3);
+		float placeDelay = 0;
+		float nextPlaceDelay = 0;
+		int largestColumnSize = 0;
+		int row = 0;
+		int column = 0;
+		float rowOffset = 0;
+		float rowWidth = 0;
+		float cellSize = 0;
+		Vector3 cellPos = default(Vector3);
+		GameObject cell = null;
+		GameObject coin = null;
+		GameObject transformer = null;
+		Vector3 spawnPos = default(Vector3);
 		Bug bug = null;
-		UnityEngine.GameObject guiBug = null;
+		GameObject guiBug = null;
 		GUI_BugCoin bugCoin = null;
-		UnityEngine.Vector3 tutPos = default(UnityEngine.Vector3);
-		UnityEngine.Vector3 limitPos = default(UnityEngine.Vector3);
+		Vector3 tutPos = default(Vector3);
+		Vector3 limitPos = default(Vector3);
 		
 		Statics.GUI_Controllable--;
 		Statics.canControl--;
@@ -263,7 +263,7 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour {
 		// The start is half a cell left of the edge and half a cell above it. Each row moves down
 		// a full cell and each column right a full cell before use, so the first centre sits at
 		// left + 0.5c, top - 1.5c.
-		cellPos = new UnityEngine.Vector3(GUI_Control.pgTopLeft.x - cellSize / 2, GUI_Control.pgTopLeft.y - cellSize * 1.5f + cellSize, 0);
+		cellPos = new Vector3(GUI_Control.pgTopLeft.x - cellSize / 2, GUI_Control.pgTopLeft.y - cellSize * 1.5f + cellSize, 0);
 		for (column = 0; column < guiBugsInRow; column++) {
 			if (columns.Count <= column) {
 				columns.Add(new Column(column, new List<GameObject>(), new List<GameObject>()));
@@ -282,7 +282,7 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour {
 				// Each cell waits 1 ms less than the one before, down to 0. The first waits 0.049
 				// s, and from the 50th on there is no wait.
 				placeDelay = nextPlaceDelay - 0.001f;
-				placeDelay = UnityEngine.Mathf.Clamp(placeDelay, 0, 10);
+				placeDelay = Mathf.Clamp(placeDelay, 0, 10);
 				nextPlaceDelay = placeDelay;
 				cellPos.x = cellPos.x + cellSize;
 				spawnPos = cellPos;
@@ -292,25 +292,25 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour {
 				if (columns.Count <= column) {
 					columns.Add(new Column(column, new List<GameObject>(), new List<GameObject>()));
 				}
-				cell = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(bugCell, spawnPos, UnityEngine.Quaternion.identity);
+				cell = (GameObject)UnityEngine.Object.Instantiate(bugCell, spawnPos, Quaternion.identity);
 				// coinRows needs at least largestColumnSize rows, with one coin per column.
 				coin = coinRows[row].bugCoins[column];
 				columns[column].bugCells.Add(cell);
 				guiBugCells.Add(cell);
 				cell.name = cell.name + (row.ToString() + ", " + column.ToString());
-				( (GUI_BugCell)cell.GetComponent(typeof(GUI_BugCell)) ).myCoords = new UnityEngine.Vector2(row, column);
+				( (GUI_BugCell)cell.GetComponent(typeof(GUI_BugCell)) ).myCoords = new Vector2(row, column);
 				( (GUI_BugCell)cell.GetComponent(typeof(GUI_BugCell)) ).myCoin = coin;
 				guiBug = null;
 				if (speciesColumn.Count > row) {
-					transformer = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(bugTransformer, cell.transform.position, 
-						UnityEngine.Quaternion.identity);
+					transformer = (GameObject)UnityEngine.Object.Instantiate(bugTransformer, cell.transform.position, 
+						Quaternion.identity);
 					guiBug = BugsManager.CreateBug(cell.transform.position, speciesColumn[row], 
 						true);
 				}
 				// null is stored for empty cells, so bugs[row] stays aligned with the grid row.
 				columns[column].bugs.Add(guiBug);
 				if (guiBug) {
-					guiBug.transform.localScale = UnityEngine.Vector3.one * (cellSize * guiBugRelativeSize);
+					guiBug.transform.localScale = Vector3.one * (cellSize * guiBugRelativeSize);
 				}
 				// bugsLimitBottom only moves down, and ends at the lowest spawned row.
 				if (bugsLimitBottom.position.y > spawnPos.y) {
@@ -321,14 +321,14 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour {
 				if (guiBug) {
 					guiBug.name = guiBug.name + (row.ToString() + ", " + column.ToString());
 					guiBugs.Add(guiBug);
-					( (UnityEngine.SphereCollider)guiBug.GetComponent(typeof(UnityEngine.SphereCollider)) ).radius = 0.6f;
+					( (SphereCollider)guiBug.GetComponent(typeof(SphereCollider)) ).radius = 0.6f;
 					UberManager.SetLayerRecursively(guiBug, Layers.GuiBugs.GetHashCode());
 					cell.transform.parent = guiBugsHolder;
 					transformer.transform.parent = cell.transform;
 					guiBug.transform.parent = transformer.transform;
 					( (GUI_BugCell)cell.GetComponent(typeof(GUI_BugCell)) ).myBug = guiBug;
 					bug = (Bug)guiBug.GetComponent(typeof(Bug));
-					bug.myPlaceInGrid = new UnityEngine.Vector2(row, column);
+					bug.myPlaceInGrid = new Vector2(row, column);
 					speciesColumn[row].row = row;
 					speciesColumn[row].column = column;
 					bug.myTransformer = transformer.transform;
