@@ -9,11 +9,11 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual void ShakeRejectStorage()
     {
-        UITweener uITweener = null;
+        UITweener storageRattle = null;
         if (this.storageIcon.activeInHierarchy)
         {
-            uITweener = ((TweenColor)this.storageIcon.GetComponent(typeof(TweenColor)));
-            uITweener.tweenGroup = 1;
+            storageRattle = ((TweenColor)this.storageIcon.GetComponent(typeof(TweenColor)));
+            storageRattle.tweenGroup = 1;
             ((UIPlayTween)this.storageIcon.GetComponent(typeof(UIPlayTween))).Play(true);
             this.storageParticles.Play();
         }
@@ -21,8 +21,8 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour
         {
             if (this.storageAtFinished.gameObject.activeInHierarchy)
             {
-                uITweener = ((TweenColor)this.storageAtFinished.gameObject.GetComponent(typeof(TweenColor)));
-                uITweener.tweenGroup = 1;
+                storageRattle = ((TweenColor)this.storageAtFinished.gameObject.GetComponent(typeof(TweenColor)));
+                storageRattle.tweenGroup = 1;
                 ((UIPlayTween)this.storageAtFinished.gameObject.GetComponent(typeof(UIPlayTween))).Play(true);
             }
         }
@@ -43,20 +43,18 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour
     /// </summary>
     public static UnityEngine.Vector3 WorldToNgui(UnityEngine.Vector3 point)
     {
-        UnityEngine.Vector3 vector = UnityEngine.Camera.main.WorldToScreenPoint(point);
-        UnityEngine.Vector3 result = GUI_Control.nGuiCam.ScreenToWorldPoint(vector);
-        return result;
+        UnityEngine.Vector3 screenPoint = UnityEngine.Camera.main.WorldToScreenPoint(point);
+        return GUI_Control.nGuiCam.ScreenToWorldPoint(screenPoint);
     }
 
     public static UnityEngine.Vector3 NguiToWorld(UnityEngine.Vector3 point, float distanceMod)
     {
-        UnityEngine.Vector3 vector = GUI_Control.nGuiCam.WorldToScreenPoint(point);
+        UnityEngine.Vector3 screenPoint = GUI_Control.nGuiCam.WorldToScreenPoint(point);
         // Screen-to-world needs a depth. It is taken from the camera rig's distance divided by
         // distanceMod, so distanceMod must not be zero. For example, a distance of 20 and a
         // distanceMod of 2 place the point 10 units in front of the main camera.
-        vector.z = ((CameraControl)UnityEngine.Camera.main.gameObject.GetComponent(typeof(CameraControl))).distance / distanceMod;
-        UnityEngine.Vector3 result = UnityEngine.Camera.main.ScreenToWorldPoint(vector);
-        return result;
+        screenPoint.z = ((CameraControl)UnityEngine.Camera.main.gameObject.GetComponent(typeof(CameraControl))).distance / distanceMod;
+        return UnityEngine.Camera.main.ScreenToWorldPoint(screenPoint);
     }
 
     public virtual void Music()
@@ -257,18 +255,18 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual void SetAtlas()
     {
-        int num = UnityEngine.Screen.height;
-        int num2 = UnityEngine.Screen.width;
-        UnityEngine.GameObject asset = null;
+        int screenHeight = UnityEngine.Screen.height;
+        int screenWidth = UnityEngine.Screen.width;
+        UnityEngine.GameObject atlasPrefab = null;
         GUI_Control.resDef = String.Empty;
-        UnityEngine.Texture2D texture2D = null;
-        UnityEngine.Texture2D texture2D2 = null;
-        UnityEngine.Texture2D texture2D3 = null;
-        if ((num) >= this.HDresLimit)
+        UnityEngine.Texture2D backgroundTexture = null;
+        UnityEngine.Texture2D logoTexture = null;
+        UnityEngine.Texture2D chinaLogoTexture = null;
+        if ((screenHeight) >= this.HDresLimit)
         {
             GUI_Control.resDef = "HD";
-            asset = UnityEngine.Resources.Load("Atlas_HD") as UnityEngine.GameObject;
-            texture2D = (UnityEngine.Texture2D)UnityEngine.Resources.Load("background_image_HD");
+            atlasPrefab = UnityEngine.Resources.Load("Atlas_HD") as UnityEngine.GameObject;
+            backgroundTexture = (UnityEngine.Texture2D)UnityEngine.Resources.Load("background_image_HD");
             this.guiStorageBackgroundTexture = ((UnityEngine.Texture2D)UnityEngine.Resources.Load("storage_background_image_HD"));
             // The sprite manager prefab is instantiated on each call. Calling this more than once
             // creates extra copies.
@@ -277,49 +275,47 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour
         else
         {
             GUI_Control.resDef = "SD";
-            asset = UnityEngine.Resources.Load("Atlas_SD") as UnityEngine.GameObject;
-            texture2D = (UnityEngine.Texture2D)UnityEngine.Resources.Load("background_image_SD");
+            atlasPrefab = UnityEngine.Resources.Load("Atlas_SD") as UnityEngine.GameObject;
+            backgroundTexture = (UnityEngine.Texture2D)UnityEngine.Resources.Load("background_image_SD");
             this.guiStorageBackgroundTexture = ((UnityEngine.Texture2D)UnityEngine.Resources.Load("storage_background_image_SD"));
             UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("SpriteManager_SD") as UnityEngine.GameObject, UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity);
         }
-        if ((num2) >= 700)
+        if ((screenWidth) >= 700)
         {
-            texture2D2 = ((UnityEngine.Texture2D)UnityEngine.Resources.Load("monster_logo_HD"));
-            texture2D3 = ((UnityEngine.Texture2D)UnityEngine.Resources.Load("nekkoLOGO_chinese_Addendum_HD"));
+            logoTexture = ((UnityEngine.Texture2D)UnityEngine.Resources.Load("monster_logo_HD"));
+            chinaLogoTexture = ((UnityEngine.Texture2D)UnityEngine.Resources.Load("nekkoLOGO_chinese_Addendum_HD"));
         }
         else
         {
-            texture2D2 = ((UnityEngine.Texture2D)UnityEngine.Resources.Load("monster_logo_SD"));
-            texture2D3 = ((UnityEngine.Texture2D)UnityEngine.Resources.Load("nekkoLOGO_chinese_Addendum_SD"));
+            logoTexture = ((UnityEngine.Texture2D)UnityEngine.Resources.Load("monster_logo_SD"));
+            chinaLogoTexture = ((UnityEngine.Texture2D)UnityEngine.Resources.Load("nekkoLOGO_chinese_Addendum_SD"));
         }
         // Swapping the replacement on the reference atlas repoints every widget that uses it to
         // the HD or SD atlas.
-        this.referenceAtlas.replacement = ((UIAtlas)asset.GetComponent(typeof(UIAtlas)));
-        ((UITexture)((GUI_Background)this.menuContainers[(int)Containers.Background].GetComponent(typeof(GUI_Background))).logo.GetComponent(typeof(UITexture))).mainTexture = texture2D2;
-        ((UITexture)((GUI_Background)this.menuContainers[(int)Containers.Background].GetComponent(typeof(GUI_Background))).mainBackground.GetComponent(typeof(UITexture))).mainTexture = texture2D;
+        this.referenceAtlas.replacement = ((UIAtlas)atlasPrefab.GetComponent(typeof(UIAtlas)));
+        ((UITexture)((GUI_Background)this.menuContainers[(int)Containers.Background].GetComponent(typeof(GUI_Background))).logo.GetComponent(typeof(UITexture))).mainTexture = logoTexture;
+        ((UITexture)((GUI_Background)this.menuContainers[(int)Containers.Background].GetComponent(typeof(GUI_Background))).mainBackground.GetComponent(typeof(UITexture))).mainTexture = backgroundTexture;
         ((UITexture)((GUI_Background)this.menuContainers[(int)Containers.Background].GetComponent(typeof(GUI_Background))).storageBackground.GetComponent(typeof(UITexture))).mainTexture = this.guiStorageBackgroundTexture;
-        ((UITexture)((UnityEngine.Transform)this.dimmer.transform.Find("Panel_Dimmer/Txtr_Logo")).gameObject.GetComponent(typeof(UITexture))).mainTexture = texture2D2;
-        ((UITexture)((UnityEngine.Transform)this.dimmer.transform.Find("Panel_Dimmer/Txtr_Background")).gameObject.GetComponent(typeof(UITexture))).mainTexture = texture2D;
+        ((UITexture)((UnityEngine.Transform)this.dimmer.transform.Find("Panel_Dimmer/Txtr_Logo")).gameObject.GetComponent(typeof(UITexture))).mainTexture = logoTexture;
+        ((UITexture)((UnityEngine.Transform)this.dimmer.transform.Find("Panel_Dimmer/Txtr_Background")).gameObject.GetComponent(typeof(UITexture))).mainTexture = backgroundTexture;
         ((GUI_Background)this.menuContainers[(int)Containers.Background].GetComponent(typeof(GUI_Background))).chinaLogo.SetActive(true);
-        ((UITexture)((GUI_Background)this.menuContainers[(int)Containers.Background].GetComponent(typeof(GUI_Background))).chinaLogo.GetComponent(typeof(UITexture))).mainTexture = texture2D3;
+        ((UITexture)((GUI_Background)this.menuContainers[(int)Containers.Background].GetComponent(typeof(GUI_Background))).chinaLogo.GetComponent(typeof(UITexture))).mainTexture = chinaLogoTexture;
         // Both logos are fixed at a y of 161 to make room for the secondary logo, which is always
         // activated here.
         UnityEngine.Vector3 localPosition = ((GUI_Background)this.menuContainers[(int)Containers.Background].GetComponent(typeof(GUI_Background))).logo.transform.localPosition;
-        float num3 = 161f;
-        localPosition.y = num3;
+        localPosition.y = 161f;
         ((GUI_Background)this.menuContainers[(int)Containers.Background].GetComponent(typeof(GUI_Background))).logo.transform.localPosition = localPosition;
         ((UnityEngine.Transform)this.dimmer.transform.Find("Panel_Dimmer/Txtr_Logo/Txtr_CN_small_imp")).gameObject.SetActive(true);
-        ((UITexture)((UnityEngine.Transform)this.dimmer.transform.Find("Panel_Dimmer/Txtr_Logo/Txtr_CN_small_imp")).gameObject.GetComponent(typeof(UITexture))).mainTexture = texture2D3;
+        ((UITexture)((UnityEngine.Transform)this.dimmer.transform.Find("Panel_Dimmer/Txtr_Logo/Txtr_CN_small_imp")).gameObject.GetComponent(typeof(UITexture))).mainTexture = chinaLogoTexture;
         localPosition = ((UnityEngine.Transform)this.dimmer.transform.Find("Panel_Dimmer/Txtr_Logo")).gameObject.transform.localPosition;
-        float num4 = 161f;
-        localPosition.y = num4;
+        localPosition.y = 161f;
         ((UnityEngine.Transform)this.dimmer.transform.Find("Panel_Dimmer/Txtr_Logo")).gameObject.transform.localPosition = localPosition;
         int i = 0;
-        GUI_MonsterBtnTex[] array = this.monsterSelectBtns;
-        int length = array.Length;
+        GUI_MonsterBtnTex[] monsterBtns = this.monsterSelectBtns;
+        int length = monsterBtns.Length;
         while ((i) < length)
         {
-            array[i].SetMyTexture(GUI_Control.resDef);
+            monsterBtns[i].SetMyTexture(GUI_Control.resDef);
             i++;
         }
     }
