@@ -296,8 +296,8 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour
         ((UITexture)((GUI_Background)this.menuContainers[(int)Containers.Background].GetComponent(typeof(GUI_Background))).logo.GetComponent(typeof(UITexture))).mainTexture = logoTexture;
         ((UITexture)((GUI_Background)this.menuContainers[(int)Containers.Background].GetComponent(typeof(GUI_Background))).mainBackground.GetComponent(typeof(UITexture))).mainTexture = backgroundTexture;
         ((UITexture)((GUI_Background)this.menuContainers[(int)Containers.Background].GetComponent(typeof(GUI_Background))).storageBackground.GetComponent(typeof(UITexture))).mainTexture = this.guiStorageBackgroundTexture;
-        ((UITexture)((UnityEngine.Transform)this.dimmer.transform.Find("Panel_Dimmer/Txtr_Logo")).gameObject.GetComponent(typeof(UITexture))).mainTexture = logoTexture;
-        ((UITexture)((UnityEngine.Transform)this.dimmer.transform.Find("Panel_Dimmer/Txtr_Background")).gameObject.GetComponent(typeof(UITexture))).mainTexture = backgroundTexture;
+        ((UITexture)this.dimmer.transform.Find("Panel_Dimmer/Txtr_Logo").gameObject.GetComponent(typeof(UITexture))).mainTexture = logoTexture;
+        ((UITexture)this.dimmer.transform.Find("Panel_Dimmer/Txtr_Background").gameObject.GetComponent(typeof(UITexture))).mainTexture = backgroundTexture;
         ((GUI_Background)this.menuContainers[(int)Containers.Background].GetComponent(typeof(GUI_Background))).chinaLogo.SetActive(true);
         ((UITexture)((GUI_Background)this.menuContainers[(int)Containers.Background].GetComponent(typeof(GUI_Background))).chinaLogo.GetComponent(typeof(UITexture))).mainTexture = chinaLogoTexture;
         // Both logos are fixed at a y of 161 to make room for the secondary logo, which is always
@@ -305,11 +305,11 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour
         UnityEngine.Vector3 localPosition = ((GUI_Background)this.menuContainers[(int)Containers.Background].GetComponent(typeof(GUI_Background))).logo.transform.localPosition;
         localPosition.y = 161f;
         ((GUI_Background)this.menuContainers[(int)Containers.Background].GetComponent(typeof(GUI_Background))).logo.transform.localPosition = localPosition;
-        ((UnityEngine.Transform)this.dimmer.transform.Find("Panel_Dimmer/Txtr_Logo/Txtr_CN_small_imp")).gameObject.SetActive(true);
-        ((UITexture)((UnityEngine.Transform)this.dimmer.transform.Find("Panel_Dimmer/Txtr_Logo/Txtr_CN_small_imp")).gameObject.GetComponent(typeof(UITexture))).mainTexture = chinaLogoTexture;
-        localPosition = ((UnityEngine.Transform)this.dimmer.transform.Find("Panel_Dimmer/Txtr_Logo")).gameObject.transform.localPosition;
+        this.dimmer.transform.Find("Panel_Dimmer/Txtr_Logo/Txtr_CN_small_imp").gameObject.SetActive(true);
+        ((UITexture)this.dimmer.transform.Find("Panel_Dimmer/Txtr_Logo/Txtr_CN_small_imp").gameObject.GetComponent(typeof(UITexture))).mainTexture = chinaLogoTexture;
+        localPosition = this.dimmer.transform.Find("Panel_Dimmer/Txtr_Logo").gameObject.transform.localPosition;
         localPosition.y = 161f;
-        ((UnityEngine.Transform)this.dimmer.transform.Find("Panel_Dimmer/Txtr_Logo")).gameObject.transform.localPosition = localPosition;
+        this.dimmer.transform.Find("Panel_Dimmer/Txtr_Logo").gameObject.transform.localPosition = localPosition;
         int i = 0;
         GUI_MonsterBtnTex[] monsterBtns = this.monsterSelectBtns;
         int length = monsterBtns.Length;
@@ -326,34 +326,34 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual void QualitySwitch()
     {
-        ((UberManager)((UnityEngine.GameObject)UnityEngine.GameObject.Find("__UberManager")).GetComponent(typeof(UberManager))).ArbitraryQuality();
+        ((UberManager)UnityEngine.GameObject.Find("__UberManager").GetComponent(typeof(UberManager))).ArbitraryQuality();
         Statics.customBaseTextureSet = false;
         this.qualitySwitch.QualitySwitch();
     }
 
     public virtual void Nm1()
     {
-        ((UberManager)((UnityEngine.GameObject)UnityEngine.GameObject.Find("__UberManager")).GetComponent(typeof(UberManager))).SetNm1();
+        ((UberManager)UnityEngine.GameObject.Find("__UberManager").GetComponent(typeof(UberManager))).SetNm1();
     }
 
     public virtual void Nm2()
     {
-        ((UberManager)((UnityEngine.GameObject)UnityEngine.GameObject.Find("__UberManager")).GetComponent(typeof(UberManager))).SetNm2();
+        ((UberManager)UnityEngine.GameObject.Find("__UberManager").GetComponent(typeof(UberManager))).SetNm2();
     }
 
     public virtual void Nm3()
     {
-        ((UberManager)((UnityEngine.GameObject)UnityEngine.GameObject.Find("__UberManager")).GetComponent(typeof(UberManager))).SetNm3();
+        ((UberManager)UnityEngine.GameObject.Find("__UberManager").GetComponent(typeof(UberManager))).SetNm3();
     }
 
     public virtual void Nm4()
     {
-        ((UberManager)((UnityEngine.GameObject)UnityEngine.GameObject.Find("__UberManager")).GetComponent(typeof(UberManager))).SetNm4();
+        ((UberManager)UnityEngine.GameObject.Find("__UberManager").GetComponent(typeof(UberManager))).SetNm4();
     }
 
     public virtual void Nm5()
     {
-        ((UberManager)((UnityEngine.GameObject)UnityEngine.GameObject.Find("__UberManager")).GetComponent(typeof(UberManager))).SetNm5();
+        ((UberManager)UnityEngine.GameObject.Find("__UberManager").GetComponent(typeof(UberManager))).SetNm5();
     }
 
     /// <summary>
@@ -503,17 +503,17 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour
         this.PauseKamcord();
         UnityEngine.Screen.sleepTimeout = -2;
         Statics.canControl--;
-        this.StartCoroutine_Auto(((Photoshooter)((UnityEngine.GameObject)UnityEngine.GameObject.Find("Photoshooter")).GetComponent(typeof(Photoshooter))).Shoot());
+        this.StartCoroutine_Auto(((Photoshooter)UnityEngine.GameObject.Find("Photoshooter").GetComponent(typeof(Photoshooter))).Shoot());
     }
 
     public virtual System.Collections.IEnumerator ShowPhotoshootResult(UnityEngine.Texture2D photoshootTexture)
     {
-        UITexture textureObj = ((UITexture)((UnityEngine.Transform)this.menuContainers[(int)Containers.PhotoshootResult].transform.Find("Panel_PhotoshootResult/PhotoshootTexture")).gameObject.GetComponent(typeof(UITexture)));
+        UITexture textureObj = ((UITexture)this.menuContainers[(int)Containers.PhotoshootResult].transform.Find("Panel_PhotoshootResult/PhotoshootTexture").gameObject.GetComponent(typeof(UITexture)));
         textureObj.mainTexture = photoshootTexture;
         // The frame is fixed at 318 high and its width follows the photo. For example, a 1280×720
         // photo gives a 565×318 frame.
-        float aspectR = (((float)photoshootTexture.width) * 1f) / ((((float)photoshootTexture.height)) * 1f);
-        UIWidget backgroundWidget = ((UIWidget)((UnityEngine.Transform)this.menuContainers[(int)Containers.PhotoshootResult].transform.Find("Panel_PhotoshootResult/PhotoshootTexture/PhotoshootBackground")).gameObject.GetComponent(typeof(UIWidget)));
+        float aspectR = (photoshootTexture.width * 1f) / (photoshootTexture.height * 1f);
+        UIWidget backgroundWidget = ((UIWidget)this.menuContainers[(int)Containers.PhotoshootResult].transform.Find("Panel_PhotoshootResult/PhotoshootTexture/PhotoshootBackground").gameObject.GetComponent(typeof(UIWidget)));
         backgroundWidget.aspectRatio = aspectR;
         backgroundWidget.SetDimensions(((int)((318f) * aspectR)), 318);
         yield return this.StartCoroutine_Auto(this.SwitchContainers((int)Containers.PhotoshootResult, 1));
@@ -522,7 +522,7 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour
     public virtual void SharePhotoshoot()
     {
         this.doExpectWechatAdShare = false;
-        ((Photoshooter)((UnityEngine.GameObject)UnityEngine.GameObject.Find("Photoshooter")).GetComponent(typeof(Photoshooter))).ShareToWechat();
+        ((Photoshooter)UnityEngine.GameObject.Find("Photoshooter").GetComponent(typeof(Photoshooter))).ShareToWechat();
     }
 
     public virtual void DoKamcord()
