@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 
 public partial class GUI_Control : UnityEngine.MonoBehaviour
 {
@@ -411,7 +412,7 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour
     /// timeScale is 0. The receiver is then messaged by name. GUI_Controllable is a counter: the
     /// decrement and increment must stay paired.
     /// </summary>
-    public virtual System.Collections.IEnumerator DoWaitAndExecute(string receiverGo, string eventToExecute, int argument)
+    public virtual IEnumerator DoWaitAndExecute(string receiverGo, string eventToExecute, int argument)
     {
         Statics.GUI_Controllable--;
         float timer = 0.8f;
@@ -449,7 +450,7 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour
         UniRate.Instance.PromptIfNetworkAvailable();
     }
 
-    public virtual System.Collections.IEnumerator PromptedForRating()
+    public virtual IEnumerator PromptedForRating()
     {
         UnityEngine.MonoBehaviour.print("PROMPTING FOR RATING");
         // The rating screen is never shown over gameplay, loading, pause, storage, creature
@@ -479,7 +480,7 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour
     /// Input is locked for two seconds while the thanks plays, then UniRate is told the user wants
     /// to rate. Clearing promptedRating allows the prompt to appear again later.
     /// </summary>
-    public virtual System.Collections.IEnumerator ThanksAndRate()
+    public virtual IEnumerator ThanksAndRate()
     {
         Statics.GUI_Controllable--;
         SoundManager.PlaySFX(SoundManager.Load("Neeko_Yeah"), 0.85f, 1f);
@@ -506,7 +507,7 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour
         this.StartCoroutine_Auto(((Photoshooter)UnityEngine.GameObject.Find("Photoshooter").GetComponent(typeof(Photoshooter))).Shoot());
     }
 
-    public virtual System.Collections.IEnumerator ShowPhotoshootResult(UnityEngine.Texture2D photoshootTexture)
+    public virtual IEnumerator ShowPhotoshootResult(UnityEngine.Texture2D photoshootTexture)
     {
         UITexture textureObj = ((UITexture)this.menuContainers[(int)Containers.PhotoshootResult].transform.Find("Panel_PhotoshootResult/PhotoshootTexture").gameObject.GetComponent(typeof(UITexture)));
         textureObj.mainTexture = photoshootTexture;
