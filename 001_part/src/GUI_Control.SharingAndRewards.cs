@@ -425,13 +425,13 @@ public partial class GUI_Control : MonoBehaviour
 		col.a = alpha;
 		bugGemActiveMtl.color = col;
 		
-		foreach (GameObject jcoin in guiBugCoins) {
+		foreach (GameObject coin in guiBugCoins) {
 			// Only coins with itemTypeIndex of zero or more are hidden and made unclickable.
-			if (jcoin && 
-			((GUI_BugCoin)jcoin.GetComponent(typeof(GUI_BugCoin))).itemTypeIndex >= 0)
+			if (coin && 
+			((GUI_BugCoin)coin.GetComponent(typeof(GUI_BugCoin))).itemTypeIndex >= 0)
 			{	
-					((GUI_BugCoin)jcoin.GetComponent(typeof(GUI_BugCoin))).SetSpriteAlpha(0);
-					((GUI_BugCoin)jcoin.GetComponent(typeof(GUI_BugCoin))).DisableSpriteCollider();
+					((GUI_BugCoin)coin.GetComponent(typeof(GUI_BugCoin))).SetSpriteAlpha(0);
+					((GUI_BugCoin)coin.GetComponent(typeof(GUI_BugCoin))).DisableSpriteCollider();
 			}	
 		}
 	}
