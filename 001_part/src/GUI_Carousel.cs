@@ -158,7 +158,7 @@ public class GUI_Carousel : MonoBehaviour
 		// the lowest removed index.
 		for(itemIdx=orderedButtons.Count-1; itemIdx>=0; itemIdx--)
 		{
-			GameObject orderedButton=(GameObject)orderedButtons[itemIdx];
+			GameObject orderedButton=orderedButtons[itemIdx];
 			if (((GUI_ItemSprite)orderedButton.GetComponent(typeof(GUI_ItemSprite))).amount<=0)
 			{
 				orderedButtons.RemoveAt(itemIdx);
@@ -244,7 +244,7 @@ public class GUI_Carousel : MonoBehaviour
 			
 			// The ray only counts when it hits this object's own collider within 200 units and
 			// that object is tagged "Carousel".
-			if (((Collider)gameObject.collider).Raycast(clickedRay, out hit, 200f) && ((Collider)hit.collider).gameObject.tag=="Carousel")
+			if (gameObject.collider.Raycast(clickedRay, out hit, 200f) && hit.collider.gameObject.tag=="Carousel")
 			{
 				if (swipeDeadZoneLeft!=0 || swipeDeadZoneRight!=0)
 				{
@@ -284,7 +284,7 @@ public class GUI_Carousel : MonoBehaviour
 		{
 			Ray clickedRay=GUI_Control.nGuiCam.ScreenPointToRay(holdAt);
 			
-			if (((Collider)gameObject.collider).Raycast(clickedRay, out hit, 200f))
+			if (gameObject.collider.Raycast(clickedRay, out hit, 200f))
 			{
 				// Positive when the finger moves left of the press point. It is scaled by
 				// swipeMultiplier and measured in world units.
@@ -338,7 +338,7 @@ public class GUI_Carousel : MonoBehaviour
 				{
 					Ray clickedRay=GUI_Control.nGuiCam.ScreenPointToRay(releasedAt);
 					
-					if (((Collider)gameObject.collider).Raycast(clickedRay, out hit, 200f))
+					if (gameObject.collider.Raycast(clickedRay, out hit, 200f))
 					{
 						Vector3 localPoint=carrier.InverseTransformPoint(hit.point);
 						
@@ -755,7 +755,7 @@ public class GUI_Carousel : MonoBehaviour
 						// Carrier/Item_Default child.
 						if (orderedButtons.Count==0)
 						{
-							Transform itemPrefab=(Transform)transform.Find("Carrier/Item_Default");
+							Transform itemPrefab=transform.Find("Carrier/Item_Default");
 							GameObject itemSpriteBtn=NGUITools.AddChild(carrier.gameObject,itemPrefab.gameObject);
 							orderedButtons.Add(itemSpriteBtn);
 							itemSpriteBtn.SetActive(true);
@@ -819,7 +819,7 @@ public class GUI_Carousel : MonoBehaviour
 			
 			if (specialBtnIdx>=0)
 			{
-				((GameObject)orderedButtons[specialBtnIdx]).SetActive(false);
+				orderedButtons[specialBtnIdx].SetActive(false);
 				orderedButtons.RemoveAt(specialBtnIdx);
 				// Shifts startingButtonIdx down so it still points at the same button after the
 				// removal.
@@ -839,7 +839,7 @@ public class GUI_Carousel : MonoBehaviour
 			
 			if (specialBtnIdx>=0)
 			{
-				((GameObject)orderedButtons[specialBtnIdx]).SetActive(false);
+				orderedButtons[specialBtnIdx].SetActive(false);
 				orderedButtons.RemoveAt(specialBtnIdx);
 				if (startingButtonIdx>=specialBtnIdx)
 					startingButtonIdx--;		
@@ -856,7 +856,7 @@ public class GUI_Carousel : MonoBehaviour
 		
 		if (specialBtnIdx2>=0)
 		{
-			((GameObject)orderedButtons[specialBtnIdx2]).SetActive(false);
+			orderedButtons[specialBtnIdx2].SetActive(false);
 			orderedButtons.RemoveAt(specialBtnIdx2);
 			if (startingButtonIdx>=specialBtnIdx2)
 				startingButtonIdx=Mathf.Clamp(startingButtonIdx-1,0,orderedButtons.Count-1);		
@@ -875,7 +875,7 @@ public class GUI_Carousel : MonoBehaviour
 			
 			if (specialBtnIdx3>=0)
 			{
-				((GameObject)orderedButtons[specialBtnIdx3]).SetActive(false);
+				orderedButtons[specialBtnIdx3].SetActive(false);
 				orderedButtons.RemoveAt(specialBtnIdx3);
 				if (startingButtonIdx>=specialBtnIdx3)
 					startingButtonIdx=Mathf.Clamp(startingButtonIdx-1,0,orderedButtons.Count-1);		
@@ -892,7 +892,7 @@ public class GUI_Carousel : MonoBehaviour
 			
 			if (specialBtnIdx3>=0)
 			{
-				((GameObject)orderedButtons[specialBtnIdx3]).SetActive(false);
+				orderedButtons[specialBtnIdx3].SetActive(false);
 				orderedButtons.RemoveAt(specialBtnIdx3);
 				if (startingButtonIdx>=specialBtnIdx3)
 					startingButtonIdx=Mathf.Clamp(startingButtonIdx-1,0,orderedButtons.Count-1);		
@@ -922,7 +922,7 @@ public class GUI_Carousel : MonoBehaviour
 		skinBtn=(GUI_SkinBtn)itemObj.GetComponent(typeof(GUI_SkinBtn));
 		
 		// Button 0 always shows the first skin, named after the current monster.
-		skinBtn.mySkinItem=(CustomSkin)CustomizationSkins.customSkins[0];
+		skinBtn.mySkinItem=CustomizationSkins.customSkins[0];
 		skinBtn.mySkinItem.skin="swatch_skin_"+UberManager.monster.name;
 		skinBtn.SetSkinBtn();
 		
@@ -940,7 +940,7 @@ public class GUI_Carousel : MonoBehaviour
 				
 				skinBtn=(GUI_SkinBtn)newItemObj.GetComponent(typeof(GUI_SkinBtn));
 		
-				skinBtn.mySkinItem=(CustomSkin)CustomizationSkins.customSkins[i];
+				skinBtn.mySkinItem=CustomizationSkins.customSkins[i];
 				skinBtn.SetSkinBtn();
 				
 				orderedButtons.Add(newItemObj);
@@ -980,7 +980,7 @@ public class GUI_Carousel : MonoBehaviour
 		else if (colorBtn.colorGroup==4)
 			customColors=CustomizationColors.customColors_Eye;
 		
-		colorBtn.myColorItem=(CustomColor)customColors[0];
+		colorBtn.myColorItem=customColors[0];
 		colorBtn.SetColorBtn();
 		
 		carouselBtn=(GUI_CarouselBtn)itemObj.GetComponent(typeof(GUI_CarouselBtn));
@@ -995,7 +995,7 @@ public class GUI_Carousel : MonoBehaviour
 				
 				colorBtn=(GUI_ColorBtn)newItemObj.GetComponent(typeof(GUI_ColorBtn));
 		
-				colorBtn.myColorItem=(CustomColor)customColors[i];
+				colorBtn.myColorItem=customColors[i];
 				colorBtn.SetColorBtn();
 				
 				orderedButtons.Add(newItemObj);
@@ -1043,7 +1043,7 @@ public class GUI_Carousel : MonoBehaviour
 		
 		// An empty list leaves button 0's accessory item unchanged, and no clones are made.
 		if (cAcsrs.Count>0)
-			acsrBtn.myAcsrItem=(CustomAcsr)cAcsrs[0];
+			acsrBtn.myAcsrItem=cAcsrs[0];
 		
 		acsrBtn.SetAcsrBtn();
 		
@@ -1059,7 +1059,7 @@ public class GUI_Carousel : MonoBehaviour
 				
 				acsrBtn=(GUI_AcsrBtn)newItemObj.GetComponent(typeof(GUI_AcsrBtn));
 		
-				acsrBtn.myAcsrItem=(CustomAcsr)cAcsrs[i];
+				acsrBtn.myAcsrItem=cAcsrs[i];
 				acsrBtn.SetAcsrBtn();
 				
 				orderedButtons.Add(newItemObj);
@@ -1093,7 +1093,7 @@ public class GUI_Carousel : MonoBehaviour
 			GUI_CarouselBtn carouselBtn=null;
 			
 			var promoBtnObj=orderedButtons[0];
-			((UITexture)promoBtnObj.GetComponent(typeof(UITexture))).mainTexture=(Texture)GUI_CrossPromoReader.crossPromos[0].promoImage;
+			((UITexture)promoBtnObj.GetComponent(typeof(UITexture))).mainTexture=GUI_CrossPromoReader.crossPromos[0].promoImage;
 			carouselBtn=(GUI_CarouselBtn)promoBtnObj.GetComponent(typeof(GUI_CarouselBtn));
 			carouselBtn.focused=false;
 			carouselBtn.Reorder(sideBtnsOrder);
@@ -1108,7 +1108,7 @@ public class GUI_Carousel : MonoBehaviour
 				{
 					var newPromoBtnObj=NGUITools.AddChild(carrier.gameObject, orderedButtons[0] );
 
-					((UITexture)newPromoBtnObj.GetComponent(typeof(UITexture))).mainTexture=(Texture)GUI_CrossPromoReader.crossPromos[i].promoImage;
+					((UITexture)newPromoBtnObj.GetComponent(typeof(UITexture))).mainTexture=GUI_CrossPromoReader.crossPromos[i].promoImage;
 					((GUI_MoreGamesBtn)newPromoBtnObj.GetComponent(typeof(GUI_MoreGamesBtn))).myAppUrl=GUI_CrossPromoReader.crossPromos[i].promoLink;
 					
 					orderedButtons.Add(newPromoBtnObj);
