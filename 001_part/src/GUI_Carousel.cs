@@ -446,26 +446,22 @@ public class GUI_Carousel : MonoBehaviour
 					lerp+=Time.deltaTime*swipeSpeed;
 					lerp=Mathf.Clamp(lerp,0f,1f);
 					
-					float positionVal=carrier.localPosition.x+Time.deltaTime*swipeDir*swipeSpeed;
-					
-					var positionValVector=carrier.localPosition;
-					positionValVector.x=positionVal;
-					carrier.localPosition=positionValVector;
+					var steppedPos=carrier.localPosition;
+					steppedPos.x=carrier.localPosition.x+Time.deltaTime*swipeDir*swipeSpeed;
+					carrier.localPosition=steppedPos;
 					
 					if (swipeDir<0)
 					{
-						var float4=Mathf.Clamp(carrier.localPosition.x,swipeTargetPos,carrier.localPosition.x);
-						var position5Val=carrier.localPosition;
-						position5Val.x=float4;
-						carrier.localPosition=position5Val;
+						var clampedPos=carrier.localPosition;
+						clampedPos.x=Mathf.Clamp(carrier.localPosition.x,swipeTargetPos,carrier.localPosition.x);
+						carrier.localPosition=clampedPos;
 						
 					}
 					else if (swipeDir>0)
 					{
-						var float6=Mathf.Clamp(carrier.localPosition.x,carrier.localPosition.x,swipeTargetPos);
-						var position7Val=carrier.localPosition;
-						position7Val.x=float6;
-						carrier.localPosition=position7Val;
+						var clampedPos=carrier.localPosition;
+						clampedPos.x=Mathf.Clamp(carrier.localPosition.x,carrier.localPosition.x,swipeTargetPos);
+						carrier.localPosition=clampedPos;
 						
 					}
 					
@@ -543,8 +539,7 @@ public class GUI_Carousel : MonoBehaviour
 			
 			// snapCurve shapes the easing. It should reach 1 at input 1 so the carrier ends
 			// exactly on the target.
-			float positionVal4=Mathf.Lerp (initialPosition,targetPos,snapCurve.Evaluate(lerp));
-			positionVal.x=positionVal4;
+			positionVal.x=Mathf.Lerp (initialPosition,targetPos,snapCurve.Evaluate(lerp));
 			carrier.localPosition=positionVal;
 			
 			
@@ -723,9 +718,9 @@ public class GUI_Carousel : MonoBehaviour
 		// owned-item buttons.
 		for(int orderIdx=(orderedCount-1);orderIdx>0;orderIdx--)
 		{
-			GameObject temp=orderedButtons[orderIdx];
+			GameObject oldBtn=orderedButtons[orderIdx];
 			orderedButtons[orderIdx]=null;
-			Destroy(temp);
+			Destroy(oldBtn);
 			orderedButtons.RemoveAt(orderIdx);
 		}
 		
@@ -810,55 +805,55 @@ public class GUI_Carousel : MonoBehaviour
 		{
 			// -50 marks "not found". When the name appears more than once, the last match is the
 			// one removed.
-			int specialBtnIdx=-50;
+			int photoBtnIdx=-50;
 			for(specialIdx=0; specialIdx<orderedButtons.Count; specialIdx++)
 			{
 				if (orderedButtons[specialIdx].name=="Btn_Photo")
-					specialBtnIdx=specialIdx;
+					photoBtnIdx=specialIdx;
 			}
 			
-			if (specialBtnIdx>=0)
+			if (photoBtnIdx>=0)
 			{
-				orderedButtons[specialBtnIdx].SetActive(false);
-				orderedButtons.RemoveAt(specialBtnIdx);
+				orderedButtons[photoBtnIdx].SetActive(false);
+				orderedButtons.RemoveAt(photoBtnIdx);
 				// Shifts startingButtonIdx down so it still points at the same button after the
 				// removal.
-				if (startingButtonIdx>=specialBtnIdx)
+				if (startingButtonIdx>=photoBtnIdx)
 					startingButtonIdx--;		
 			}
 		}
 		
 		if (!UberManager.buildInfo.moreGames)
 		{
-			int specialBtnIdx=-50;
+			int moreGamesBtnIdx=-50;
 			for(specialIdx=0; specialIdx<orderedButtons.Count; specialIdx++)
 			{
 				if (orderedButtons[specialIdx].name=="Btn_MoreGames")
-					specialBtnIdx=specialIdx;
+					moreGamesBtnIdx=specialIdx;
 			}
 			
-			if (specialBtnIdx>=0)
+			if (moreGamesBtnIdx>=0)
 			{
-				orderedButtons[specialBtnIdx].SetActive(false);
-				orderedButtons.RemoveAt(specialBtnIdx);
-				if (startingButtonIdx>=specialBtnIdx)
+				orderedButtons[moreGamesBtnIdx].SetActive(false);
+				orderedButtons.RemoveAt(moreGamesBtnIdx);
+				if (startingButtonIdx>=moreGamesBtnIdx)
 					startingButtonIdx--;		
 			}
 		}
 		
 		// The video button is always removed, whatever the build flags say.
-		int specialBtnIdx2=-50;
+		int videoBtnIdx=-50;
 		for(specialIdx=0; specialIdx<orderedButtons.Count; specialIdx++)
 		{
 			if (orderedButtons[specialIdx].name=="Btn_Video")
-				specialBtnIdx2=specialIdx;
+				videoBtnIdx=specialIdx;
 		}
 		
-		if (specialBtnIdx2>=0)
+		if (videoBtnIdx>=0)
 		{
-			orderedButtons[specialBtnIdx2].SetActive(false);
-			orderedButtons.RemoveAt(specialBtnIdx2);
-			if (startingButtonIdx>=specialBtnIdx2)
+			orderedButtons[videoBtnIdx].SetActive(false);
+			orderedButtons.RemoveAt(videoBtnIdx);
+			if (startingButtonIdx>=videoBtnIdx)
 				startingButtonIdx=Mathf.Clamp(startingButtonIdx-1,0,orderedButtons.Count-1);		
 		}
 		
@@ -866,35 +861,35 @@ public class GUI_Carousel : MonoBehaviour
 		// coin store when it is on.
 		if (!UberManager.fv)
 		{
-			int specialBtnIdx3=-50;
+			int gemStoreBtnIdx=-50;
 			for(specialIdx=0; specialIdx<orderedButtons.Count; specialIdx++)
 			{
 				if (orderedButtons[specialIdx].name=="Btn_GemStore")
-					specialBtnIdx3=specialIdx;
+					gemStoreBtnIdx=specialIdx;
 			}
 			
-			if (specialBtnIdx3>=0)
+			if (gemStoreBtnIdx>=0)
 			{
-				orderedButtons[specialBtnIdx3].SetActive(false);
-				orderedButtons.RemoveAt(specialBtnIdx3);
-				if (startingButtonIdx>=specialBtnIdx3)
+				orderedButtons[gemStoreBtnIdx].SetActive(false);
+				orderedButtons.RemoveAt(gemStoreBtnIdx);
+				if (startingButtonIdx>=gemStoreBtnIdx)
 					startingButtonIdx=Mathf.Clamp(startingButtonIdx-1,0,orderedButtons.Count-1);		
 			}
 		}
 		else
 		{
-			int specialBtnIdx3=-50;
+			int coinStoreBtnIdx=-50;
 			for(specialIdx=0; specialIdx<orderedButtons.Count; specialIdx++)
 			{
 				if (orderedButtons[specialIdx].name=="Btn_CoinStore")
-					specialBtnIdx3=specialIdx;
+					coinStoreBtnIdx=specialIdx;
 			}
 			
-			if (specialBtnIdx3>=0)
+			if (coinStoreBtnIdx>=0)
 			{
-				orderedButtons[specialBtnIdx3].SetActive(false);
-				orderedButtons.RemoveAt(specialBtnIdx3);
-				if (startingButtonIdx>=specialBtnIdx3)
+				orderedButtons[coinStoreBtnIdx].SetActive(false);
+				orderedButtons.RemoveAt(coinStoreBtnIdx);
+				if (startingButtonIdx>=coinStoreBtnIdx)
 					startingButtonIdx=Mathf.Clamp(startingButtonIdx-1,0,orderedButtons.Count-1);		
 			}
 		}
