@@ -311,7 +311,7 @@ public partial class MonsterController : MonoBehaviour
 	public void CheckForCustomSkin()
 	{
 		//Check if user has a custom skin
-		int thisMonsterSkin = (int)UberManager.customSavedSkins_Ints[UberManager.loadedMonster-1];
+		int thisMonsterSkin = UberManager.customSavedSkins_Ints[UberManager.loadedMonster-1];
 		if(thisMonsterSkin > 0 && thisMonsterSkin < CustomizationSkins.customSkins.Count)
 		{
 			//Set that we're using a custom skin
@@ -321,16 +321,16 @@ public partial class MonsterController : MonoBehaviour
 			SetCustomMtlTexture(skinName, true);
 			//Teint accordignly to colors
 			UberManager uberManager = (UberManager)GameObject.Find("__UberManager").GetComponent(typeof(UberManager));
-			int colorIndex = (int)UberManager.customSavedColors_1_Ints[UberManager.loadedMonster-1];
+			int colorIndex = UberManager.customSavedColors_1_Ints[UberManager.loadedMonster-1];
 			CustomColor color = CustomizationColors.customColors[colorIndex];
 			uberManager.SetCustomColor(1, color.color, true);
-			colorIndex = (int)UberManager.customSavedColors_2_Ints[UberManager.loadedMonster-1];
+			colorIndex = UberManager.customSavedColors_2_Ints[UberManager.loadedMonster-1];
 			color = CustomizationColors.customColors_2[colorIndex];
 			uberManager.SetCustomColor(2, color.color, true);
-			colorIndex = (int)UberManager.customSavedColors_3_Ints[UberManager.loadedMonster-1];
+			colorIndex = UberManager.customSavedColors_3_Ints[UberManager.loadedMonster-1];
 			color = CustomizationColors.customColors_3[colorIndex];
 			uberManager.SetCustomColor(3, color.color, true);
-			colorIndex = (int)UberManager.customSavedColors_Eyes_Ints[UberManager.loadedMonster-1];
+			colorIndex = UberManager.customSavedColors_Eyes_Ints[UberManager.loadedMonster-1];
 			color = CustomizationColors.customColors_Eye[colorIndex];
 			uberManager.SetCustomColor(4, color.color, true);
 		}
@@ -477,8 +477,8 @@ public partial class MonsterController : MonoBehaviour
 				// one. Without a child, only the frame shows.
 				if(templateMesh.transform.childCount > 0)
 				{
-					((MeshFilter)glassesGlassCarrier.GetComponent(typeof(MeshFilter))).sharedMesh = ((MeshFilter)((GameObject)templateMesh.transform.GetChild(0).gameObject).GetComponent(typeof(MeshFilter))).sharedMesh;
-					glassesGlassCarrier.renderer.sharedMaterial = ((GameObject)templateMesh.transform.GetChild(0).gameObject).renderer.sharedMaterial;
+					((MeshFilter)glassesGlassCarrier.GetComponent(typeof(MeshFilter))).sharedMesh = ((MeshFilter)templateMesh.transform.GetChild(0).gameObject.GetComponent(typeof(MeshFilter))).sharedMesh;
+					glassesGlassCarrier.renderer.sharedMaterial = templateMesh.transform.GetChild(0).gameObject.renderer.sharedMaterial;
 					glassesGlassCarrier.SetActive(true);
 				}
 				else glassesGlassCarrier.SetActive(false);
@@ -526,15 +526,13 @@ public partial class MonsterController : MonoBehaviour
 				// derived from the same value, so the two move together. This runs even when the
 				// Feet slot was unchanged, because the modifier check sits outside the slot
 				// branches.
-				float newPos = acsr.modParameter;
 				// Worked example: a modParameter of 0.9 gives (1.06 - 0.9) * 2.5 = 0.4. The bottom
 				// bone then sits at x = 0.3148949 + 0.4, about 0.715. A modParameter of 1.06
 				// leaves the bottom at its base offset, and larger values pull it back past that
 				// offset.
 				bottomModifier = (1.06f-acsr.modParameter)*2.50f;
-				trunk.transform.localPosition = new Vector3(trunk.transform.localPosition.x, newPos, trunk.transform.localPosition.z);
-				float x = (0.3148949f+bottomModifier);
-				bottom.localPosition = new Vector3(x, bottom.localPosition.y, bottom.localPosition.z);
+				trunk.transform.localPosition = new Vector3(trunk.transform.localPosition.x, acsr.modParameter, trunk.transform.localPosition.z);
+				bottom.localPosition = new Vector3(0.3148949f+bottomModifier, bottom.localPosition.y, bottom.localPosition.z);
 			}
 		}
 	}
