@@ -86,8 +86,8 @@ public partial class MonsterController
         else resolutionSuffix = "Low";
         if (GUI_Control.quality != "Low") resolutionSuffix = "High";
 
-        string _monster = UberManager.loadedMonster.ToString("00");
-        string toLoad = "eyelid_" + _monster + "_clr_" + resolutionSuffix;
+        string monsterIDSuffix = UberManager.loadedMonster.ToString("00");
+        string toLoad = "eyelid_" + monsterIDSuffix + "_clr_" + resolutionSuffix;
         toMaterial.mainTexture = (Texture)Resources.Load(toLoad);
         toMaterial.color = Color.white;
 
@@ -107,7 +107,7 @@ public partial class MonsterController
 
         foreach (Transform eyeball in eyeballs)
         {
-            ((Component)eyeball).gameObject.renderer.material = monsterEyeMtl;
+            eyeball.gameObject.renderer.material = monsterEyeMtl;
         }
     }
 
@@ -120,7 +120,7 @@ public partial class MonsterController
     {
         foreach (Eye eyeScript in eyeScripts)
         {
-            ((Component)eyeScript).gameObject.SetActive(false);
+            eyeScript.gameObject.SetActive(false);
         }
 
         foreach (EyesDef eyesDef in eyesDefs)
@@ -129,7 +129,7 @@ public partial class MonsterController
             {
                 if (eyeScript.eyeSide == eyesDef.eyeSide)
                 {
-                    ((Component)eyeScript).gameObject.SetActive(true);
+                    eyeScript.gameObject.SetActive(true);
                     eyeScript.DefineDefaultState(eyesDef.eyeState);
                     StartCoroutine_Auto(eyeScript.SetEyelidState("Default", 200f));
 
@@ -245,18 +245,18 @@ public partial class MonsterController
         initialBellyPos = belly.localPosition.x;
         ignoreEyeRelease = false;
 
-        ((Component)head).collider.enabled = true;
-        foreach (MeshCollider ms in headSwipers)
+        head.collider.enabled = true;
+        foreach (MeshCollider headSwiper in headSwipers)
         {
-            ((Collider)ms).enabled = false;
+            headSwiper.enabled = false;
         }
-        ((Collider)feetReturner).enabled = false;
-        foreach (BoxCollider btr in feetTrunkReturners)
+        feetReturner.enabled = false;
+        foreach (BoxCollider trunkReturner in feetTrunkReturners)
         {
-            ((Collider)btr).enabled = false;
+            trunkReturner.enabled = false;
         }
-        ((Collider)mouthCloser).enabled = false;
-        ((Collider)mouthOpener).enabled = true;
+        mouthCloser.enabled = false;
+        mouthOpener.enabled = true;
 
         EnableHandsColliders(true);
         EnableEyesColliders(true);
@@ -266,7 +266,7 @@ public partial class MonsterController
         EnableFeetColliders(false);
         EnableBodyColliders(true);
 
-        ((HeadTarget)((Component)head_eye_tgt).GetComponent(typeof(HeadTarget))).SetVars();
+        ((HeadTarget)head_eye_tgt.GetComponent(typeof(HeadTarget))).SetVars();
 
         // Animations must be set before Stop and the startup coroutine, or those would act on
         // clips that are not yet assigned.
@@ -276,7 +276,7 @@ public partial class MonsterController
 
         monsterBehaviour = (MonsterBehaviour)gameObject.GetComponent(typeof(MonsterBehaviour));
         if (playIdle)
-            StartCoroutine_Auto(RandomBehaviour((float)5));
+            StartCoroutine_Auto(RandomBehaviour(5f));
 
         StartCoroutine_Auto(EyeNoise());
 
@@ -345,17 +345,15 @@ public partial class MonsterController
         // the foot sends the view back.
         if (!Statics.stopWhiles)
         {
-            ((Component)head).collider.enabled = false;
-            MeshCollider[] array = headSwipers;
-            foreach (MeshCollider col in array)
+            head.collider.enabled = false;
+            foreach (MeshCollider headSwiper in headSwipers)
             {
-                ((Collider)col).enabled = false;
+                headSwiper.enabled = false;
             }
-            ((Collider)feetReturner).enabled = true;
-            BoxCollider[] array2 = feetTrunkReturners;
-            foreach (BoxCollider col2 in array2)
+            feetReturner.enabled = true;
+            foreach (BoxCollider trunkReturner in feetTrunkReturners)
             {
-                ((Collider)col2).enabled = true;
+                trunkReturner.enabled = true;
             }
             Statics.canControl += 1;
             Statics.feetSearchMode = true;
@@ -390,10 +388,10 @@ public partial class MonsterController
             // The polyp physics is switched off while searching the head so the polyps hold still
             // to be swiped.
             dynamicPolyp.enabled = false;
-            ((Component)head).collider.enabled = false;
-            foreach (MeshCollider ms in headSwipers)
+            head.collider.enabled = false;
+            foreach (MeshCollider headSwiper in headSwipers)
             {
-                ((Collider)ms).enabled = true;
+                headSwiper.enabled = true;
             }
             Statics.canControl += 1;
             Statics.headSearchMode = true;
@@ -442,17 +440,15 @@ public partial class MonsterController
         if (!Statics.stopWhiles)
         {
             dynamicPolyp.enabled = true;
-            ((Component)head).collider.enabled = true;
-            MeshCollider[] array = headSwipers;
-            foreach (MeshCollider col in array)
+            head.collider.enabled = true;
+            foreach (MeshCollider headSwiper in headSwipers)
             {
-                ((Collider)col).enabled = false;
+                headSwiper.enabled = false;
             }
-            ((Collider)feetReturner).enabled = false;
-            BoxCollider[] array2 = feetTrunkReturners;
-            foreach (BoxCollider col2 in array2)
+            feetReturner.enabled = false;
+            foreach (BoxCollider trunkReturner in feetTrunkReturners)
             {
-                ((Collider)col2).enabled = false;
+                trunkReturner.enabled = false;
             }
             Statics.canControl += 1;
             Statics.headSearchMode = false;
@@ -470,7 +466,7 @@ public partial class MonsterController
 
             guiControl.SwitchGuiViewToMain();
             if (checkIfShouldLookAtCam)
-                ((CameraControl)((Component)Camera.main).gameObject.GetComponent(typeof(CameraControl))).CheckIfShouldLookAtCam();
+                ((CameraControl)Camera.main.gameObject.GetComponent(typeof(CameraControl))).CheckIfShouldLookAtCam();
         }
         yield break;
     }
@@ -494,17 +490,15 @@ public partial class MonsterController
         if (!Statics.stopWhiles)
         {
             dynamicPolyp.enabled = true;
-            ((Component)head).collider.enabled = false;
-            MeshCollider[] array = headSwipers;
-            foreach (MeshCollider col in array)
+            head.collider.enabled = false;
+            foreach (MeshCollider headSwiper in headSwipers)
             {
-                ((Collider)col).enabled = false;
+                headSwiper.enabled = false;
             }
-            ((Collider)feetReturner).enabled = false;
-            BoxCollider[] array2 = feetTrunkReturners;
-            foreach (BoxCollider col2 in array2)
+            feetReturner.enabled = false;
+            foreach (BoxCollider trunkReturner in feetTrunkReturners)
             {
-                ((Collider)col2).enabled = false;
+                trunkReturner.enabled = false;
             }
             Statics.canControl += 1;
             Statics.headSearchMode = false;
@@ -532,17 +526,15 @@ public partial class MonsterController
         if (!Statics.stopWhiles)
         {
             dynamicPolyp.enabled = true;
-            ((Component)head).collider.enabled = true;
-            MeshCollider[] array = headSwipers;
-            foreach (MeshCollider col in array)
+            head.collider.enabled = true;
+            foreach (MeshCollider headSwiper in headSwipers)
             {
-                ((Collider)col).enabled = false;
+                headSwiper.enabled = false;
             }
-            ((Collider)feetReturner).enabled = false;
-            BoxCollider[] array2 = feetTrunkReturners;
-            foreach (BoxCollider col2 in array2)
+            feetReturner.enabled = false;
+            foreach (BoxCollider trunkReturner in feetTrunkReturners)
             {
-                ((Collider)col2).enabled = false;
+                trunkReturner.enabled = false;
             }
             Statics.canControl += 1;
             Statics.headSearchMode = false;
@@ -560,7 +552,7 @@ public partial class MonsterController
 
             guiControl.SwitchGuiViewToMain();
             if (checkIfShouldLookAtCam)
-                ((CameraControl)((Component)Camera.main).gameObject.GetComponent(typeof(CameraControl))).CheckIfShouldLookAtCam();
+                ((CameraControl)Camera.main.gameObject.GetComponent(typeof(CameraControl))).CheckIfShouldLookAtCam();
         }
     }
     /// <summary>
@@ -627,19 +619,19 @@ public partial class MonsterController
         }
         // Play is only called when the clip is not already running, so repeated swipe frames keep
         // scrubbing the same state instead of restarting it.
-        if (!monsterAnimation.IsPlaying((((UnityEngine.Object)aNode.myAnimation).name)))
-            monsterAnimation.Play((((UnityEngine.Object)aNode.myAnimation).name));
+        if (!monsterAnimation.IsPlaying(aNode.myAnimation.name))
+            monsterAnimation.Play(aNode.myAnimation.name);
 
-        (monsterAnimation[(((UnityEngine.Object)aNode.myAnimation).name)].normalizedTime) = (monsterAnimation[(((UnityEngine.Object)aNode.myAnimation).name)].normalizedTime) + Time.deltaTime * screenSwipeY * 100;
-        (monsterAnimation[(((UnityEngine.Object)aNode.myAnimation).name)].normalizedTime) = Mathf.Clamp((monsterAnimation[(((UnityEngine.Object)aNode.myAnimation).name)].normalizedTime), (float)0, (float)1);
+        (monsterAnimation[aNode.myAnimation.name].normalizedTime) = (monsterAnimation[aNode.myAnimation.name].normalizedTime) + Time.deltaTime * screenSwipeY * 100;
+        (monsterAnimation[aNode.myAnimation.name].normalizedTime) = Mathf.Clamp((monsterAnimation[aNode.myAnimation.name].normalizedTime), 0f, 1f);
         // The dangle cry, behaviour switch and tutorial step fire once per crossing of
         // animNodeBeginSearch; animNodeSearch latches until normalizedTime falls back to or below
         // that threshold, so holding past it does not repeat them.
-        if (!Statics.animNodeSearch && !((monsterAnimation[(((UnityEngine.Object)aNode.myAnimation).name)].normalizedTime) <= animNodeBeginSearch))
+        if (!Statics.animNodeSearch && !((monsterAnimation[aNode.myAnimation.name].normalizedTime) <= animNodeBeginSearch))
         {
             // A pitch between 0.9 and 1.1 keeps repeated cries from sounding identical.
             float pitch = UnityEngine.Random.Range(0.9f, 1.1f);
-            SoundManager.PlaySFX(SoundManager.Load(RuntimeServices.op_Addition(Statics.monsterAudioDef, "_Eee")), (float)1, pitch);
+            SoundManager.PlaySFX(SoundManager.Load(RuntimeServices.op_Addition(Statics.monsterAudioDef, "_Eee")), 1f, pitch);
             // An empty behaviourName leaves the current behaviour alone; if it is already active,
             // only the eyes are retargeted.
             if (aNode.behaviourName != string.Empty)
@@ -677,7 +669,7 @@ public partial class MonsterController
         {
             // Dropping back to the threshold re-arms the crossing, so swiping the limb up again
             // will replay the sound and behaviour.
-            if (Statics.animNodeSearch && !((monsterAnimation[(((UnityEngine.Object)aNode.myAnimation).name)].normalizedTime) > animNodeBeginSearch))
+            if (Statics.animNodeSearch && !((monsterAnimation[aNode.myAnimation.name].normalizedTime) > animNodeBeginSearch))
                 Statics.animNodeSearch = false;
         }
     }
