@@ -163,7 +163,7 @@ public partial class MonsterController
 		bool mainView = !Statics.headSearchMode && !Statics.feetSearchMode;
 		if (clicked.GetComponent(typeof(HidingPlace)))
 			hideAndSeek.BugTapped(clicked);
-		else if (clicked.layer == 10)
+		else if (clicked.layer == (int)Layers.Eyes)
 		{
 			Eye eye = (Eye)clicked.GetComponent(typeof(Eye));
 			pokedOnPress = eye && !eye.eyePoked;
@@ -174,7 +174,7 @@ public partial class MonsterController
 					guiControl.SwitchGuiViewToEye(eye.myIndex);
 			}
 		}
-		else if (clicked.layer == 8 && mainView)
+		else if (clicked.layer == (int)Layers.Mouth && mainView)
 			guiControl.SwitchGuiViewToMouth();
 	}
 
@@ -188,7 +188,7 @@ public partial class MonsterController
 			return;
 		Statics.dragging = true;
 		lastDragDistance = dragMagnitude;
-		if (dragged.layer == 8)
+		if (dragged.layer == (int)Layers.Mouth)
 		{
 			int count = lipsNodeScripts.Count;
 			for (int offset = -lipsInfluence; offset <= lipsInfluence && count > 0; offset++)
@@ -199,11 +199,11 @@ public partial class MonsterController
 					lip.MoveNode(toPos, lipsCurve != null ? lipsCurve.Evaluate(share) : share, mouthNodeRotAmt);
 			}
 		}
-		else if (dragged.layer == 10 && index < eyeScripts.Count)
+		else if (dragged.layer == (int)Layers.Eyes && index < eyeScripts.Count)
 			eyeScripts[index].MoveEyelids(toPos, 1f, eyelidNodeRotAmt, screenDrag);
-		else if (dragged.layer == 15 && index < polypNodeScripts.Count && polypNodeScripts[index])
+		else if (dragged.layer == (int)Layers.Polyps && index < polypNodeScripts.Count && polypNodeScripts[index])
 			polypNodeScripts[index].MoveNode(toPos, 1f, 1f);
-		else if (dragged.layer == 19 && index < toeNodeScripts.Count && toeNodeScripts[index])
+		else if (dragged.layer == (int)Layers.Toes && index < toeNodeScripts.Count && toeNodeScripts[index])
 			toeNodeScripts[index].MoveNode(toPos, 1f, toeNodeRotAmt);
 	}
 
@@ -215,7 +215,7 @@ public partial class MonsterController
 	{
 		Statics.dragging = false;
 		bool mainView = !Statics.headSearchMode && !Statics.feetSearchMode;
-		if (released.layer == 8 || released.layer == 22)
+		if (released.layer == (int)Layers.Mouth || released.layer == (int)Layers.MouthCloser)
 		{
 			foreach (Node lip in lipsNodeScripts)
 				if (lip)
@@ -223,7 +223,7 @@ public partial class MonsterController
 			if (mainView)
 				guiControl.SwitchGuiViewToMain();
 		}
-		else if (released.layer == 10)
+		else if (released.layer == (int)Layers.Eyes)
 		{
 			Eye eye = (Eye)released.GetComponent(typeof(Eye));
 			if (!eye)
@@ -237,13 +237,13 @@ public partial class MonsterController
 					guiControl.SwitchGuiViewToMain();
 			}
 		}
-		else if (released.layer == 15 || released.layer == 19)
+		else if (released.layer == (int)Layers.Polyps || released.layer == (int)Layers.Toes)
 		{
 			Node node = (Node)released.GetComponent(typeof(Node));
 			if (node)
-				StartCoroutine(node.ReleaseEyeStretch(Speed(released.layer == 15 ? polypSpringSpeed : toeSpringSpeed)));
+				StartCoroutine(node.ReleaseEyeStretch(Speed(released.layer == (int)Layers.Polyps ? polypSpringSpeed : toeSpringSpeed)));
 		}
-		else if (released.layer == 13)
+		else if (released.layer == (int)Layers.AnimNode)
 		{
 			AnimatedNode aNode = (AnimatedNode)released.GetComponent(typeof(AnimatedNode));
 			Statics.animatingNode = false;
