@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using Boo.Lang.Runtime;
 using UnityEngine;
@@ -16,7 +17,7 @@ public class Eye : MonoBehaviour
 		@myHidingPlaces = new List<GameObject>();
 	}
 	
-	public System.Collections.IEnumerator Start()
+	public IEnumerator Start()
 	{
 		// Waits one frame before looking up "UI Root", so InputController has been set up by the
 		// time it is read.
@@ -95,7 +96,7 @@ public class Eye : MonoBehaviour
 		@eyeball.localEulerAngles = new Vector3(@eyeball.localEulerAngles.x, yClamp, @eyeball.localEulerAngles.z);
 	}
 	
-	public System.Collections.IEnumerator WiggleEye( float speed, float amount )
+	public IEnumerator WiggleEye( float speed, float amount )
 	{
 		float lerp = 0.0f;
 		// Stopping on stopWhiles leaves the scale where it is; only a completed wiggle resets it
@@ -121,7 +122,7 @@ public class Eye : MonoBehaviour
 	/// </summary>
 	public static  float ClampAngle( float angle, float min, float max, float zComponent )
 	{
-		float ret = 0.0f;
+		float clampedAngle = 0.0f;
 		// Only a single wrap is done, so any input outside -720..720 stays out of range.
 		if (!(angle >= (-360)))
 		{
@@ -133,16 +134,16 @@ public class Eye : MonoBehaviour
 		}
 		if (!(angle >= 180))
 		{
-			ret = Mathf.Clamp(angle, 0.0f, max);
+			clampedAngle = Mathf.Clamp(angle, 0.0f, max);
 		}
 		else
 		{
-			ret = Mathf.Clamp(angle, (360 + min), 360.0f);
+			clampedAngle = Mathf.Clamp(angle, (360 + min), 360.0f);
 		}
-		return ret;
+		return clampedAngle;
 	}
 	
-	public System.Collections.IEnumerator SetEyelidState( string toState, float speed )
+	public IEnumerator SetEyelidState( string toState, float speed )
 	{
 		// Any eyelid state name other than the three cases finishes at once, with no movement.
 		Statics.eyeStateFinished = false;
@@ -170,7 +171,7 @@ public class Eye : MonoBehaviour
 		Statics.eyeStateFinished = true;
 	}
 	
-	public System.Collections.IEnumerator RotateEyelidsTo( EyeState toState, float speed )
+	public IEnumerator RotateEyelidsTo( EyeState toState, float speed )
 	{
 		float lerp = 0.0f;
 		float startingRotUp = @eyelidUpEulerRot.z;
@@ -208,7 +209,7 @@ public class Eye : MonoBehaviour
 		@currentState = @toState;
 	}
 	
-	public System.Collections.IEnumerator Blink( int numberOfBlinks, float blinkingSpeed )
+	public IEnumerator Blink( int numberOfBlinks, float blinkingSpeed )
 	{
 		Statics.blinking = true;
 		// A blink is skipped while another state change, a mouth release or a poke is in progress.
@@ -300,7 +301,7 @@ public class Eye : MonoBehaviour
 		}
 	}
 	
-	public System.Collections.IEnumerator CloseEye( float closeSpeed )
+	public IEnumerator CloseEye( float closeSpeed )
 	{
 		((Node)@eyelidStretcherUp.GetComponent(typeof(Node))).SetOriginalPos();
 		((Node)@eyelidStretcherDown.GetComponent(typeof(Node))).SetOriginalPos();
