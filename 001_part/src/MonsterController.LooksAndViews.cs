@@ -360,7 +360,7 @@ public partial class MonsterController
             EnableFeetSearchs(false);
             IsolateColliders(footInfo.myColliders, true);
         }
-        laughTimer = 0;
+        laughCount = 0;
         yield break;
     }
 
@@ -370,7 +370,7 @@ public partial class MonsterController
         // hunted.
         if (Statics.scriptedTutorialActive && !Statics.huntedArmpitTutBug)
         {
-            laughTimer = 0;
+            laughCount = 0;
             yield break;
         }
         Statics.canControl -= 1;
@@ -401,7 +401,7 @@ public partial class MonsterController
         if (Statics.tutorialActive)
             ((TutorialManager)GameObject.Find("__Gameplay").GetComponent(typeof(TutorialManager))).DoneHeadTut();
 
-        laughTimer = 0;
+        laughCount = 0;
         yield break;
     }
 

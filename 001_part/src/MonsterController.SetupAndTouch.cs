@@ -292,10 +292,10 @@ public partial class MonsterController
 	{
 		if (Statics.playingLaughAnimation || laugh_S == null)
 			return;
-		laughTimer += 1;
-		LaughingAnimation laugh = laughTimer < 2 ? laugh_S : laughTimer < 3 ? laugh_M : laughTimer < 4 ? laugh_L : laugh_XL;
-		if (laughTimer >= 4)
-			laughTimer = 0;
+		laughCount += 1;
+		LaughingAnimation laugh = laughCount < 2 ? laugh_S : laughCount < 3 ? laugh_M : laughCount < 4 ? laugh_L : laugh_XL;
+		if (laughCount >= 4)
+			laughCount = 0;
 		StartCoroutine(PlayLaugh(laugh));
 	}
 

@@ -151,7 +151,7 @@ public partial class MonsterController : MonoBehaviour
 	private MonsterAudio monsterAudio;
 	private MonsterBehaviour monsterBehaviour;
 	private GUI_Control guiControl;
-	private float laughTimer = 0;
+	private float laughCount = 0;
 	public static bool monsterReady = false;
 	//MONSTER ACSR MESHES SETUP
 	public GameObject[] monsterMeshes;
