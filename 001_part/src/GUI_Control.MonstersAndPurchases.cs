@@ -30,10 +30,9 @@ public partial class GUI_Control : UnityEngine.MonoBehaviour
     }
 
     /// <summary>
-    /// Projects a point through the NGUI camera only; despite the name, the result is in screen
-    /// pixels, not NGUI world space.
+    /// Projects a point through the NGUI camera to screen pixels.
     /// </summary>
-    public static UnityEngine.Vector3 GuiObjectToNgui(UnityEngine.Vector3 point)
+    public static UnityEngine.Vector3 GuiObjectToScreen(UnityEngine.Vector3 point)
     {
         return GUI_Control.nGuiCam.WorldToScreenPoint(point);
     }
