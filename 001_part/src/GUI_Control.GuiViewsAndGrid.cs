@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Object = UnityEngine.Object;
-using Component = UnityEngine.Component;
 using UnityScript.Lang;
 using Boo.Lang.Runtime;
 
