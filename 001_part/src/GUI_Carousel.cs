@@ -487,7 +487,7 @@ public class GUI_Carousel : MonoBehaviour
 			((GUI_ItemCarouselTut)gameObject.GetComponent(typeof(GUI_ItemCarouselTut))).DoneSelectTut();
 		}
 		
-		int relevantFocusedIndex=new int();
+		int relevantFocusedIndex=0;
 		// A snap requested while one is running adds one more width in the drag direction.
 		// Otherwise the snap starts at one width.
 		if (snapping)
@@ -505,8 +505,8 @@ public class GUI_Carousel : MonoBehaviour
 		// Limits the snap so it cannot land past either end. For example, with 5 buttons and the
 		// move started at index 1, snapAmount stays within [-3, 1].
 		snapAmount=Mathf.Clamp(snapAmount,-(orderedButtons.Count-1-relevantFocusedIndex),relevantFocusedIndex);
-		float targetPos=new float();
-		int lerpDir=new int();
+		float targetPos=0f;
+		int lerpDir=0;
 		targetPos=sideBtnsOffset*snapAmount;
 		
 		// A drag shorter than a seventh of a width (about 14 for offset 100), or one pushed toward
