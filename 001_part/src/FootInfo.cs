@@ -10,8 +10,8 @@ public class FootInfo : MonoBehaviour
 {
 	public FootInfo()
 	{
-		@myColliders = new List<Transform>();
-		@myHidingPlaces = new List<GameObject>();
+		myColliders = new List<Transform>();
+		myHidingPlaces = new List<GameObject>();
 	}
 	
 	public  void  Start()

@@ -26,11 +26,11 @@ public class FrozenScreen : MonoBehaviour
 	/// </summary>
 	public  void  SetMaterialTo( Material toMtl, Color tintColor )
 	{
-		toMtl.SetColor("_TintColor", new Color(@tintColor.r, @tintColor.g, @tintColor.b, 0f));
-		@topLeft.GetChild(0).gameObject.renderer.sharedMaterial = toMtl;
-		@bottomLeft.GetChild(0).gameObject.renderer.sharedMaterial = toMtl;
-		@topRight.GetChild(0).gameObject.renderer.sharedMaterial = toMtl;
-		@bottomRight.GetChild(0).gameObject.renderer.sharedMaterial = toMtl;
+		toMtl.SetColor("_TintColor", new Color(tintColor.r, tintColor.g, tintColor.b, 0f));
+		topLeft.GetChild(0).gameObject.renderer.sharedMaterial = toMtl;
+		bottomLeft.GetChild(0).gameObject.renderer.sharedMaterial = toMtl;
+		topRight.GetChild(0).gameObject.renderer.sharedMaterial = toMtl;
+		bottomRight.GetChild(0).gameObject.renderer.sharedMaterial = toMtl;
 	}
 	
 	public  void  SetTransforms()
@@ -43,14 +43,14 @@ public class FrozenScreen : MonoBehaviour
 		Vector3 bottomRightPoint = Camera.main.ScreenToWorldPoint(new Vector3(width, 0, 4.0f));
 		Vector3 topLeftPoint = Camera.main.ScreenToWorldPoint(new Vector3(0, height, 4.0f));
 		Vector3 topRightPoint = Camera.main.ScreenToWorldPoint(new Vector3(width, height, 4.0f));
-		this.@topLeft.transform.position = topLeftPoint;
-		this.@bottomLeft.transform.position = bottomLeftPoint;
-		this.@topRight.transform.position = topRightPoint;
-		this.@bottomRight.transform.position = bottomRightPoint;
-		this.@topLeft.transform.localScale = @localScale;
-		this.@bottomLeft.transform.localScale = @localScale;
-		this.@topRight.transform.localScale = @localScale;
-		this.@bottomRight.transform.localScale = @localScale;
+		this.topLeft.transform.position = topLeftPoint;
+		this.bottomLeft.transform.position = bottomLeftPoint;
+		this.topRight.transform.position = topRightPoint;
+		this.bottomRight.transform.position = bottomRightPoint;
+		this.topLeft.transform.localScale = localScale;
+		this.bottomLeft.transform.localScale = localScale;
+		this.topRight.transform.localScale = localScale;
+		this.bottomRight.transform.localScale = localScale;
 	}
 	
 	public  void  Main()
